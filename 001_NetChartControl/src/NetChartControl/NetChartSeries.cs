@@ -1,0 +1,474 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace NetChartControl
+{
+	public partial class NetChartSeries
+
+	{
+		private void Draw3DCylinderSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesJoin seriesJoin, int segmentNumber, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
+		{
+			int					cyclinderType = 0;
+			double				cylinderHeight;
+			int					cylinderEllipseSize;
+			int					segmentHeight;
+			int					index;
+			NetChartSeries		currentSeries;
+
+			for (index = 0; index < series.Count; index++)
+			{
+				currentSeries  = (NetChartSeries)series[index];
+			
+				if (currentSeries.SeriesType == NetChartSeriesType.SeriesTypeCylinder)
+					cyclinderType++;			
+			}
+
+			cylinderHeight = 30;
+			
+			cylinderEllipseSize = (int)(clientRect.Height * 0.10);
+			segmentHeight = (int)(cylinderEllipseSize * Math.Tan(cylinderHeight / 180 * Math.PI));
+			
+			int segmentStep;
+			
+			segmentStep = (axis.XPoint.X - axis.OrgPoint.X - 5 - cylinderEllipseSize) / axis.NumSegments;
+			int startIndent;
+			
+			startIndent = (axis.XPoint.X - axis.OrgPoint.X - 5 - cylinderEllipseSize - segmentStep * axis.NumSegments) / 2;
+
+			double	maximumValue;
+			
+			if (seriesJoin == NetChartSeriesJoin.SeriesJoinGroup)
+			{
+				maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+				
+				for (int segment = 0; segment < axis.NumSegments; segment++)
+				{
+					if ( (values.Count > segment) && (segmentNumber == segment))
+					{					
+						int		negativeTopValue = 0;
+						int		positiveTopValue = 0;
+					
+						for (index = 0; index < series.Count; index++)
+						{
+							currentSeries  = (NetChartSeries)series[index];
+			
+							if (this == currentSeries)
+								break;
+							
+							if ((currentSeries.Values.Count > segment) && (currentSeries.SeriesType == NetChartSeriesType.SeriesTypeCylinder))
+							{
+								double sValue;
+								
+								sValue = Convert.ToDouble(currentSeries.Values[segment]);
+	
+								int		sValueHeight;
+				
+								if (axis.MinValue >= 0)
+									sValueHeight = (int)((Math.Abs(sValue) / axis.MaxValue) * 
+										(axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));
+								else
+									sValueHeight = (int)((Math.Abs(sValue) / maximumValue) * 
+										(axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));
+							
+								if (sValue >= 0)
+									positiveTopValue += sValueHeight;
+								else
+									negativeTopValue += sValueHeight;
+							}
+						}
+					
+						double	value;
+						
+						value = Convert.ToDouble(values[segment]);
+	
+						int		valueHeight;
+					
+						if (axis.MinValue >= 0)
+							valueHeight = (int)((Math.Abs(value) / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));	
+						else
+							valueHeight = (int)((Math.Abs(value) / maximumValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));
+		
+						Rectangle	ellipseRect;
+						
+						if (value >= 0)
+							ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent + 2,
+								axis.OrgPoint.Y - valueHeight - positiveTopValue,
+								segmentStep - 5,
+								valueHeight);
+						else
+							ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent + 2,
+								axis.OrgPoint.Y + negativeTopValue + 3,
+								segmentStep - 5,
+								valueHeight);
+
+						if ((ellipseRect.Width > 0) && (ellipseRect.Height > 0))
+						{
+							GraphicsPath	path;
+							LinearGradientBrush	lineargrad = null;
+
+							path = new GraphicsPath();
+			
+							Color	drawColor;
+							Color	drawColor1;
+
+							drawColor = seriesColor; 
+							drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
+
+							if (colorMode == NetChartColorMode.ColorModeColor)
+							{
+								drawColor = seriesColor; 
+								drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
+							}
+							else if (colorMode == NetChartColorMode.ColorModeBW)
+							{
+								int		average;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(average, average, average);
+
+								average = (drawColor1.R + drawColor1.G + drawColor1.B) / 3;
+								drawColor1 = Color.FromArgb(average, average, average);
+							}
+							else if (colorMode == NetChartColorMode.ColorModeSepia)
+							{
+								int		sepiaFactor;
+								int		average;
+								
+								sepiaFactor = 25;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+
+								average = (drawColor1.R + drawColor1.G + drawColor1.B) / 3;
+								drawColor1 = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+							}
+							
+							Color	topColor = Color.FromArgb(128, drawColor);
+							Color	sideColor  = Color.FromArgb(128, drawColor1);
+
+							if (cyclinderType == series.Count)
+							{
+								topColor	=  Color.FromArgb(192, drawColor);
+								sideColor	=  Color.FromArgb(240, drawColor1);
+							}
+
+							float	midPoint;
+							float	secondMidPoint;
+							
+							midPoint = ellipseRect.Width;
+							secondMidPoint = (float)( segmentHeight * 0.50);
+							
+							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2  - 1, midPoint - 1, secondMidPoint);
+						
+							if (shadingMode == NetChartShadingMode.ShadingMode1)						
+								g.FillPath(new SolidBrush(sideColor), path);
+							else
+								g.FillPath(new SolidBrush(topColor), path);
+						
+							path.Reset();
+								
+							path.AddArc((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint, secondMidPoint, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.Reverse();
+
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.AddArc(path.GetLastPoint().X -   midPoint, path.GetLastPoint().Y - 2, midPoint, secondMidPoint, 0, 180);
+
+							lineargrad = new LinearGradientBrush(
+								new PointF((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - 1),
+								sideColor,
+								topColor);
+
+							// Create a Sigma bell-shaped blend of three colors.
+							lineargrad.SetSigmaBellShape(1,1);
+            
+							if (shadingMode == NetChartShadingMode.ShadingMode1)						
+								g.FillPath(lineargrad, path);
+							else
+								g.FillPath(new SolidBrush(topColor), path);
+
+							lineargrad.Dispose();
+						
+							path.Reset();
+						
+							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height - 2, midPoint, secondMidPoint);
+							g.FillPath(new SolidBrush(topColor), path);
+							path.Dispose();
+						}
+					}
+				}
+			}
+			else
+			{
+				int		seriesStep;
+				int		startSerieIndent;
+				
+				seriesStep = (segmentStep - 8) / cyclinderType;
+				startSerieIndent = (segmentStep - 2 - seriesStep * cyclinderType)/2;
+				
+				for (int segment = 0; segment < axis.NumSegments; segment++)
+				{
+					if ( (values.Count > segment) && (segmentNumber == segment))
+					{					
+
+						int	 valueIndent = 0;
+ 
+						for (index = 0; index < series.Count; index++)
+						{
+							NetChartSeries		currentSerieInList  = (NetChartSeries)series[index];
+			
+							if (this == currentSerieInList)
+								break;
+							
+							if ((currentSerieInList.Values.Count > segment) && (currentSerieInList.SeriesType == NetChartSeriesType.SeriesTypeCylinder))
+								valueIndent += seriesStep;
+						}
+					
+						double	value;
+						
+						value = Convert.ToDouble(values[segment]);
+					
+						int	 valueHeight;
+
+						double	maxMinValue;
+						maxMinValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+						
+						if (axis.MinValue >= 0)
+							valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));	
+						else
+							valueHeight = (int)((Math.Abs(value) / maxMinValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));
+						
+					
+						Rectangle	ellipseRect;
+						
+						if (value >= 0)
+							ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent + 2 + valueIndent + startSerieIndent,
+								axis.OrgPoint.Y - valueHeight + 2,
+								seriesStep - 1,
+								valueHeight - 1);
+						else
+							ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + 
+								startIndent + 2 + valueIndent + startSerieIndent,
+								axis.OrgPoint.Y + 3,
+								seriesStep - 1,
+								valueHeight - 1);
+
+						if ((ellipseRect.Width > 0) && (ellipseRect.Height > 0))
+						{
+							GraphicsPath	path;
+							LinearGradientBrush	lineargrad = null;
+
+							path = new GraphicsPath();
+						
+							Color	drawColor;
+							Color	drawColor1;
+
+							drawColor = seriesColor; 
+							drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
+							
+							if (colorMode == NetChartColorMode.ColorModeColor)
+							{
+								drawColor = seriesColor; 
+								drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
+							}
+							else if (colorMode == NetChartColorMode.ColorModeBW)
+							{
+								int		average;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(average, average, average);
+
+								average = (drawColor1.R + drawColor1.G + drawColor1.B) / 3;
+								drawColor1 = Color.FromArgb(average, average, average);
+							}
+							else if (colorMode == NetChartColorMode.ColorModeSepia)
+							{
+								int		sepiaFactor;
+								int		average;
+								
+								sepiaFactor = 25;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+
+								average = (drawColor1.R + drawColor1.G + drawColor1.B) / 3;
+								drawColor1 = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+							}
+							
+							Color	topColor	=  Color.FromArgb(128, drawColor);
+							Color	sideColor  = Color.FromArgb(128, drawColor1);
+
+							if (cyclinderType == series.Count)
+							{
+								topColor	=  Color.FromArgb(192, drawColor);
+								sideColor	=  Color.FromArgb(240, drawColor1);
+							}
+
+							float	midPoint;
+							float	secondMidPoint;
+							
+							midPoint = ellipseRect.Width;
+							secondMidPoint = (float)( segmentHeight * 0.25);
+
+							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint - 1, secondMidPoint);
+			
+							if (shadingMode == NetChartShadingMode.ShadingMode1)
+								g.FillPath(new SolidBrush(sideColor), path);
+							else
+								g.FillPath(new SolidBrush(topColor), path);
+						
+							path.Reset();
+								
+							path.AddArc((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint, secondMidPoint, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.Reverse();
+
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.AddArc(path.GetLastPoint().X -   midPoint, path.GetLastPoint().Y - 2, midPoint, secondMidPoint, 0, 180);
+
+							lineargrad = new LinearGradientBrush(
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - 1),
+								sideColor,
+								topColor);
+								
+							// Create a Sigma bell-shaped blend of three colors.
+							lineargrad.SetSigmaBellShape(1,1);
+            
+							if (shadingMode == NetChartShadingMode.ShadingMode1)						
+								g.FillPath(lineargrad, path);
+							else
+								g.FillPath(new SolidBrush(topColor), path);
+						
+							lineargrad.Dispose();
+						
+							path.Reset();
+						
+							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height - 2, midPoint, secondMidPoint);
+
+							lineargrad = new LinearGradientBrush(
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - 1),
+								sideColor,
+								topColor);
+							
+							lineargrad.SetSigmaBellShape(1,1);
+									 
+
+							g.FillPath(new SolidBrush(topColor), path);
+							lineargrad.Dispose();
+							path.Dispose();
+						}
+					}
+				}
+			}
+		}
+		
+		private void Draw2DLineSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartColorMode colorMode)
+		{
+			int	segmentStep;
+			
+			segmentStep = (axis.XPoint.X - axis.OrgPoint.X - 5) / axis.NumSegments;
+			int startIndent;
+			
+			startIndent = (axis.XPoint.X - axis.OrgPoint.X - 5 - segmentStep * axis.NumSegments) / 2;
+
+			int		ellipseSize;
+			
+			ellipseSize = (int)(segmentStep * 0.2);
+			if (ellipseSize < 4)
+				ellipseSize = 4;
+			
+			Point	prevPoint = new Point();
+			Point	point;
+			int		pointsAvail = 0;
+			
+			for (int segment = 0; segment < axis.NumSegments; segment++)
+			{
+				if (values.Count > segment)
+				{
+					double value;
+					
+					value = Convert.ToDouble(values[segment]);
+			
+					int	valueHeight;
+				
+					double	maximumValue;
+					maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+						
+					if (axis.MinValue >= 0)
+						valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));	
+					else
+						valueHeight = (int)((Math.Abs(value) / maximumValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));
+				
+					Rectangle	ellipseRect;
+				
+					if (value >= 0)
+						ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent + segmentStep / 2,
+							axis.OrgPoint.Y - valueHeight - 1,
+							ellipseSize,
+							ellipseSize);
+					else
+						ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent +segmentStep / 2,
+							axis.OrgPoint.Y + valueHeight,
+							ellipseSize,
+							ellipseSize);
+					
+					if ((ellipseRect.Width > 0) && (ellipseRect.Height > 0))
+					{
+						pointsAvail++;
+						if (pointsAvail > 1)
+						{
+							point = new Point(ellipseRect.X, ellipseRect.Y);
+					
+							Color	drawColor;
+							
+							drawColor = seriesColor; 
+						
+							if (colorMode == NetChartColorMode.ColorModeColor)
+							{
+								drawColor = seriesColor; 
+							}
+							else if (colorMode == NetChartColorMode.ColorModeBW)
+							{
+								int		average;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(average, average, average);
+							}
+							else if (colorMode == NetChartColorMode.ColorModeSepia)
+							{
+								int		sepiaFactor;
+								int		average;
+								
+								sepiaFactor = 25;
+								
+								average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+								drawColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+							}
+							
+							Pen		drawPen = new Pen(Color.FromArgb(192, drawColor), (int)(segmentStep * 0.05));
+
+							drawPen.StartCap = System.Drawing.Drawing2D.LineCap.Round;
+							drawPen.EndCap = System.Drawing.Drawing2D.LineCap.Round;						
+						
+							g.DrawLine(drawPen, prevPoint, point);
+							
+							drawPen.Dispose();
+							
+							prevPoint = point;
+
+						}
+						else
+							prevPoint = new Point(ellipseRect.X, ellipseRect.Y);
+					}
+				}
+			}
+		}
+		
+	}
+}

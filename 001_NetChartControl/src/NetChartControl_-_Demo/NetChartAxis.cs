@@ -1,0 +1,542 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.Drawing.Text;
+using System.Windows.Forms;
+
+namespace NetChartControl
+{
+	public class NetChartAxis
+	{
+		private NetChartAxisType axisType = NetChartAxisType.AxisTypeWeekdays;
+		private double minValue = 0;
+		private double maxValue = 100;
+		private bool showLabels = true;
+		private Color axisColor = Color.Green;
+		private Color shadowColor = Color.DarkGray;
+
+		private System.Drawing.Point orgPoint;
+		private System.Drawing.Point xPoint;
+		private System.Drawing.Point yPoint;
+
+		private ArrayList axisLabels = null;
+		private ArrayList axisXLabels = null;
+		
+		private int numSegments = 7;
+
+		private Font axisFont = null;
+
+		public NetChartAxis()
+		{
+			
+		}
+
+		public NetChartAxisType AxisType
+		{
+			get
+			{
+				return(axisType);
+			}
+			set
+			{
+				axisType = value;
+			}
+		}
+
+		public ArrayList AxisXLabels
+		{
+			get
+			{
+				return(axisXLabels);
+			}
+			set
+			{
+				axisXLabels = value;				
+				SetAxisLabels();
+			}
+		}
+
+		public Font AxisFont
+		{
+			get
+			{
+				return(axisFont);
+			}
+			set
+			{
+				axisFont = value;
+			}
+		}
+
+		public double MinValue
+		{
+			get
+			{
+				return(minValue);
+			}
+			set
+			{
+				minValue = value;
+			}
+		}
+
+		public double MaxValue
+		{
+			get
+			{
+				return(maxValue);
+			}
+			set
+			{
+				maxValue = value;
+			}
+		}
+
+		public bool ShowLabels
+		{
+			get{return(showLabels);}
+			set{showLabels = value;}
+		}
+
+		public Color AxisColor
+		{
+			get{return(axisColor);}
+			set{axisColor = value;}
+		}
+
+		public Color ShadowColor
+		{
+			get{return(shadowColor);}
+			set{shadowColor = value;}
+		}
+
+		public Point OrgPoint
+		{
+			get{return(orgPoint);}
+		}
+
+		public Point XPoint
+		{
+			get{return(xPoint);}
+		}
+
+		public Point YPoint
+		{
+			get{return(yPoint);}
+		}
+
+		public int NumSegments
+		{
+			get{return(numSegments);}
+			set{numSegments = value;}
+		}
+
+		public void Draw3DAxisForeground(Graphics g, Rectangle clientRect, NetChartColorMode colorMode)
+		{
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			g.TextRenderingHint = TextRenderingHint.AntiAlias;
+
+			float textSize = (float)(clientRect.Height * 0.025);
+
+			if(axisFont != null)
+				axisFont.Dispose();
+			axisFont = new Font( "Arial", textSize, FontStyle.Bold);
+			int valuesOffset = 10;
+
+			if(showLabels)
+				valuesOffset = CalculateValuesOffset(g, axisFont);
+			int labelsOffset = CalculteLabelsOffset(g, axisFont);
+
+			int yLabelsOffset = 10;
+
+			if(showLabels)
+				yLabelsOffset = labelsOffset;
+
+			Color colorAxis = axisColor;
+
+			if(colorMode == NetChartColorMode.ColorSelected)
+			{
+				colorAxis = axisColor;
+			}
+			else if(colorMode == NetChartColorMode.ColorModeBW)
+			{
+				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(tmp, tmp, tmp);				
+			}
+			else if(colorMode == NetChartColorMode.ColorModeSepia)
+			{
+				int step = 25;
+				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(Math.Min(tmp + step * 2, 255), Math.Min(tmp + step * 1, 255), tmp);				
+			}
+
+			System.Drawing.Pen axisPen = new Pen(colorAxis, 1);
+			axisPen.StartCap = LineCap.SquareAnchor;
+			axisPen.EndCap = LineCap.ArrowAnchor;
+			
+			//	Horizontal coord axis
+			double angle = 30;
+			int height1 = (int)(clientRect.Height * 0.1);
+
+			int height2 = (int)(height1 * Math.Tan(angle / 180 * Math.PI));
+
+			int segmentLength = (int)((xPoint.X - orgPoint.X - 5 - height1) / numSegments);
+
+			int diff = (int)(((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2);
+			
+			Color colorTop = Color.FromArgb(128, colorAxis);
+			Color colorBottom = Color.FromArgb(128, (byte)(0.5 * colorAxis.R), (byte)(0.5 * colorAxis.G), (byte)(0.5 * colorAxis.B));
+
+			GraphicsPath pth = new GraphicsPath();
+			pth.AddLine(orgPoint.X, orgPoint.Y, orgPoint.X +  numSegments * segmentLength + diff, orgPoint.Y);
+			pth.AddLine(orgPoint.X +  numSegments * segmentLength + diff, orgPoint.Y, orgPoint.X +  numSegments * segmentLength + diff + height1, orgPoint.Y - height2);
+			pth.AddLine(orgPoint.X +  numSegments * segmentLength + diff + height1, orgPoint.Y - height2, orgPoint.X + height1, orgPoint.Y - height2);
+			pth.AddLine(orgPoint.X + height1, orgPoint.Y - height2, orgPoint.X, orgPoint.Y);
+
+
+			LinearGradientBrush br = new LinearGradientBrush(new Point(orgPoint.X, orgPoint.Y), new Point(orgPoint.X +  numSegments * segmentLength + diff + height1, orgPoint.Y - height2), colorBottom, colorTop);
+			br.SetSigmaBellShape(0.5f, 1.0f);
+			g.FillPath(br, pth);
+			br.Dispose();
+			pth.Dispose();
+
+			System.Drawing.Pen scalePen = new Pen(colorAxis, 1);
+
+			for(int i=1;i<=numSegments;i++)
+			{
+				g.DrawLine(scalePen, orgPoint.X + i * segmentLength + diff, orgPoint.Y - 2, orgPoint.X + i * segmentLength + diff, orgPoint.Y + 2);
+				System.Drawing.Drawing2D.Matrix labelMatrix = new System.Drawing.Drawing2D.Matrix();
+				if(minValue >= 0)
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y - 2);
+				else
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y + (orgPoint.Y - yPoint.Y));
+				labelMatrix.Rotate(60);
+				g.Transform = labelMatrix;
+				if(showLabels)
+					g.DrawString(axisLabels[i - 1].ToString(), axisFont, new SolidBrush(colorAxis), 3, 0);
+
+				g.ResetTransform();
+				labelMatrix.Dispose();
+
+				
+			}			
+			
+			//	Horizontal little scales
+
+			if(showLabels)
+			{
+				StringFormat formatStr = new StringFormat();
+				formatStr.Alignment=StringAlignment.Far;
+
+				double maxV = Math.Max(maxValue, Math.Abs(minValue));
+				double midV = maxV / 2;
+				double midvlow = maxV / 4;
+				double midvhi = 3 * maxV / 4;
+
+				SizeF valuesSize = g.MeasureString(midV.ToString("F"), axisFont);
+
+				if(minValue >= 0)
+				{
+					g.DrawString("0.00", axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - valuesSize.Height / 2 + 1, formatStr);
+					g.DrawString(maxV.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, yPoint.Y + 9 - valuesSize.Height / 2 + height2, formatStr);
+					g.DrawString(midV.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - valuesSize.Height / 2 - 1, formatStr);
+					g.DrawString(midvlow.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - valuesSize.Height / 2 - 1, formatStr);
+					g.DrawString(midvhi.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - valuesSize.Height / 2 - 1, formatStr);
+
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, yPoint.Y + 9 + height2, orgPoint.X + 2, yPoint.Y + 9 + height2);
+				}
+				else
+				{
+					g.DrawString("0.00", axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - valuesSize.Height / 2 + 1, formatStr);
+					g.DrawString(maxV.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, yPoint.Y + 9 - valuesSize.Height / 2 + height2, formatStr);
+					g.DrawString(midV.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10- height2) / 2 - valuesSize.Height / 2 - 1, formatStr);
+					g.DrawString(midvlow.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - valuesSize.Height / 2 - 1, formatStr);
+					g.DrawString(midvhi.ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - valuesSize.Height / 2 - 1, formatStr);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, yPoint.Y + 9 + height2, orgPoint.X + 2 , yPoint.Y + 9 + height2);
+
+					g.DrawString((-maxV).ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y + (orgPoint.Y - yPoint.Y - 8 - height2) - valuesSize.Height / 2, formatStr);										
+					g.DrawString((-midV).ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y + (orgPoint.Y - yPoint.Y - 8 - height2) / 2 - valuesSize.Height / 2, formatStr);
+					g.DrawString((-midvlow).ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y + (orgPoint.Y - yPoint.Y - 8 - height2) / 4 - valuesSize.Height / 2, formatStr);
+					g.DrawString((-midvhi).ToString("F"), axisFont, new SolidBrush(colorAxis), orgPoint.X - 5, orgPoint.Y + 3 * (orgPoint.Y - yPoint.Y - 8 - height2) / 4 - valuesSize.Height / 2, formatStr);
+
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 2, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 2);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 4, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 4);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 + 1, orgPoint.X + 2, orgPoint.Y + 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 + 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) + 1, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) + 1);
+				}
+
+				formatStr.Dispose();
+			}
+			else
+			{
+				double maxV = Math.Max(maxValue, Math.Abs(minValue));
+				double midV = maxV / 2;
+				double midvlow = maxV / 4;
+				double midvhi = 3 * maxV / 4;				
+
+				SizeF valuesSize = g.MeasureString(midV.ToString("F"), axisFont);
+
+				if(minValue >= 0)
+				{
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, yPoint.Y + 9 + height2, orgPoint.X + 2, yPoint.Y + 9 + height2);
+				}
+				else
+				{
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 2 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1, orgPoint.X + 2, orgPoint.Y - 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4 - 1);
+					g.DrawLine(scalePen, orgPoint.X - 2, yPoint.Y + 9 + height2, orgPoint.X + 2 , yPoint.Y + 9 + height2);
+
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 2, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 2);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 4, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) / 4);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4, orgPoint.X + 2, orgPoint.Y + 3 * (orgPoint.Y - yPoint.Y - 10 - height2) / 4);
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) + 1, orgPoint.X + 2, orgPoint.Y + (orgPoint.Y - yPoint.Y - 10 - height2) + 1);
+				}
+			}
+
+			scalePen.Dispose();
+			if(minValue >= 0)
+			{
+				// Horisontal axis
+				g.DrawLine(axisPen, orgPoint, xPoint);
+				
+				//	Vertical axis
+				g.DrawLine(axisPen, orgPoint, yPoint);
+			}
+			else
+			{
+				// Horisontal axis
+				g.DrawLine(axisPen, orgPoint.X, orgPoint.Y, xPoint.X, xPoint.Y);
+				
+				//	Vertical axis
+				g.DrawLine(axisPen, orgPoint.X, orgPoint.Y, yPoint.X, yPoint.Y);
+				g.DrawLine(axisPen, orgPoint.X, orgPoint.Y, yPoint.X, orgPoint.Y + (orgPoint.Y - yPoint.Y));
+			}
+
+
+			SizeF xMarkerSize = g.MeasureString("X", axisFont);
+			SizeF yMarkerSize = g.MeasureString("X", axisFont);
+
+			StringFormat axisFormat = new StringFormat();
+			axisFormat.Alignment=StringAlignment.Far;
+
+			//	Horizontal crord
+			g.DrawString("x", axisFont, new SolidBrush(colorAxis), xPoint.X + xMarkerSize.Width / 2, xPoint.Y - xMarkerSize.Height - 1, axisFormat);
+
+			//	Vertical coord
+			axisFormat.Alignment = StringAlignment.Near;
+			g.DrawString("y", axisFont, new SolidBrush(colorAxis), yPoint.X + yMarkerSize.Width / 2 - 1, yPoint.Y - yMarkerSize.Height / 2, axisFormat);
+
+			axisFormat.Dispose();
+
+			axisPen.Dispose();
+
+			g.TextRenderingHint = TextRenderingHint.SystemDefault;
+			g.SmoothingMode = SmoothingMode.Default;
+		}
+
+		private void SetAxisLabels()
+		{
+			if(axisLabels == null)
+				axisLabels = new ArrayList();
+			else
+				axisLabels.Clear();
+
+			if(axisType != NetChartAxisType.AxisTypeCustom)
+			{
+				if(axisXLabels == null)
+					axisXLabels = new ArrayList();
+				else
+					axisXLabels.Clear();
+			}
+			switch(axisType)
+			{
+				case NetChartAxisType.AxisTypeMonths:
+					axisLabels.Add("January");
+					axisLabels.Add("February");
+					axisLabels.Add("March");
+					axisLabels.Add("April");
+					axisLabels.Add("May");
+					axisLabels.Add("June");
+					axisLabels.Add("July");
+					axisLabels.Add("August");
+					axisLabels.Add("September");
+					axisLabels.Add("October");
+					axisLabels.Add("November");
+					axisLabels.Add("December");
+					
+					axisXLabels.AddRange(axisLabels);
+
+					break;
+				case NetChartAxisType.AxisTypeWeekdays:
+					axisLabels.Add("Monday");
+					axisLabels.Add("Tuesday");
+					axisLabels.Add("Wednesday");
+					axisLabels.Add("Thursday");
+					axisLabels.Add("Friday");
+					axisLabels.Add("Saturday");
+					axisLabels.Add("Sunday");
+
+					axisXLabels.AddRange(axisLabels);
+
+					break;
+				case NetChartAxisType.AxisTypeWorkdays:
+					axisLabels.Add("Monday");
+					axisLabels.Add("Tuesday");
+					axisLabels.Add("Wednesday");
+					axisLabels.Add("Thursday");
+					axisLabels.Add("Friday");
+
+					axisXLabels.AddRange(axisLabels);
+
+					break;
+				case NetChartAxisType.AxisType12Hours:
+					axisLabels.Add("01:00");
+					axisLabels.Add("02:00");
+					axisLabels.Add("03:00");
+					axisLabels.Add("04:00");
+					axisLabels.Add("05:00");
+					axisLabels.Add("06:00");
+					axisLabels.Add("07:00");
+					axisLabels.Add("08:00");
+					axisLabels.Add("09:00");
+					axisLabels.Add("10:00");
+					axisLabels.Add("11:00");
+					axisLabels.Add("12:00");
+
+					axisXLabels.AddRange(axisLabels);
+
+					break;
+				case NetChartAxisType.AxisType24Hours:
+					axisLabels.Add("01:00");
+					axisLabels.Add("02:00");
+					axisLabels.Add("03:00");
+					axisLabels.Add("04:00");
+					axisLabels.Add("05:00");
+					axisLabels.Add("06:00");
+					axisLabels.Add("07:00");
+					axisLabels.Add("08:00");
+					axisLabels.Add("09:00");
+					axisLabels.Add("10:00");
+					axisLabels.Add("11:00");
+					axisLabels.Add("12:00");
+					axisLabels.Add("13:00");
+					axisLabels.Add("14:00");
+					axisLabels.Add("15:00");
+					axisLabels.Add("16:00");
+					axisLabels.Add("17:00");
+					axisLabels.Add("18:00");
+					axisLabels.Add("19:00");
+					axisLabels.Add("20:00");
+					axisLabels.Add("21:00");
+					axisLabels.Add("22:00");
+					axisLabels.Add("23:00");
+					axisLabels.Add("24:00");
+
+					axisXLabels.AddRange(axisLabels);
+
+					break;
+				case NetChartAxisType.AxisTypeCustom:					
+					axisLabels.AddRange(axisXLabels);			
+
+					break;				
+
+				default:
+					break;
+			}
+		}
+
+		public int GetNumberOfSegments()
+		{
+			int numSegs = 1;
+			switch (axisType)
+			{
+				case NetChartAxisType.AxisTypeMonths:
+				case NetChartAxisType.AxisType12Hours:
+					numSegs = 12;
+					break;
+				case NetChartAxisType.AxisTypeWeekdays:
+					numSegs = 7;
+					break;
+				case NetChartAxisType.AxisTypeWorkdays:
+					numSegs = 5;
+					break;
+				case NetChartAxisType.AxisType24Hours:
+					numSegs = 24;
+					break;
+				case NetChartAxisType.AxisTypeCustom:
+					numSegs = axisLabels.Count;
+					break;
+				default:
+					numSegs = 0;
+					break;
+			}
+
+			return numSegs;
+		}
+
+		private int CalculateValuesOffset(Graphics g, Font font)
+		{
+			int calcOffset = 0;
+
+			if(minValue >= 0)
+			{
+				double midV = (maxValue + minValue) / 2;
+				double midvlow = (midV + minValue) / 2;
+				double midvhi = (midV + maxValue) / 2;
+
+				SizeF minValSize = g.MeasureString(minValue.ToString("F"), font);
+				SizeF maxValSize = g.MeasureString(maxValue.ToString("F"), font);
+				SizeF midvSize = g.MeasureString(midV.ToString("F"), font);
+				SizeF midvlowSize = g.MeasureString(midvlow.ToString("F"), font);
+				SizeF midvhiSize = g.MeasureString(midvhi.ToString("F"), font);
+
+				calcOffset = 15 + (int)(Math.Max(midvSize.Width, Math.Max(Math.Max(midvlowSize.Width, midvhiSize.Width), Math.Max(minValSize.Width, maxValSize.Width))));
+			}
+			else
+			{
+				double maxV = Math.Max(maxValue, Math.Abs(minValue));
+				double midvMax = maxV / 2;
+				double midvlowMax = maxV / 4;
+				double midvhiMax = 3 * maxV / 4;
+
+				SizeF minValSize = g.MeasureString(minValue.ToString("F"), font);
+				SizeF maxValSize = g.MeasureString(maxValue.ToString("F"), font);
+				SizeF midvSize = g.MeasureString(midvMax.ToString("F"), font);
+				SizeF midvlowSize = g.MeasureString(midvlowMax.ToString("F"), font);
+				SizeF midvhiSize = g.MeasureString(midvhiMax.ToString("F"), font);
+
+				calcOffset = 15 + (int)(Math.Max(midvSize.Width, Math.Max(Math.Max(midvlowSize.Width, midvhiSize.Width), Math.Max(minValSize.Width, maxValSize.Width))));
+			}
+
+			return calcOffset;
+		}
+
+		private int CalculteLabelsOffset(Graphics g, Font font)
+		{
+			int maxWidth = 0;
+			int calcMax;
+
+
+			for(int i=0;i<axisLabels.Count;i++)
+			{
+				calcMax = (int)(g.MeasureString(axisLabels[i].ToString(), font).Width * Math.Cos(Math.PI / 6));
+				if(maxWidth < calcMax)
+					maxWidth = calcMax;
+			}
+
+			return maxWidth + 10;
+		}
+	}
+}
