@@ -130,4 +130,118 @@ namespace NetChartControl
     #endregion
 
 
+	#region NetChartColorMode Enumeration
+
+	/// <summary>
+	/// Determines the colors the chart is drawn in.
+	/// </summary>
+	public enum NetChartColorMode
+	{
+		/// <summary>
+		/// ColorModeRGB.
+		/// </summary>
+		ColorModeRGB,
+
+		/// <summary>
+		/// ColorModeBW.
+		/// </summary>
+		ColorModeBW,
+
+		/// <summary>
+		/// ColorModeSepia.
+		/// </summary>
+		ColorModeSepia
+	}
+
+	#endregion
+
+
+	#region NetChartAxisType Enumeration
+
+	/// <summary>
+	/// Determines the segments and labels of the horizontal axis.
+	/// </summary>
+	public enum NetChartAxisType
+	{
+		/// <summary>
+		/// AxisTypeWeekdays.
+		/// </summary>
+		AxisTypeWeekdays,
+
+		/// <summary>
+		/// AxisTypeWorkdays.
+		/// </summary>
+		AxisTypeWorkdays,
+
+		/// <summary>
+		/// AxisTypeMonths.
+		/// </summary>
+		AxisTypeMonths,
+
+		/// <summary>
+		/// AxisType12Hours.
+		/// </summary>
+		AxisType12Hours,
+
+		/// <summary>
+		/// AxisType24Hours.
+		/// </summary>
+		AxisType24Hours,
+
+		/// <summary>
+		/// AxisTypeCustom.
+		/// </summary>
+		AxisTypeCustom
+	}
+
+	#endregion
+
+
+	#region NetChartGraphicsMode Enumeration
+
+	/// <summary>
+	/// Determines whether the chart is drawn in 2D or 3D.
+	/// </summary>
+	public enum NetChartGraphicsMode
+	{
+		/// <summary>
+		/// GraphicsMode2D.
+		/// </summary>
+		GraphicsMode2D,
+
+		/// <summary>
+		/// GraphicsMode3D.
+		/// </summary>
+		GraphicsMode3D
+	}
+
+	#endregion
+
+
+	#region NetChartBackgroundMode Enumeration
+
+	/// <summary>
+	/// Determines how the background of the chart is drawn.
+	/// </summary>
+	public enum NetChartBackgroundMode
+	{
+		/// <summary>
+		/// BackgroundModeDefault.
+		/// </summary>
+		BackgroundModeDefault,
+
+		/// <summary>
+		/// BackgroundModeGradient.
+		/// </summary>
+		BackgroundModeGradient,
+
+		/// <summary>
+		/// BackgroundModeImage.
+		/// </summary>
+		BackgroundModeImage
+	}
+
+	#endregion
+
+
 }

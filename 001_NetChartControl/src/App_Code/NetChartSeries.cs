@@ -100,7 +100,7 @@ namespace NetChartControl
             Color baseColor=seriesColor;
             Color frontColor=Color.FromArgb((byte)(0.5*seriesColor.R ), (byte)(0.5*seriesColor.G ), (byte)(0.5*seriesColor.B ));
             Color textColor=axis.AxisColor;
-            if ( colorMode == NetChartColorMode.ColorModeColor )
+            if ( colorMode == NetChartColorMode.ColorModeRGB )
             {
                 baseColor=seriesColor;
                 frontColor=Color.FromArgb((byte)(0.5*seriesColor.R ), (byte)(0.5*seriesColor.G ), (byte)(0.5*seriesColor.B ));
@@ -438,7 +438,7 @@ namespace NetChartControl
             Color	baseColor=seriesColor;
             Color	pathColor=Color.FromArgb((byte)(0.5*seriesColor.R ), (byte)(0.5*seriesColor.G ), (byte)(0.5*seriesColor.B ));
             Color	textColor=axis.AxisColor;
-            if ( colorMode == NetChartColorMode.ColorModeColor )
+            if ( colorMode == NetChartColorMode.ColorModeRGB )
             {
                 baseColor=seriesColor;
                 pathColor=Color.FromArgb((byte)(0.5*seriesColor.R ), (byte)(0.5*seriesColor.G ), (byte)(0.5*seriesColor.B ));
@@ -472,7 +472,7 @@ namespace NetChartControl
             GraphicsPath	createPath=new GraphicsPath();
             if ( doughnutSeries > 1 )
             {
-                if ( doughnutExplode == NetChartSeriesExplode.SeriesExplodeClosed )
+                if ( doughnutExplode == NetChartSeriesExplode.SeriesExplodeNone )
                 {
                     createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25), (int)(clientRect.Top + clientRect.Height*0.25), (int)(clientRect.Width-2*(clientRect.Width*0.25)), (int)(clientRect.Height-2*(clientRect.Height*0.25)), angle11, realAngle);
                     createPath.Reverse();

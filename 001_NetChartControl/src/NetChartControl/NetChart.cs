@@ -518,7 +518,7 @@ namespace NetChartControl
 
 			GraphicsPath myPath = new GraphicsPath();
 			if(pieSeries > 1)
-				if(pieExplode == NetChartSeriesExplode.SeriesExplodeNear)
+				if(pieExplode == NetChartSeriesExplode.SeriesExplodeNone)
 					myPath.AddPie((int)(clientRect.Left + xMargin),(int)(clientRect.Top + yMargin),
 						(int)(clientRect.Width - 2 * xMargin),(int)(clientRect.Height - 2 * yMargin),
 						angle1,testAngle);

@@ -87,7 +87,7 @@ namespace NetChartControl {
             Color color = seriesColor;
             Color darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
             Color axisColor = axis.AxisColor;
-            if (colorMode == NetChartColorMode.ColorModeDefault) {
+            if (colorMode == NetChartColorMode.ColorModeRGB) {
                 color = seriesColor;
                 darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
                 axisColor = axis.AxisColor;
@@ -137,7 +137,7 @@ namespace NetChartControl {
             }
             GPath.CloseFigure();
             g.DrawPath(new Pen(alphaColor), GPath);
-            if (shadingMode == NetChartShadingMode.Flat)
+            if (shadingMode == NetChartShadingMode.ShadingMode0)
                 g.FillPath(new SolidBrush(alphaColor2), GPath);
             else
                 g.FillPath(new SolidBrush(alphaColor), GPath);
@@ -148,7 +148,7 @@ namespace NetChartControl {
                 GPath.AddLine(bmp2.X, bmp2.Y, bmp1.X, bmp1.Y);
                 GPath.AddLine(bmp1.X, bmp1.Y, bmp1.X, bmp1.Y - doughtnutDepth);
                 g.DrawPath(new Pen(alphaColor), GPath);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -160,7 +160,7 @@ namespace NetChartControl {
                 GPath.AddLine(bmp4.X, bmp4.Y, bmp3.X, bmp3.Y);
                 GPath.AddLine(bmp3.X, bmp3.Y, bmp3.X, bmp3.Y - doughtnutDepth);
                 g.DrawPath(new Pen(alphaColor), GPath);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -174,7 +174,7 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, -(180 + _startAngle));
                 GPath.CloseFigure();
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -183,7 +183,7 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, -180, 180 + _arcAngle + _startAngle);
                 GPath.CloseFigure();
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -226,7 +226,7 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, -_startAngle);
                 GPath.CloseFigure();
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -235,7 +235,7 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, _arcAngle + _startAngle);
                 GPath.CloseFigure();
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -247,7 +247,7 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
                 GPath.CloseFigure();
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -259,7 +259,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, -180);
                 GPath.CloseFigure();
                 g.DrawPath(new Pen(alphaColor), GPath);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -269,7 +269,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, 180);
                 GPath.CloseFigure();
                 g.DrawPath(new Pen(alphaColor), GPath);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -282,7 +282,7 @@ namespace NetChartControl {
                 pbmp4 = GPath.GetLastPoint();
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth +innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, -(180 + _startAngle));
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -290,7 +290,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + _arcAngle + _startAngle);
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + _arcAngle + _startAngle);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -301,7 +301,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -311,7 +311,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, -180);
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, -180);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -319,7 +319,7 @@ namespace NetChartControl {
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, 180);
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, 180);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
@@ -348,7 +348,7 @@ namespace NetChartControl {
                 bmp1 = GPath.GetLastPoint();
             }
             g.DrawPath(new Pen(alphaColor), GPath);
-            if (shadingMode == NetChartShadingMode.Flat)
+            if (shadingMode == NetChartShadingMode.ShadingMode0)
                 g.FillPath(new SolidBrush(alphaColor2), GPath);
             else {
                 PathGradientBrush pathGradBrush = new PathGradientBrush(GPath);
@@ -472,7 +472,7 @@ namespace NetChartControl {
             Color color = seriesColor;
             Color darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
             Color axisColor = axis.AxisColor;
-            if (colorMode == NetChartColorMode.ColorModeDefault) {
+            if (colorMode == NetChartColorMode.ColorModeRGB) {
                 color = seriesColor;
                 darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
                 axisColor = axis.AxisColor;
@@ -505,7 +505,7 @@ namespace NetChartControl {
                 GraphicsPath gp = new GraphicsPath();
                 gp.AddPolygon(combinedBMP);
                 g.DrawPath(new Pen(alphaColor2), gp);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor), gp);
                 else {
                     RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, dh_1);
@@ -523,7 +523,7 @@ namespace NetChartControl {
                 GraphicsPath gp = new GraphicsPath();
                 gp.AddPolygon(combinedBMP);
                 g.DrawPath(new Pen(alphaColor2), gp);
-                if (shadingMode == NetChartShadingMode.Flat)
+                if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor), gp);
                 else {
                     RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, dh_1);

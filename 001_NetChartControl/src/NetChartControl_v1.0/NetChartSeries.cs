@@ -108,7 +108,7 @@ namespace NetChartControl
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
 			Color colAxis = axis.AxisColor;
 
-			if (colorMode == NetChartColorMode.ColorModeNormal)
+			if (colorMode == NetChartColorMode.ColorModeRGB)
 			{
 				colLight = this.seriesColor;
 				colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
@@ -177,7 +177,7 @@ namespace NetChartControl
 				myPath = new System.Drawing.Drawing2D.GraphicsPath();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 					g.FillPath(new SolidBrush(colDarker2), myPath);
@@ -193,7 +193,7 @@ namespace NetChartControl
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
@@ -227,7 +227,7 @@ namespace NetChartControl
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 					g.FillPath(new SolidBrush(colDarker2), myPath);
@@ -249,7 +249,7 @@ namespace NetChartControl
 				myPath = new System.Drawing.Drawing2D.GraphicsPath();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 					g.FillPath(new SolidBrush(colDarker2), myPath);
@@ -265,7 +265,7 @@ namespace NetChartControl
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
@@ -299,7 +299,7 @@ namespace NetChartControl
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 					g.FillPath(new SolidBrush(colDarker2), myPath);
@@ -408,7 +408,7 @@ namespace NetChartControl
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
 			Color colAxis = axis.AxisColor;
 
-			if (colorMode == NetChartColorMode.ColorModeNormal)
+			if (colorMode == NetChartColorMode.ColorModeRGB)
 			{
 				colLight = this.seriesColor;
 				colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
@@ -451,7 +451,7 @@ namespace NetChartControl
 				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X, pos.Y-mys0d-offset);
 				myPath.CloseFigure();
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
@@ -476,7 +476,7 @@ namespace NetChartControl
 				myPath.AddArc(pos.X-mys1d/2, pos.Y-mys0d-offset, Math.Max(mys1d, 1), 5, 0, 180);
 				myPath.CloseFigure();
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
-				if (shadingMode == NetChartShadingMode.ShadingModeNone)
+				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{

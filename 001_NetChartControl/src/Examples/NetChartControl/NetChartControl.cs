@@ -91,7 +91,7 @@ namespace NetChartControl
 							Color	newColor=seriesColor;
 							Color	newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 
-							if(colorMode==NetChartColorMode.ColorModeColor) {
+							if(colorMode==NetChartColorMode.ColorModeRGB) {
 								newColor=seriesColor;
 								newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 							}
@@ -484,7 +484,7 @@ namespace NetChartControl
 								Color	newColor=seriesColor;
 								Color	newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 
-								if(colorMode==NetChartColorMode.ColorModeColor) {
+								if(colorMode==NetChartColorMode.ColorModeRGB) {
 									newColor=seriesColor;
 									newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 								}
@@ -575,7 +575,7 @@ namespace NetChartControl
 				Color	newColor=seriesColor;
 				Color	newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 
-				if(colorMode==NetChartColorMode.ColorModeColor) {
+				if(colorMode==NetChartColorMode.ColorModeRGB) {
 					newColor=seriesColor;
 					newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
 				}

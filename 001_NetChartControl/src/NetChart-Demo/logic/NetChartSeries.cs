@@ -93,7 +93,7 @@ namespace NetChartControl
                             Pen p = null;
                             Color highlight = this.seriesColor;
                             Color darkside = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
-                            if (colorMode == NetChartColorMode.ColorModeNormal)
+                            if (colorMode == NetChartColorMode.ColorModeRGB)
                             {
                                 highlight = this.seriesColor;
                                 darkside = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
@@ -225,7 +225,7 @@ namespace NetChartControl
 
                             Color highlight = this.seriesColor;
                             Color darkside = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
-                            if (colorMode == NetChartColorMode.ColorModeNormal)
+                            if (colorMode == NetChartColorMode.ColorModeRGB)
                             {
                                 highlight = this.seriesColor;
                                 darkside = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B));
