@@ -9,6 +9,107 @@ namespace NetChartControl
 	public partial class NetChartSeries
 
 	{
+		private ArrayList values = new ArrayList();
+		private Color seriesColor = Color.Blue;
+		private string seriesName = "Series";
+		private NetChartSeriesType seriesType = NetChartSeriesType.SeriesTypeBar;
+		private bool visible = true;
+
+		public NetChartSeries()
+		{
+			
+		}
+
+		public ArrayList Values
+		{
+			get{return(values);}
+		}
+
+		public Color SeriesColor
+		{
+			get{return(seriesColor);}
+			set{seriesColor = value;}
+		}
+
+		public string SeriesName
+		{
+			get{return(seriesName);}
+			set{seriesName = value;}
+		}
+
+		public NetChartSeriesType SeriesType
+		{
+			get{return(seriesType);}
+			set{seriesType = value;}
+		}
+
+		public bool Visible
+		{
+			get{return(visible);}
+			set{visible = value;}
+		}
+
+		public void Draw(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesJoin seriesJoin, NetChartSeriesExplode seriesExplode, NetChartGraphicsMode graphicsMode, int segmentNumber, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
+		{
+			if(!visible)
+				return;
+
+			if(graphicsMode == NetChartGraphicsMode.GraphicsMode2D)
+			{
+				switch(seriesType)
+				{
+					case NetChartSeriesType.SeriesTypeCylinder:
+						Draw2DCylinderSeries(g, clientRect, axis, series, seriesJoin, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeLine:
+						Draw2DLineSeries(g, clientRect, axis, series, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeArea:
+						Draw2DAreaSeries(g, clientRect, axis, series, seriesJoin, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypePie:
+						Draw2DPieSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeDoughnut:
+						Draw2DDoughnutSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypePyramid:
+						Draw2DPyramidSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeCone:
+						Draw2DConeSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+				}
+			}
+			else
+			{
+				switch(seriesType)
+				{
+					case NetChartSeriesType.SeriesTypeBar:
+						Draw3DBarSeries(g, clientRect, axis, series, seriesJoin, segmentNumber, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeCylinder:
+						Draw3DCylinderSeries(g, clientRect, axis, series, seriesJoin, segmentNumber, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeLine:
+						Draw3DLineSeries(g, clientRect, axis, series, segmentNumber, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeArea:
+						Draw3DAreaSeries(g, clientRect, axis, series, seriesJoin, segmentNumber, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypePie:
+						Draw3DPieSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeDoughnut:
+						Draw3DDoughnutSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypePyramid:
+						Draw3DPyramidSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+				}
+			}
+		}
+
 		private void Draw3DCylinderSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesJoin seriesJoin, int segmentNumber, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
 		{
 			int					cyclinderType = 0;
@@ -117,7 +218,7 @@ namespace NetChartControl
 							drawColor = seriesColor; 
 							drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
 
-							if (colorMode == NetChartColorMode.ColorModeColor)
+							if (colorMode == NetChartColorMode.ColorModeRGB)
 							{
 								drawColor = seriesColor; 
 								drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
@@ -270,7 +371,7 @@ namespace NetChartControl
 							drawColor = seriesColor; 
 							drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
 							
-							if (colorMode == NetChartColorMode.ColorModeColor)
+							if (colorMode == NetChartColorMode.ColorModeRGB)
 							{
 								drawColor = seriesColor; 
 								drawColor1 = Color.FromArgb((byte)(0.50 * seriesColor.R), (byte)(0.50 * seriesColor.G), (byte)(0.50 * seriesColor.B));
@@ -429,7 +530,7 @@ namespace NetChartControl
 							
 							drawColor = seriesColor; 
 						
-							if (colorMode == NetChartColorMode.ColorModeColor)
+							if (colorMode == NetChartColorMode.ColorModeRGB)
 							{
 								drawColor = seriesColor; 
 							}
