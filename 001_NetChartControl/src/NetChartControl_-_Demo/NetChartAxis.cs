@@ -30,7 +30,8 @@ namespace NetChartControl
 
 		public NetChartAxis()
 		{
-			
+			axisFont = new Font( "Arial", 8, FontStyle.Bold);
+			SetAxisLabels();
 		}
 
 		public NetChartAxisType AxisType
@@ -42,6 +43,7 @@ namespace NetChartControl
 			set
 			{
 				axisType = value;
+				SetAxisLabels();
 			}
 		}
 
@@ -133,6 +135,224 @@ namespace NetChartControl
 			set{numSegments = value;}
 		}
 
+		public void Draw2DAxisBackground(Graphics g, Rectangle clientRect, NetChartColorMode colorMode)
+		{
+			SetAxisPoints(g, clientRect);
+
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+
+			Color colorAxis = GetAxisColor(colorMode);
+
+			int valuesHeight = orgPoint.Y - yPoint.Y - 10;
+
+			System.Drawing.Pen gridPen = new Pen(Color.FromArgb(64, colorAxis), 1);
+
+			//	Grid lines at a quarter, half, three quarters and the top of the value range
+			for(int i=1;i<=4;i++)
+			{
+				g.DrawLine(gridPen, orgPoint.X + 1, orgPoint.Y - i * valuesHeight / 4 - 1, xPoint.X - 5, orgPoint.Y - i * valuesHeight / 4 - 1);
+				if(minValue < 0)
+					g.DrawLine(gridPen, orgPoint.X + 1, orgPoint.Y + i * valuesHeight / 4, xPoint.X - 5, orgPoint.Y + i * valuesHeight / 4);
+			}
+
+			gridPen.Dispose();
+
+			g.SmoothingMode = SmoothingMode.Default;
+		}
+
+		public void Draw2DAxisForeground(Graphics g, Rectangle clientRect, NetChartColorMode colorMode)
+		{
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			g.TextRenderingHint = TextRenderingHint.AntiAlias;
+
+			float textSize = (float)(clientRect.Height * 0.025);
+
+			if(axisFont != null)
+				axisFont.Dispose();
+			axisFont = new Font( "Arial", textSize, FontStyle.Bold);
+
+			Color colorAxis = GetAxisColor(colorMode);
+			SolidBrush textBrush = new SolidBrush(colorAxis);
+
+			System.Drawing.Pen axisPen = new Pen(colorAxis, 1);
+			axisPen.StartCap = LineCap.SquareAnchor;
+			axisPen.EndCap = LineCap.ArrowAnchor;
+
+			//	Horizontal coord axis
+			int segmentLength = (int)((xPoint.X - orgPoint.X - 5) / numSegments);
+
+			int diff = (int)(((xPoint.X - orgPoint.X - 5) - segmentLength * numSegments) / 2);
+
+			System.Drawing.Pen scalePen = new Pen(colorAxis, 1);
+
+			for(int i=1;i<=numSegments;i++)
+			{
+				g.DrawLine(scalePen, orgPoint.X + i * segmentLength + diff, orgPoint.Y - 2, orgPoint.X + i * segmentLength + diff, orgPoint.Y + 2);
+				System.Drawing.Drawing2D.Matrix labelMatrix = new System.Drawing.Drawing2D.Matrix();
+				if(minValue >= 0)
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y - 2);
+				else
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y + (orgPoint.Y - yPoint.Y));
+				labelMatrix.Rotate(60);
+				g.Transform = labelMatrix;
+				if(showLabels)
+					g.DrawString(axisLabels[i - 1].ToString(), axisFont, textBrush, 3, 0);
+
+				g.ResetTransform();
+				labelMatrix.Dispose();
+			}
+
+			//	Vertical little scales
+			int valuesHeight = orgPoint.Y - yPoint.Y - 10;
+
+			double maxV = Math.Max(maxValue, Math.Abs(minValue));
+
+			StringFormat formatStr = new StringFormat();
+			formatStr.Alignment = StringAlignment.Far;
+
+			SizeF valuesSize = g.MeasureString((maxV / 2).ToString("F"), axisFont);
+
+			if(showLabels)
+				g.DrawString("0.00", axisFont, textBrush, orgPoint.X - 5, orgPoint.Y - valuesSize.Height / 2 + 1, formatStr);
+
+			for(int i=1;i<=4;i++)
+			{
+				double value = i * maxV / 4;
+
+				g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y - i * valuesHeight / 4 - 1, orgPoint.X + 2, orgPoint.Y - i * valuesHeight / 4 - 1);
+				if(showLabels)
+					g.DrawString(value.ToString("F"), axisFont, textBrush, orgPoint.X - 5, orgPoint.Y - i * valuesHeight / 4 - 1 - valuesSize.Height / 2, formatStr);
+
+				if(minValue < 0)
+				{
+					g.DrawLine(scalePen, orgPoint.X - 2, orgPoint.Y + i * valuesHeight / 4, orgPoint.X + 2, orgPoint.Y + i * valuesHeight / 4);
+					if(showLabels)
+						g.DrawString((-value).ToString("F"), axisFont, textBrush, orgPoint.X - 5, orgPoint.Y + i * valuesHeight / 4 - valuesSize.Height / 2, formatStr);
+				}
+			}
+
+			formatStr.Dispose();
+			scalePen.Dispose();
+
+			// Horisontal axis
+			g.DrawLine(axisPen, orgPoint, xPoint);
+
+			//	Vertical axis
+			g.DrawLine(axisPen, orgPoint, yPoint);
+			if(minValue < 0)
+				g.DrawLine(axisPen, orgPoint.X, orgPoint.Y, yPoint.X, orgPoint.Y + (orgPoint.Y - yPoint.Y));
+
+			SizeF xMarkerSize = g.MeasureString("X", axisFont);
+			SizeF yMarkerSize = g.MeasureString("X", axisFont);
+
+			StringFormat axisFormat = new StringFormat();
+			axisFormat.Alignment=StringAlignment.Far;
+
+			//	Horizontal crord
+			g.DrawString("x", axisFont, textBrush, xPoint.X + xMarkerSize.Width / 2, xPoint.Y - xMarkerSize.Height - 1, axisFormat);
+
+			//	Vertical coord
+			axisFormat.Alignment = StringAlignment.Near;
+			g.DrawString("y", axisFont, textBrush, yPoint.X + yMarkerSize.Width / 2 - 1, yPoint.Y - yMarkerSize.Height / 2, axisFormat);
+
+			axisFormat.Dispose();
+
+			axisPen.Dispose();
+			textBrush.Dispose();
+
+			g.TextRenderingHint = TextRenderingHint.SystemDefault;
+			g.SmoothingMode = SmoothingMode.Default;
+		}
+
+		public void Draw3DAxisBackground(Graphics g, Rectangle clientRect, NetChartColorMode colorMode)
+		{
+			SetAxisPoints(g, clientRect);
+
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+
+			Color colorAxis = GetAxisColor(colorMode);
+
+			//	The depth of the floor that Draw3DAxisForeground draws
+			double angle = 30;
+			int height1 = (int)(clientRect.Height * 0.1);
+
+			int height2 = (int)(height1 * Math.Tan(angle / 180 * Math.PI));
+
+			int segmentLength = (int)((xPoint.X - orgPoint.X - 5 - height1) / numSegments);
+
+			int diff = (int)(((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2);
+
+			//	Value range on the front plane: from orgPoint.Y up to yPoint.Y + 10 + height2
+			int valuesHeight = orgPoint.Y - yPoint.Y - 10 - height2;
+
+			int wallLeft = orgPoint.X + height1;
+			int wallRight = orgPoint.X + numSegments * segmentLength + diff + height1;
+			int wallTop = orgPoint.Y - valuesHeight - height2;
+			int wallBottom = orgPoint.Y - height2;
+			if(minValue < 0)
+				wallBottom = orgPoint.Y + valuesHeight - height2;
+
+			Color colorTop = Color.FromArgb(48, colorAxis);
+			Color colorBottom = Color.FromArgb(48, (byte)(0.5 * colorAxis.R), (byte)(0.5 * colorAxis.G), (byte)(0.5 * colorAxis.B));
+
+			//	Back wall
+			GraphicsPath pth = new GraphicsPath();
+			pth.AddLine(wallLeft, wallBottom, wallLeft, wallTop);
+			pth.AddLine(wallLeft, wallTop, wallRight, wallTop);
+			pth.AddLine(wallRight, wallTop, wallRight, wallBottom);
+			pth.CloseFigure();
+
+			LinearGradientBrush br = new LinearGradientBrush(new Point(wallLeft, wallBottom + 1), new Point(wallRight, wallTop - 1), colorBottom, colorTop);
+			br.SetSigmaBellShape(0.5f, 1.0f);
+			g.FillPath(br, pth);
+			br.Dispose();
+			pth.Dispose();
+
+			//	Left wall
+			pth = new GraphicsPath();
+			pth.AddLine(orgPoint.X, wallBottom + height2, orgPoint.X, wallTop + height2);
+			pth.AddLine(orgPoint.X, wallTop + height2, wallLeft, wallTop);
+			pth.AddLine(wallLeft, wallTop, wallLeft, wallBottom);
+			pth.CloseFigure();
+
+			br = new LinearGradientBrush(new Point(orgPoint.X - 1, wallBottom + height2), new Point(wallLeft + 1, wallTop), colorBottom, colorTop);
+			g.FillPath(br, pth);
+			br.Dispose();
+			pth.Dispose();
+
+			System.Drawing.Pen gridPen = new Pen(Color.FromArgb(96, colorAxis), 1);
+
+			//	Corner and edges of the walls
+			g.DrawLine(gridPen, wallLeft, wallBottom, wallLeft, wallTop);
+			g.DrawLine(gridPen, wallRight, wallBottom, wallRight, wallTop);
+			if(minValue < 0)
+			{
+				g.DrawLine(gridPen, orgPoint.X, wallBottom + height2, wallLeft, wallBottom);
+				g.DrawLine(gridPen, wallLeft, wallBottom, wallRight, wallBottom);
+			}
+
+			//	Grid lines at a quarter, half, three quarters and the top of the value range
+			for(int i=1;i<=4;i++)
+			{
+				int y = orgPoint.Y - i * valuesHeight / 4 - 1;
+
+				g.DrawLine(gridPen, orgPoint.X, y, wallLeft, y - height2);
+				g.DrawLine(gridPen, wallLeft, y - height2, wallRight, y - height2);
+
+				if(minValue < 0)
+				{
+					y = orgPoint.Y + i * valuesHeight / 4;
+
+					g.DrawLine(gridPen, orgPoint.X, y, wallLeft, y - height2);
+					g.DrawLine(gridPen, wallLeft, y - height2, wallRight, y - height2);
+				}
+			}
+
+			gridPen.Dispose();
+
+			g.SmoothingMode = SmoothingMode.Default;
+		}
+
 		public void Draw3DAxisForeground(Graphics g, Rectangle clientRect, NetChartColorMode colorMode)
 		{
 			g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -156,7 +376,7 @@ namespace NetChartControl
 
 			Color colorAxis = axisColor;
 
-			if(colorMode == NetChartColorMode.ColorSelected)
+			if(colorMode == NetChartColorMode.ColorModeRGB)
 			{
 				colorAxis = axisColor;
 			}
@@ -537,6 +757,89 @@ namespace NetChartControl
 			}
 
 			return maxWidth + 10;
+		}
+
+		private void SetAxisPoints(Graphics g, Rectangle clientRect)
+		{
+			float textSize = (float)(clientRect.Height * 0.025);
+
+			if(axisFont != null)
+				axisFont.Dispose();
+			axisFont = new Font( "Arial", textSize, FontStyle.Bold);
+
+			int valuesOffset = 10;
+			int labelsOffset = 10;
+
+			if(showLabels)
+			{
+				valuesOffset = CalculateValuesOffset(g, axisFont);
+				labelsOffset = CalculteLabelsOffset(g, axisFont);
+			}
+
+			//	Room above the vertical axis for its arrow and the "y" marker,
+			//	right of the horizontal axis for its arrow and the "x" marker
+			SizeF markerSize = g.MeasureString("X", axisFont);
+			int topOffset = (int)markerSize.Height;
+			int rightOffset = (int)markerSize.Width + 5;
+
+			//	CalculteLabelsOffset leaves 10 pixels for the height of the rotated x labels:
+			//	they need half the font height and their offset, and the frame some pixels
+			int bottomOffset = labelsOffset;
+			if(showLabels)
+				bottomOffset = Math.Max(labelsOffset, labelsOffset - 10 + (int)(markerSize.Height / 2) + 6);
+
+			int orgX = clientRect.Left + valuesOffset;
+			int topY = clientRect.Top + topOffset;
+			int orgY;
+
+			if(minValue >= 0)
+				orgY = clientRect.Bottom - bottomOffset;
+			else
+			{
+				//	The negative half reaches down to orgY + (orgY - topY), the x labels are drawn under it
+				orgY = (clientRect.Bottom - bottomOffset + topY) / 2;
+			}
+
+			int rightX = clientRect.Right - rightOffset;
+
+			//	The x labels are rotated by 60 degrees: the last one reaches half its width
+			//	right of the middle of the last segment
+			if(showLabels && numSegments > 0)
+			{
+				int labelWidth = (int)((labelsOffset - 10) / Math.Cos(Math.PI / 6));
+				int segmentLength = (int)((rightX - orgX - 5) / numSegments);
+				int labelsRight = rightX - 5 - segmentLength / 2 + 3 + labelWidth / 2;
+
+				if(labelsRight > clientRect.Right - 5)
+					rightX -= labelsRight - (clientRect.Right - 5);
+			}
+
+			orgPoint = new Point(orgX, orgY);
+			xPoint = new Point(rightX, orgY);
+			yPoint = new Point(orgX, topY);
+		}
+
+		private Color GetAxisColor(NetChartColorMode colorMode)
+		{
+			Color colorAxis = axisColor;
+
+			if(colorMode == NetChartColorMode.ColorModeRGB)
+			{
+				colorAxis = axisColor;
+			}
+			else if(colorMode == NetChartColorMode.ColorModeBW)
+			{
+				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(tmp, tmp, tmp);
+			}
+			else if(colorMode == NetChartColorMode.ColorModeSepia)
+			{
+				int step = 25;
+				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(Math.Min(tmp + step * 2, 255), Math.Min(tmp + step * 1, 255), tmp);
+			}
+
+			return colorAxis;
 		}
 	}
 }
