@@ -51,6 +51,41 @@ namespace NetChartControl
 		private Bitmap bgImageSepia;
 		private Rectangle printRectangle;
 
+		public NetChart()
+		{
+			axis = new NetChartAxis();
+			series = new ArrayList();
+			memoryImage = new Bitmap(Math.Max(this.ClientRectangle.Width,300),Math.Max(this.ClientRectangle.Height,300));
+			memoryGraphics = Graphics.FromImage(memoryImage);
+			printDocument1 = new System.Drawing.Printing.PrintDocument();
+			printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.NetChart_PrintPage);
+
+			InitializeComponent();
+
+			titleText = "Title";
+			subtitleText = "Subtitle";
+			firstBgColor = Color.LightBlue;
+			secondBgColor = Color.LightYellow;
+			titleColor = Color.Red;
+			subtitleColor = Color.Black;
+			transparentColor = Color.White;
+			gradientAngle = 45F;
+			arcSize = 20;
+			backgroundBitmap = "";
+			seriesJoin = NetChartSeriesJoin.SeriesJoinSingle;
+			seriesExplode = NetChartSeriesExplode.SeriesExplodeNone;
+			graphicsMode = NetChartGraphicsMode.GraphicsMode2D;
+			shadingMode = NetChartShadingMode.ShadingMode0;
+			colorMode = NetChartColorMode.ColorModeRGB;
+			backgroundMode = NetChartBackgroundMode.BackgroundModeGradient;
+			showTitle = true;
+			showLegend = true;
+			ShowLabels = true;
+			this.Size = new Size(300,300);
+
+			SetAxisParams();
+		}
+
 		public bool ShowTitle
 		{
 			get{return showTitle;}
@@ -1469,6 +1504,7 @@ namespace NetChartControl
 				n.SeriesColor = newSerie.SeriesColor;
 				n.SeriesName = newSerie.SeriesName;
 				n.SeriesType = newSerie.SeriesType;
+				n.Visible = newSerie.Visible;
 				n.Values.AddRange(newSerie.Values);
 				series.Add(n);
 				SetAxisParams();
@@ -2027,8 +2063,8 @@ namespace NetChartControl
 					if(maxSegments < s.Values.Count)
 						maxSegments = s.Values.Count;
 				}
-				axis.NumSegments = maxSegments;
 			}
+			axis.NumSegments = maxSegments;
 
 			// determining number of bar series (bar charts and pie,
 			// doughnut, pyramid-charts with more than one series)
