@@ -58,11 +58,17 @@ namespace NetChartControl
 			{
 				switch(seriesType)
 				{
+					case NetChartSeriesType.SeriesTypeBar:
+						Draw2DBarSeries(g, clientRect, axis, series, seriesJoin, shadingMode, colorMode);
+						break;
 					case NetChartSeriesType.SeriesTypeCylinder:
 						Draw2DCylinderSeries(g, clientRect, axis, series, seriesJoin, shadingMode, colorMode);
 						break;
 					case NetChartSeriesType.SeriesTypeLine:
 						Draw2DLineSeries(g, clientRect, axis, series, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeBubble:
+						Draw2DBubbleSeries(g, clientRect, axis, series, shadingMode, colorMode);
 						break;
 					case NetChartSeriesType.SeriesTypeArea:
 						Draw2DAreaSeries(g, clientRect, axis, series, seriesJoin, shadingMode, colorMode);
@@ -94,6 +100,9 @@ namespace NetChartControl
 					case NetChartSeriesType.SeriesTypeLine:
 						Draw3DLineSeries(g, clientRect, axis, series, segmentNumber, shadingMode, colorMode);
 						break;
+					case NetChartSeriesType.SeriesTypeBubble:
+						Draw3DBubbleSeries(g, clientRect, axis, series, segmentNumber, shadingMode, colorMode);
+						break;
 					case NetChartSeriesType.SeriesTypeArea:
 						Draw3DAreaSeries(g, clientRect, axis, series, seriesJoin, segmentNumber, shadingMode, colorMode);
 						break;
@@ -105,6 +114,9 @@ namespace NetChartControl
 						break;
 					case NetChartSeriesType.SeriesTypePyramid:
 						Draw3DPyramidSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
+						break;
+					case NetChartSeriesType.SeriesTypeCone:
+						Draw3DConeSeries(g, clientRect, axis, series, seriesExplode, shadingMode, colorMode);
 						break;
 				}
 			}
@@ -567,6 +579,102 @@ namespace NetChartControl
 						else
 							prevPoint = new Point(ellipseRect.X, ellipseRect.Y);
 					}
+				}
+			}
+		}
+
+		private void Draw2DBubbleSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
+		{
+			int	segmentStep;
+			
+			segmentStep = (axis.XPoint.X - axis.OrgPoint.X - 5) / axis.NumSegments;
+			int startIndent;
+			
+			startIndent = (axis.XPoint.X - axis.OrgPoint.X - 5 - segmentStep * axis.NumSegments) / 2;
+
+			int		ellipseSize;
+			
+			ellipseSize = (int)(segmentStep * 0.2);
+			if (ellipseSize < 4)
+				ellipseSize = 4;
+
+			Color	drawColor = seriesColor;
+			Color	darkColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
+			
+			if (colorMode == NetChartColorMode.ColorModeBW)
+			{
+				int		average;
+				
+				average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+				drawColor = Color.FromArgb(average, average, average);
+				average = (darkColor.R + darkColor.G + darkColor.B) / 3;
+				darkColor = Color.FromArgb(average, average, average);
+			}
+			else if (colorMode == NetChartColorMode.ColorModeSepia)
+			{
+				int		sepiaFactor;
+				int		average;
+				
+				sepiaFactor = 25;
+				
+				average = (drawColor.R + drawColor.G + drawColor.B) / 3;
+				drawColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+				average = (darkColor.R + darkColor.G + darkColor.B) / 3;
+				darkColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
+			}
+			
+			for (int segment = 0; segment < axis.NumSegments; segment++)
+			{
+				if (values.Count > segment)
+				{
+					double value;
+					
+					value = Convert.ToDouble(values[segment]);
+			
+					int	valueHeight;
+				
+					double	maximumValue;
+					maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+						
+					if (axis.MinValue >= 0)
+						valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));	
+					else
+						valueHeight = (int)((Math.Abs(value) / maximumValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));
+				
+					Rectangle	ellipseRect;
+				
+					if (value >= 0)
+						ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent + segmentStep / 2,
+							axis.OrgPoint.Y - valueHeight - 1,
+							ellipseSize,
+							ellipseSize);
+					else
+						ellipseRect = new Rectangle(axis.OrgPoint.X + segment * segmentStep + startIndent +segmentStep / 2,
+							axis.OrgPoint.Y + valueHeight,
+							ellipseSize,
+							ellipseSize);
+					
+					GraphicsPath	path = new GraphicsPath();
+					
+					path.AddEllipse(ellipseRect);
+					
+					if (shadingMode == NetChartShadingMode.ShadingMode1)
+					{
+						PathGradientBrush	gradientBrush = new PathGradientBrush(path);
+						
+						gradientBrush.CenterColor = Color.FromArgb(192, drawColor);
+						gradientBrush.SurroundColors = new Color[] {Color.FromArgb(240, darkColor)};
+						g.FillPath(gradientBrush, path);
+						gradientBrush.Dispose();
+					}
+					else
+						g.FillPath(new SolidBrush(Color.FromArgb(192, drawColor)), path);
+					
+					Pen		drawPen = new Pen(Color.FromArgb(164, Color.DarkGray));
+					
+					g.DrawPath(drawPen, path);
+					drawPen.Dispose();
+					path.Dispose();
 				}
 			}
 		}

@@ -320,6 +320,187 @@ namespace NetChartControl
 				myPath.Dispose();
 			}
 		}
+
+		private void Draw3DConeSeries(System.Drawing.Graphics g, System.Drawing.Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesExplode coneExplode, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
+		{
+			// return if series is empty
+			if (this.values.Count > 0)
+			{
+				// first value determines explode part
+				if (Convert.ToDouble(this.values[0]) == 0) return;
+			}
+			else return;
+
+			// calculate sum of series'
+			double sum = 0;
+			int n = 0;
+			int i;
+			NetChartSeries tmpSeries;
+			for(i=0; i<series.Count; i++)
+			{
+				// process cone series only
+				tmpSeries = (NetChartSeries)series[i];
+				if (tmpSeries.SeriesType == NetChartSeriesType.SeriesTypeCone)
+				{
+					// get first value only
+					if (tmpSeries.Values.Count > 0)
+						sum += Math.Abs((double)Convert.ToDouble(tmpSeries.Values[0]));
+
+					n++;
+				}
+			}
+
+			// explode value
+			double sideTilt = 30;
+			float expFrac = clientRect.Height * 0.02F;
+			if (coneExplode == NetChartSeriesExplode.SeriesExplodeNone)
+				expFrac = 0;
+
+			// 3D cone's height, base diameter and volume (grows with the cube of the height, as the pyramid's)
+			float height = clientRect.Height * 0.4F, s0 = height * 0.9F, v = (float)(Math.Pow(s0, 2) * height / 3);
+
+			// depth of 3D cone base
+			int baseDepth = (int)(s0 * 0.1);
+
+			// position of 3D cone
+			PointF pos = new PointF((clientRect.Left + clientRect.Right - baseDepth) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 4F + (n-1) * expFrac / 2);
+			if (series.Count == n)
+				pos = new PointF((clientRect.Left + clientRect.Right - baseDepth) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 2F + (n-1) * expFrac / 2);
+
+			//
+			// compute my bottom
+			//
+			int k = 0;
+			int offset = 0;
+			float mys0 = height, mys1 = s0, myv = v;
+			for( i=0; i<series.Count; i++ )
+			{
+				// process cone series only
+				tmpSeries = (NetChartSeries)series[i];
+
+				if ((object)this == (object)tmpSeries) break;
+
+				if (tmpSeries.SeriesType == NetChartSeriesType.SeriesTypeCone)
+				{
+					k++;
+					if (tmpSeries.Values.Count > 0)
+					{
+						// compute volume of series
+						float vs = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * v;
+
+						// compute volume of series + series under it
+						float a = myv - vs;
+						int y1 = (int)Math.Pow(3 * a * mys1 / mys0, (double)1 / 3);
+						int y1p = (int)((double)y1 / (double)mys1 * mys0);
+						int ys0 = (int)(mys0 - y1p);
+
+						mys0 = y1p; mys1 = y1; myv = a;
+
+						offset += ys0;
+
+						// add explosion
+						if (coneExplode == NetChartSeriesExplode.SeriesExplodeFar)
+							offset += (int)expFrac;
+					}
+				}
+			}
+		
+			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
+			int mda = (int)(myv - volume);
+			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
+			int my1p = (int)((double)my1 / (double)mys1 * mys0);
+			int mys0d = (int)(mys0 - my1p), mys1d = my1;
+
+			// prepare for drawing: the heights of the bottom and top ellipses
+			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
+			float height1 = Math.Max(my1 * 0.2F, 1);
+
+			Color colLight = this.seriesColor;
+			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
+			Color colAxis = axis.AxisColor;
+
+			if (colorMode == NetChartColorMode.ColorModeBW)
+			{
+				int grayv = (colLight.R + colLight.G + colLight.B) / 3;
+				colLight = Color.FromArgb(grayv, grayv, grayv);
+				grayv = (colDark.R + colDark.G + colDark.B) / 3;
+				colDark = Color.FromArgb(grayv, grayv, grayv);
+				grayv = (colAxis.R + colAxis.G + colAxis.B) / 3;
+				colAxis = Color.FromArgb(grayv, grayv, grayv);
+			}
+			else if (colorMode == NetChartColorMode.ColorModeSepia)
+			{
+				int grayv;
+				int colMod = 25;
+				grayv = (colLight.R + colLight.G + colLight.B) / 3;
+				colLight = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
+				grayv = (colDark.R + colDark.G + colDark.B) / 3;
+				colDark = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
+				grayv = (colAxis.R + colAxis.G + colAxis.B) / 3;
+				colAxis = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
+			}
+
+			Color colLighter2 = Color.FromArgb(192, colLight);
+			Color colDarker2 = Color.FromArgb(240, colDark);
+
+			if (axis.ShowLabels)
+			{
+				// draw connected line
+				g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-mys0d/2-offset-v0/4), new PointF(pos.X, pos.Y-mys0d/2-offset-v0/4));
+
+				StringFormat sf = new StringFormat();
+				sf.Alignment = StringAlignment.Far;
+
+				SizeF sz = g.MeasureString(Math.Abs(Convert.ToDouble(this.values[0])).ToString(), axis.AxisFont);
+				double perc = Math.Abs(Convert.ToDouble(this.values[0])) / sum * 100;
+
+				// value
+				g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-mys0d/2-offset-sz.Height/2-v0/4, sf);
+
+				sf.Dispose();
+			}
+
+			System.Drawing.Drawing2D.GraphicsPath myPath = new System.Drawing.Drawing2D.GraphicsPath();
+
+			// bottom
+			myPath.AddEllipse(pos.X-mys1/2, pos.Y-offset-height0/2, mys1, height0);
+			g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
+			if (shadingMode == NetChartShadingMode.ShadingMode0)
+				g.FillPath(new SolidBrush(colLighter2), myPath);
+			else
+				g.FillPath(new SolidBrush(colDarker2), myPath);
+
+			// front side: the front arc of the bottom, up to the top's front arc, or to the tip for the top series
+			myPath.Reset();
+			myPath.AddArc(pos.X-mys1/2, pos.Y-offset-height0/2, mys1, height0, 0, 180);
+			if (k == n-1)
+				myPath.AddLine(pos.X-mys1/2, pos.Y-offset, pos.X, pos.Y-offset-mys0d);
+			else
+				myPath.AddArc(pos.X-Math.Max(mys1d, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(mys1d, 1), height1, 180, -180);
+			myPath.CloseFigure();
+			g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
+			if (shadingMode == NetChartShadingMode.ShadingMode0)
+				g.FillPath(new SolidBrush(colLighter2), myPath);
+			else
+			{
+				RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-mys0d, mys1, Math.Max(mys0d, 1));
+				System.Drawing.Drawing2D.LinearGradientBrush mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
+				mybr.SetBlendTriangularShape(0.5F, 1.0F); // smooth triangular shape
+				g.FillPath(mybr, myPath);
+				mybr.Dispose();
+			}
+
+			// top
+			if (k != n-1)
+			{
+				myPath.Reset();
+				myPath.AddEllipse(pos.X-Math.Max(mys1d, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(mys1d, 1), height1);
+				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
+				g.FillPath(new SolidBrush(colLighter2), myPath);
+			}
+
+			myPath.Dispose();
+		}
 		private void Draw2DConeSeries(System.Drawing.Graphics g, System.Drawing.Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesExplode coneExplode, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
 		{
 			// return if series is empty

@@ -438,6 +438,105 @@ namespace NetChartControl
 			}
 		}
 
+		private void Draw3DBubbleSeries(Graphics g,Rectangle clientRect,NetChartAxis axis,ArrayList series,int segmentNumber,
+			NetChartShadingMode shadingMode,NetChartColorMode colorMode) {
+			int			countBar=0,countArea=0,countLine=0,countBubble=0;
+
+			for(int i=0;i<series.Count;i++) {
+				NetChartSeries serie=(NetChartSeries)series[i];
+
+				if(serie.SeriesType==NetChartSeriesType.SeriesTypeBar) countBar++;
+				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeArea) countArea++;
+				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeLine) countLine++;
+				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeBubble) countBubble++;
+			}
+
+			int			allCount=countBar+countArea+countLine+countBubble;
+
+			double		angle=30;
+
+			int			regionDistance=(int)(clientRect.Height*0.1);
+			int			offsetY=(int)(regionDistance*Math.Tan(angle/180*Math.PI));
+
+			int			width=(axis.XPoint.X-axis.OrgPoint.X-5-regionDistance)/axis.NumSegments;
+			int			offsetX=(axis.XPoint.X-axis.OrgPoint.X-5-regionDistance-width*axis.NumSegments)/2;
+			int			bubbleSize=(int)(width*0.2);
+			if(bubbleSize<4) bubbleSize=4;
+
+			// bubbles hold the front slots, one per bubble series in series order
+			int			movedPixelDistanceX=0;
+			int			movedPixelDistanceY=0;
+
+			for(int i=0;i<series.Count;i++) {
+				NetChartSeries serie=(NetChartSeries)series[i];
+
+				if(serie!=this) {
+					if(serie.SeriesType==NetChartSeriesType.SeriesTypeBubble) {
+						movedPixelDistanceX+=regionDistance/allCount;
+						movedPixelDistanceY+=offsetY/allCount;
+					}
+				}
+				else break;
+			}
+
+			if(segmentNumber<0 || segmentNumber>=Math.Min(axis.NumSegments,values.Count)) return;
+
+			double	vValue=Convert.ToDouble(values[segmentNumber]);
+			double	aValue=Math.Max(axis.MaxValue,Math.Abs(axis.MinValue));
+			int		pixelHeight;
+
+			if(axis.MinValue>=0) pixelHeight=(int)(vValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+			else pixelHeight=(int)(Math.Abs(vValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+
+			Rectangle	nPoint;
+
+			if(vValue>=0) nPoint=new Rectangle(
+				axis.OrgPoint.X+segmentNumber*width+offsetX+width/2+movedPixelDistanceX,
+				axis.OrgPoint.Y-pixelHeight-1-movedPixelDistanceY,
+				bubbleSize,bubbleSize);
+			else nPoint=new Rectangle(
+				axis.OrgPoint.X+segmentNumber*width+offsetX+width/2+movedPixelDistanceX,
+				axis.OrgPoint.Y+pixelHeight-movedPixelDistanceY,
+				bubbleSize,bubbleSize);
+
+			Color	newColor=seriesColor;
+			Color	newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
+
+			if(colorMode==NetChartColorMode.ColorModeBW) {
+				int		avg=(newColor.R+newColor.G+newColor.B)/3;
+				newColor=Color.FromArgb(avg,avg,avg);
+				int		avg2=(newColor2.R+newColor2.G+newColor2.B)/3;
+				newColor2=Color.FromArgb(avg2,avg2,avg2);
+			}
+			else if(colorMode==NetChartColorMode.ColorModeSepia) {
+				int		offset=25;
+				int		avg=(newColor.R+newColor.G+newColor.B)/3;
+				newColor=Color.FromArgb(Math.Min(avg+2*offset,255),Math.Min(avg+1*offset,255),avg);
+				int		avg2=(newColor2.R+newColor2.G+newColor2.B)/3;
+				newColor2=Color.FromArgb(Math.Min(avg2+2*offset,255),Math.Min(avg2+1*offset,255),avg2);
+			}
+
+			Color		topColor=Color.FromArgb(192,newColor);
+			Color		bottomColor=Color.FromArgb(240,newColor2);
+
+			GraphicsPath	nPath=new GraphicsPath();
+			nPath.AddEllipse(nPoint);
+
+			if(shadingMode==NetChartShadingMode.ShadingMode1) {
+				PathGradientBrush		gBrush=new PathGradientBrush(nPath);
+				gBrush.CenterColor=topColor;
+				gBrush.SurroundColors=new Color[] {bottomColor};
+				g.FillPath(gBrush,nPath);
+				gBrush.Dispose();
+			}
+			else g.FillPath(new SolidBrush(topColor),nPath);
+
+			Pen borderPen=new Pen(Color.FromArgb(164,Color.DarkGray));
+			g.DrawPath(borderPen,nPath);
+			borderPen.Dispose();
+			nPath.Dispose();
+		}
+
 		private void Draw2DAreaSeries(Graphics g,Rectangle clientRect,NetChartAxis axis,ArrayList series,
 			NetChartSeriesJoin seriesJoin,NetChartShadingMode shadingMode,NetChartColorMode colorMode) {
 			int			width=(axis.XPoint.X-axis.OrgPoint.X-5)/axis.NumSegments;
