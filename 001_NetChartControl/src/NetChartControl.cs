@@ -398,23 +398,8 @@ namespace NetChartControl
 				if (bar.Width <= 0 || bar.Height <= 0)
 					continue;
 
-				Color lightColor = seriesColor;
-				Color darkColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
-				if (colorMode == NetChartColorMode.ColorModeBW)
-				{
-					int lightGrey = (lightColor.R + lightColor.G + lightColor.B) / 3;
-					lightColor = Color.FromArgb(lightGrey, lightGrey, lightGrey);
-					int darkGrey = (darkColor.R + darkColor.G + darkColor.B) / 3;
-					darkColor = Color.FromArgb(darkGrey, darkGrey, darkGrey);
-				}
-				else if (colorMode == NetChartColorMode.ColorModeSepia)
-				{
-					int sepiaStep = 25;
-					int lightGrey = (lightColor.R + lightColor.G + lightColor.B) / 3;
-					lightColor = Color.FromArgb(Math.Min(lightGrey + 2 * sepiaStep, 255), Math.Min(lightGrey + sepiaStep, 255), lightGrey);
-					int darkGrey = (darkColor.R + darkColor.G + darkColor.B) / 3;
-					darkColor = Color.FromArgb(Math.Min(darkGrey + 2 * sepiaStep, 255), Math.Min(darkGrey + sepiaStep, 255), darkGrey);
-				}
+				Color lightColor = ModeColor(seriesColor, colorMode);
+				Color darkColor = ModeColor(Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B)), colorMode);
 
 				Pen outlinePen = new Pen(Color.FromArgb(100, Color.Black));
 				GraphicsPath path = new GraphicsPath();

@@ -122,6 +122,17 @@ namespace NetChartControl
 			}
 		}
 
+		// The colour as the colour mode draws it: itself, its grey, or its sepia tone
+		private static Color ModeColor(Color color, NetChartColorMode colorMode)
+		{
+			int average = (color.R + color.G + color.B) / 3;
+			if (colorMode == NetChartColorMode.ColorModeBW)
+				return Color.FromArgb(average, average, average);
+			if (colorMode == NetChartColorMode.ColorModeSepia)
+				return Color.FromArgb(Math.Min(average + 50, 255), Math.Min(average + 25, 255), average);
+			return color;
+		}
+
 		private void Draw3DCylinderSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesJoin seriesJoin, int segmentNumber, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
 		{
 			int					cyclinderType = 0;
@@ -598,30 +609,8 @@ namespace NetChartControl
 			if (ellipseSize < 4)
 				ellipseSize = 4;
 
-			Color	drawColor = seriesColor;
-			Color	darkColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
-			
-			if (colorMode == NetChartColorMode.ColorModeBW)
-			{
-				int		average;
-				
-				average = (drawColor.R + drawColor.G + drawColor.B) / 3;
-				drawColor = Color.FromArgb(average, average, average);
-				average = (darkColor.R + darkColor.G + darkColor.B) / 3;
-				darkColor = Color.FromArgb(average, average, average);
-			}
-			else if (colorMode == NetChartColorMode.ColorModeSepia)
-			{
-				int		sepiaFactor;
-				int		average;
-				
-				sepiaFactor = 25;
-				
-				average = (drawColor.R + drawColor.G + drawColor.B) / 3;
-				drawColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
-				average = (darkColor.R + darkColor.G + darkColor.B) / 3;
-				darkColor = Color.FromArgb(Math.Min(average + 2 * sepiaFactor, 255), Math.Min(average + 1 * sepiaFactor, 255), average);
-			}
+			Color	drawColor = ModeColor(seriesColor, colorMode);
+			Color	darkColor = ModeColor(Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B)), colorMode);
 			
 			for (int segment = 0; segment < axis.NumSegments; segment++)
 			{

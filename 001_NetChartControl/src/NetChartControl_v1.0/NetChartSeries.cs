@@ -415,30 +415,9 @@ namespace NetChartControl
 			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
 			float height1 = Math.Max(my1 * 0.2F, 1);
 
-			Color colLight = this.seriesColor;
-			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
-			Color colAxis = axis.AxisColor;
-
-			if (colorMode == NetChartColorMode.ColorModeBW)
-			{
-				int grayv = (colLight.R + colLight.G + colLight.B) / 3;
-				colLight = Color.FromArgb(grayv, grayv, grayv);
-				grayv = (colDark.R + colDark.G + colDark.B) / 3;
-				colDark = Color.FromArgb(grayv, grayv, grayv);
-				grayv = (colAxis.R + colAxis.G + colAxis.B) / 3;
-				colAxis = Color.FromArgb(grayv, grayv, grayv);
-			}
-			else if (colorMode == NetChartColorMode.ColorModeSepia)
-			{
-				int grayv;
-				int colMod = 25;
-				grayv = (colLight.R + colLight.G + colLight.B) / 3;
-				colLight = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
-				grayv = (colDark.R + colDark.G + colDark.B) / 3;
-				colDark = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
-				grayv = (colAxis.R + colAxis.G + colAxis.B) / 3;
-				colAxis = Color.FromArgb(Math.Min(grayv+2*colMod , 255), Math.Min(grayv+colMod , 255), grayv);
-			}
+			Color colLight = ModeColor(this.seriesColor, colorMode);
+			Color colDark = ModeColor(Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)), colorMode);
+			Color colAxis = ModeColor(axis.AxisColor, colorMode);
 
 			Color colLighter2 = Color.FromArgb(192, colLight);
 			Color colDarker2 = Color.FromArgb(240, colDark);

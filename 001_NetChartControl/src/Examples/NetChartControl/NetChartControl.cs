@@ -499,22 +499,8 @@ namespace NetChartControl
 				axis.OrgPoint.Y+pixelHeight-movedPixelDistanceY,
 				bubbleSize,bubbleSize);
 
-			Color	newColor=seriesColor;
-			Color	newColor2=Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B));
-
-			if(colorMode==NetChartColorMode.ColorModeBW) {
-				int		avg=(newColor.R+newColor.G+newColor.B)/3;
-				newColor=Color.FromArgb(avg,avg,avg);
-				int		avg2=(newColor2.R+newColor2.G+newColor2.B)/3;
-				newColor2=Color.FromArgb(avg2,avg2,avg2);
-			}
-			else if(colorMode==NetChartColorMode.ColorModeSepia) {
-				int		offset=25;
-				int		avg=(newColor.R+newColor.G+newColor.B)/3;
-				newColor=Color.FromArgb(Math.Min(avg+2*offset,255),Math.Min(avg+1*offset,255),avg);
-				int		avg2=(newColor2.R+newColor2.G+newColor2.B)/3;
-				newColor2=Color.FromArgb(Math.Min(avg2+2*offset,255),Math.Min(avg2+1*offset,255),avg2);
-			}
+			Color	newColor=ModeColor(seriesColor,colorMode);
+			Color	newColor2=ModeColor(Color.FromArgb((byte)(0.5*seriesColor.R),(byte)(0.5*seriesColor.G),(byte)(0.5*seriesColor.B)),colorMode);
 
 			Color		topColor=Color.FromArgb(192,newColor);
 			Color		bottomColor=Color.FromArgb(240,newColor2);
