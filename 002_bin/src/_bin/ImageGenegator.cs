@@ -19,7 +19,7 @@ namespace WebForm___TestProject
 			NetChartControl.NetChartSeries InitalSeries1=new NetChartControl.NetChartSeries();
 
 			//定义该序列值为数值图。
-			InitalSeries1.SeriesType=NetChartControl.NetChartSeriesType.Numeric;
+			InitalSeries1.SeriesType=NetChartControl.NetChartSeriesType.SeriesTypeBar;
 
 			//填充序列的数值。
 			InitalSeries1.Values.Add(10);
@@ -34,7 +34,7 @@ namespace WebForm___TestProject
 
 			//新加序列2
 			NetChartControl.NetChartSeries InitalSeries2= new NetChartControl.NetChartSeries();			
-			InitalSeries2.SeriesType=NetChartControl.NetChartSeriesType.Numeric;
+			InitalSeries2.SeriesType=NetChartControl.NetChartSeriesType.SeriesTypeBar;
 			InitalSeries2.Values.Add(50);
 			InitalSeries2.Values.Add(10);
 			InitalSeries2.Values.Add(-100);
@@ -45,7 +45,7 @@ namespace WebForm___TestProject
 
 			//新加序列3
 			NetChartControl.NetChartSeries InitalSeries3=new NetChartControl.NetChartSeries();
-			InitalSeries3.SeriesType=NetChartControl.NetChartSeriesType.Scatter;
+			InitalSeries3.SeriesType=NetChartControl.NetChartSeriesType.SeriesTypeBubble;
 			InitalSeries3.Values.Add(50);
 			InitalSeries3.Values.Add(-10);
 			InitalSeries3.Values.Add(100);
@@ -53,12 +53,12 @@ namespace WebForm___TestProject
 			InitalSeries3.SeriesName="Series 3";
 			netChart1.AddSeries(InitalSeries3);
 
-			netChart1.GraphicsMode=NetChartControl.NetChartGraphicsMode.IIS;
-			netChart1.SeriesExplode=NetChartControl.NetChartSeriesExplode.Exploded;
-			netChart1.ShadingMode=NetChartControl.NetChartShadingMode.Shaded;
-			netChart1.ColorMode=NetChartControl.NetChartColorMode.LightDarkEdged;
-			netChart1.BackgroundMode=NetChartControl.NetChartBackgroundMode.Gradiated;
-			netChart1.SeriesJoin=NetChartControl.NetChartSeriesJoin.Joined;
+			netChart1.GraphicsMode=NetChartControl.NetChartGraphicsMode.GraphicsMode3D;
+			netChart1.SeriesExplode=NetChartControl.NetChartSeriesExplode.SeriesExplodeFar;
+			netChart1.ShadingMode=NetChartControl.NetChartShadingMode.ShadingMode1;
+			netChart1.ColorMode=NetChartControl.NetChartColorMode.ColorModeRGB;
+			netChart1.BackgroundMode=NetChartControl.NetChartBackgroundMode.BackgroundModeGradient;
+			netChart1.SeriesJoin=NetChartControl.NetChartSeriesJoin.SeriesJoinGroup;
 			netChart1.Height=400;
 			netChart1.Width=600;
 
@@ -89,18 +89,18 @@ namespace WebForm___TestProject
 			// netChart1
 			// 
 			this.netChart1.AxisColor = System.Drawing.Color.Green;
-			this.netChart1.AxisType = NetChartControl.NetChartAxisType.Y;
-			this.netChart1.BackgroundMode = NetChartControl.NetChartBackgroundMode.Gradiated;
-			this.netChart1.ColorMode = NetChartControl.NetChartColorMode.LightDarkEdged;
+			this.netChart1.AxisType = NetChartControl.NetChartAxisType.AxisTypeMonths;
+			this.netChart1.BackgroundMode = NetChartControl.NetChartBackgroundMode.BackgroundModeGradient;
+			this.netChart1.ColorMode = NetChartControl.NetChartColorMode.ColorModeRGB;
 			this.netChart1.FirstBgColor = System.Drawing.Color.LightBlue;
 			this.netChart1.GradientAngle = 45F;
-			this.netChart1.GraphicsMode = NetChartControl.NetChartGraphicsMode.GdiPlus;
+			this.netChart1.GraphicsMode = NetChartControl.NetChartGraphicsMode.GraphicsMode2D;
 			this.netChart1.Location = new System.Drawing.Point(17, 17);
 			this.netChart1.Name = "netChart1";
 			this.netChart1.SecondBgColor = System.Drawing.Color.LightYellow;
-			this.netChart1.SeriesExplode = NetChartControl.NetChartSeriesExplode.NotExploded;
-			this.netChart1.SeriesJoin = NetChartControl.NetChartSeriesJoin.NotJoined;
-			this.netChart1.ShadingMode = NetChartControl.NetChartShadingMode.NotShaded;
+			this.netChart1.SeriesExplode = NetChartControl.NetChartSeriesExplode.SeriesExplodeNone;
+			this.netChart1.SeriesJoin = NetChartControl.NetChartSeriesJoin.SeriesJoinSingle;
+			this.netChart1.ShadingMode = NetChartControl.NetChartShadingMode.ShadingMode0;
 			this.netChart1.ShowLabels = true;
 			this.netChart1.ShowLegend = true;
 			this.netChart1.ShowTitle = true;
