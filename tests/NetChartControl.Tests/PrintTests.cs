@@ -38,7 +38,6 @@ namespace NetChartControl.Tests
 					Rectangle all = new Rectangle(Point.Empty, page.Size);
 					Assert.NotEmpty(Charts.Find(page, rect, Charts.Red));
 					ArrayList drawn = Charts.Find(page, all, delegate(Color c) { return c.ToArgb() != Color.White.ToArgb(); });
-					Assert.NotEmpty(drawn);
 					foreach(Point p in drawn)
 						Assert.True(rect.Contains(p), "drawn outside the rectangle at " + p);
 				}
