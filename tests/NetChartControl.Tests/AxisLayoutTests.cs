@@ -48,15 +48,30 @@ namespace NetChartControl.Tests
 		public void AxisTypeSetsTheNumberOfSegmentsDrawn()
 		{
 			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
-				Charts.Series(NetChartSeriesType.SeriesTypeCylinder, Color.Red, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50));
-			NetChartAxisType[] types = { NetChartAxisType.AxisTypeWeekdays, NetChartAxisType.AxisTypeMonths, NetChartAxisType.AxisTypeWorkdays };
-			int[] segments = { 7, 12, 5 };
+				Charts.Series(NetChartSeriesType.SeriesTypeCylinder, Color.Red, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50,
+					50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50, 50));
+			NetChartAxisType[] types = { NetChartAxisType.AxisTypeWeekdays, NetChartAxisType.AxisTypeMonths, NetChartAxisType.AxisTypeWorkdays,
+				NetChartAxisType.AxisType12Hours, NetChartAxisType.AxisType24Hours };
+			int[] segments = { 7, 12, 5, 12, 24 };
 			for(int i = 0; i < types.Length; i++)
 			{
 				chart.AxisType = types[i];
 				Bitmap image = Charts.Render(chart, "axis-type-" + types[i]);
 				Assert.Equal(segments[i], CountBars(image, Charts.Find(image, Charts.PlotArea(image), Charts.Red)));
 			}
+		}
+
+		[Fact]
+		public void CustomAxisHasOneSegmentPerLabelAfterUpdateChart()
+		{
+			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
+				Charts.Series(NetChartSeriesType.SeriesTypeCylinder, Color.Red, 50, 50, 50, 50, 50, 50, 50, 50));
+			chart.AxisType = NetChartAxisType.AxisTypeCustom;
+			chart.SetAxisLabels(new ArrayList(new string[] { "North", "East", "South" }));
+			chart.UpdateChart();
+			Bitmap image = Charts.Render(chart, "axis-custom");
+
+			Assert.Equal(3, CountBars(image, Charts.Find(image, Charts.PlotArea(image), Charts.Red)));
 		}
 
 		// Runs of red along the row through the middle of the bars.

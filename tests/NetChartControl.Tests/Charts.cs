@@ -91,6 +91,18 @@ namespace NetChartControl.Tests
 			return found;
 		}
 
+		// The number of pixels in which two images of the same size differ.
+		public static int Differences(Bitmap a, Bitmap b)
+		{
+			Assert.Equal(a.Size, b.Size);
+			int count = 0;
+			for(int y = 0; y < a.Height; y++)
+				for(int x = 0; x < a.Width; x++)
+					if(a.GetPixel(x, y).ToArgb() != b.GetPixel(x, y).ToArgb())
+						count++;
+			return count;
+		}
+
 		// The bounds of the matching points whose x lies in [fromX, toX).
 		public static Rectangle Bounds(ArrayList points, int fromX, int toX)
 		{

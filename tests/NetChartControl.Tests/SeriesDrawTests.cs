@@ -55,14 +55,17 @@ namespace NetChartControl.Tests
 			Assert.NotEmpty(Charts.Find(image, Charts.LegendArea(image), Charts.Blue));
 		}
 
-		[Fact]
-		public void JoinedBarsIn2DStackOnOneAnother()
+		[Theory]
+		[InlineData(NetChartGraphicsMode.GraphicsMode2D, NetChartSeriesType.SeriesTypeBar)]
+		[InlineData(NetChartGraphicsMode.GraphicsMode2D, NetChartSeriesType.SeriesTypeCylinder)]
+		[InlineData(NetChartGraphicsMode.GraphicsMode3D, NetChartSeriesType.SeriesTypeBar)]
+		public void JoinedBarsStackOnOneAnother(NetChartGraphicsMode mode, NetChartSeriesType type)
 		{
-			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
-				Charts.Series(NetChartSeriesType.SeriesTypeBar, Color.Red, 60, -40),
-				Charts.Series(NetChartSeriesType.SeriesTypeBar, Color.Blue, 30, -20));
+			NetChart chart = Charts.Chart(mode,
+				Charts.Series(type, Color.Red, 60, -40),
+				Charts.Series(type, Color.Blue, 30, -20));
 			chart.SeriesJoin = NetChartSeriesJoin.SeriesJoinGroup;
-			Bitmap image = Charts.Render(chart, "draw-2d-bar-joined");
+			Bitmap image = Charts.Render(chart, "draw-joined-" + mode + "-" + type);
 			Rectangle plot = Charts.PlotArea(image);
 
 			Rectangle[] red = FirstAndSecondBar(Charts.Find(image, plot, Charts.Red));

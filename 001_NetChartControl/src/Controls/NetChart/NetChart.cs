@@ -1816,7 +1816,7 @@ namespace NetChartControl
 							XmlElement globalGradientAngle = (XmlElement)globalBackground.ChildNodes[3];
 							this.gradientAngle = (float)Convert.ToDouble(globalGradientAngle.InnerText);
 							XmlElement globalBackgroundBitmap = (XmlElement)globalBackground.ChildNodes[4];
-							this.backgroundBitmap = globalBackgroundBitmap.InnerText;
+							this.BackgroundBitmap = globalBackgroundBitmap.InnerText;
 						}
 						//Global.Mode
 						XmlElement globalMode = (XmlElement)optionsElement.ChildNodes[3];
@@ -1911,9 +1911,9 @@ namespace NetChartControl
 								this.showLegend = false;
 							XmlElement showLabels = (XmlElement)globalVisibility.ChildNodes[2];
 							if(showLabels.InnerText == "True")
-								this.showLabels = true;
+								this.ShowLabels = true;
 							else
-								this.showLabels = false;
+								this.ShowLabels = false;
 						}
 
 						//Global.Other
