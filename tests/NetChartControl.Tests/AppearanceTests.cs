@@ -1,7 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 using NetChartControl;
 using Xunit;
 
@@ -10,20 +8,6 @@ namespace NetChartControl.Tests
 	// Job: NetChart's appearance: background mode and image, colour mode, title, legend, labels and axis colour.
 	public class AppearanceTests
 	{
-		// A file of one orange colour, for BackgroundModeImage.
-		public static string OrangeImage()
-		{
-			string path = Path.Combine(Charts.OutputFolder, "orange.png");
-			Directory.CreateDirectory(Charts.OutputFolder);
-			using(Bitmap image = new Bitmap(40, 30))
-			{
-				using(Graphics g = Graphics.FromImage(image))
-					g.Clear(Color.FromArgb(255, 128, 0));
-				image.Save(path, ImageFormat.Png);
-			}
-			return path;
-		}
-
 		[Theory]
 		[InlineData(NetChartBackgroundMode.BackgroundModeDefault, NetChartColorMode.ColorModeRGB, 255, 255, 255)]
 		[InlineData(NetChartBackgroundMode.BackgroundModeGradient, NetChartColorMode.ColorModeRGB, 214, 235, 227)]
@@ -33,7 +17,7 @@ namespace NetChartControl.Tests
 		public void BackgroundIsWhiteTheGradientOrTheImageInTheColourMode(NetChartBackgroundMode mode, NetChartColorMode colorMode, int r, int g, int b)
 		{
 			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D);
-			chart.BackgroundBitmap = OrangeImage();
+			chart.BackgroundBitmap = Charts.OrangeImage();
 			chart.BackgroundMode = mode;
 			chart.ColorMode = colorMode;
 			// above the legend, where only the faint "DEMO" watermark lies over the background

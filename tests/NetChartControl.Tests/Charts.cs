@@ -52,6 +52,20 @@ namespace NetChartControl.Tests
 				return new Bitmap(saved);
 		}
 
+		// A file of one orange colour, for BackgroundModeImage.
+		public static string OrangeImage()
+		{
+			string path = Path.Combine(OutputFolder, "orange.png");
+			Directory.CreateDirectory(OutputFolder);
+			using(Bitmap image = new Bitmap(40, 30))
+			{
+				using(Graphics g = Graphics.FromImage(image))
+					g.Clear(Color.FromArgb(255, 128, 0));
+				image.Save(path, ImageFormat.Png);
+			}
+			return path;
+		}
+
 		// The part of the chart left of the legend and under the title, inside the brown frame.
 		public static Rectangle PlotArea(Bitmap image)
 		{

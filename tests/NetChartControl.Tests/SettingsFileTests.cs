@@ -29,7 +29,7 @@ namespace NetChartControl.Tests
 			chart.SecondBgColor = Color.Gold;
 			chart.GradientAngle = 90;
 			chart.TransparentColor = Color.Black;
-			chart.BackgroundBitmap = AppearanceTests.OrangeImage();
+			chart.BackgroundBitmap = Charts.OrangeImage();
 			chart.BackgroundMode = mode;
 			chart.ColorMode = colorMode;
 			chart.SeriesJoin = NetChartSeriesJoin.SeriesJoinGroup;
