@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using NetChartControl;
 using Xunit;
 
@@ -25,6 +26,18 @@ namespace NetChartControl.Tests
 
 			// white, about halfway from LightBlue to LightYellow, orange, its grey, its sepia
 			Assert.True(Math.Abs(c.R - r) <= 20 && Math.Abs(c.G - g) <= 20 && Math.Abs(c.B - b) <= 20, c.ToString());
+		}
+
+		[Fact]
+		public void BackgroundImageOfAMissingFileAfterAnImageLeavesTheBackgroundWhite()
+		{
+			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D);
+			chart.BackgroundBitmap = Charts.OrangeImage();
+			chart.BackgroundBitmap = Path.Combine(Charts.OutputFolder, "missing.png");
+			chart.BackgroundMode = NetChartBackgroundMode.BackgroundModeImage;
+			Color c = Charts.Render(chart, "background-missing").GetPixel(540, 40);
+
+			Assert.True(c.R > 235 && c.G > 235 && c.B > 235, c.ToString());
 		}
 
 		[Theory]

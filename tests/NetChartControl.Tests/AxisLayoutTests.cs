@@ -61,17 +61,24 @@ namespace NetChartControl.Tests
 			}
 		}
 
-		[Fact]
-		public void CustomAxisHasOneSegmentPerLabelAfterUpdateChart()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void CustomAxisHasOneSegmentPerLabelAfterUpdateChart(bool labelsBeforeAxisType)
 		{
 			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
 				Charts.Series(NetChartSeriesType.SeriesTypeCylinder, Color.Red, 50, 50, 50, 50, 50, 50, 50, 50));
+			ArrayList labels = new ArrayList(new string[] { "North", "East", "South" });
+			if(labelsBeforeAxisType)
+				chart.SetAxisLabels(labels);
 			chart.AxisType = NetChartAxisType.AxisTypeCustom;
-			chart.SetAxisLabels(new ArrayList(new string[] { "North", "East", "South" }));
+			if(!labelsBeforeAxisType)
+				chart.SetAxisLabels(labels);
 			chart.UpdateChart();
-			Bitmap image = Charts.Render(chart, "axis-custom");
+			Bitmap image = Charts.Render(chart, "axis-custom-" + labelsBeforeAxisType);
 
 			Assert.Equal(3, CountBars(image, Charts.Find(image, Charts.PlotArea(image), Charts.Red)));
+			Assert.Equal(new object[] { "North", "East", "South" }, labels.ToArray());
 		}
 
 		// Runs of red along the row through the middle of the bars.

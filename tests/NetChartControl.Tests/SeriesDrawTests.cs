@@ -114,6 +114,24 @@ namespace NetChartControl.Tests
 			Assert.True(red.Width > blue.Width && blue.Width > green.Width, "narrower towards the tip");
 		}
 
+		[Theory]
+		[InlineData(NetChartSeriesType.SeriesTypeCone)]
+		[InlineData(NetChartSeriesType.SeriesTypePyramid)]
+		public void ShadedConeOrPyramidIn2DDrawsAroundASliceTooThinToShow(NetChartSeriesType type)
+		{
+			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
+				Charts.Series(type, Color.Red, 100),
+				Charts.Series(type, Color.Blue, 0.5),
+				Charts.Series(type, Color.Green, 100));
+			chart.ShadingMode = NetChartShadingMode.ShadingMode1;
+			Bitmap image = Charts.Render(chart, "draw-thin-" + type);
+			Rectangle plot = Charts.PlotArea(image);
+
+			Rectangle red = Charts.Bounds(Charts.Find(image, plot, Charts.Red), int.MinValue, int.MaxValue);
+			Rectangle green = Charts.Bounds(Charts.Find(image, plot, Charts.Green), int.MinValue, int.MaxValue);
+			Assert.True(red.Top > green.Top, "red at the bottom, green at the tip");
+		}
+
 		[Fact]
 		public void BubbleLineAndBarSeriesIn3DAreAllDrawn()
 		{

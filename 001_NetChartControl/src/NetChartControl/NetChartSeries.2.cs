@@ -526,7 +526,7 @@ namespace NetChartControl {
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor), gp);
                 else {
-                    RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, dh_1);
+                    RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, Math.Max(dh_1, 1));
                     gradientBrush = new LinearGradientBrush(rRect, alphaColor2, alphaColor, 0F, false);
                     g.FillPath(gradientBrush, gp);
                     gradientBrush.Dispose();

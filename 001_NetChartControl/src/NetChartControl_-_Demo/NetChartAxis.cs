@@ -56,7 +56,8 @@ namespace NetChartControl
 			set
 			{
 				axisXLabels = value;				
-				SetAxisLabels();
+				if(axisType == NetChartAxisType.AxisTypeCustom)
+					SetAxisLabels();
 			}
 		}
 

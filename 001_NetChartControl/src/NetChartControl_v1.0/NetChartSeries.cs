@@ -640,7 +640,7 @@ namespace NetChartControl
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-mys0d-offset, mys1, mys0d);
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-mys0d-offset, mys1, Math.Max(mys0d, 1));
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					mybr.SetBlendTriangularShape(0.5F, 1.0F); // smooth triangular shape
 					g.FillPath(mybr, myPath);

@@ -2179,6 +2179,7 @@ namespace NetChartControl
 			{
 				if(this.bgImage!=null)
 						this.bgImage.Dispose();
+				this.bgImage = null;
 				if(File.Exists(this.backgroundBitmap))
 				{
 					bgImage = new Bitmap(this.backgroundBitmap);
