@@ -489,19 +489,19 @@ namespace NetChartControl
 				for(int i=0;i<series.Count;i++)
 				{
 					Rectangle rect3 = new Rectangle(rect.Left+2,rect.Top+(int)(1.5*i*size.Height+size.Height/2)-1,(int)(rect.Width*0.1),(int)size.Height/2);
-					NetChartSeries newSeries = (NetChartSeries)series[i];
+					NetChartSeries legendSeries = (NetChartSeries)series[i];
 
-					Color c1 = newSeries.SeriesColor;
+					Color c1 = legendSeries.SeriesColor;
 					Color c2 = axis.AxisColor;
 
 					if(colorMode == NetChartColorMode.ColorModeRGB)
 					{
-						c1 = newSeries.SeriesColor;
+						c1 = legendSeries.SeriesColor;
 						c2 = axis.AxisColor;
 					}
 					else if(colorMode == NetChartColorMode.ColorModeBW)
 					{
-						int gDiff1 = (newSeries.SeriesColor.R+newSeries.SeriesColor.G+newSeries.SeriesColor.B)/3;
+						int gDiff1 = (legendSeries.SeriesColor.R+legendSeries.SeriesColor.G+legendSeries.SeriesColor.B)/3;
 						c1 = Color.FromArgb(gDiff1,gDiff1,gDiff1);
 						int gDiff2 = (axis.AxisColor.R+axis.AxisColor.G+axis.AxisColor.B)/3;
 						c2 = Color.FromArgb(gDiff2,gDiff2,gDiff2);
@@ -510,7 +510,7 @@ namespace NetChartControl
 					{
 						int diff = 25;
 
-						int gDiff1 = (newSeries.SeriesColor.R+newSeries.SeriesColor.G+newSeries.SeriesColor.B)/3;
+						int gDiff1 = (legendSeries.SeriesColor.R+legendSeries.SeriesColor.G+legendSeries.SeriesColor.B)/3;
 						c1 = Color.FromArgb(Math.Min((gDiff1+2*diff),255), Math.Min((gDiff1+diff),255), gDiff1);
 						int gDiff2 = (axis.AxisColor.R+axis.AxisColor.G+axis.AxisColor.B)/3;
 						c2 = Color.FromArgb(Math.Min((gDiff2+2*diff),255), Math.Min((gDiff2+diff),255), gDiff2);
@@ -518,7 +518,7 @@ namespace NetChartControl
 					g.DrawRectangle(new Pen(Color.FromArgb(128,Color.Black)), rect3);
 					g.FillRectangle(new SolidBrush(Color.FromArgb(192,c1)), rect3.X+1,rect3.Y+1,rect3.Width-1,rect3.Height-1);
 					Rectangle rect2 = new Rectangle(rect3.Right+2,(int)(rect3.Top+size.Height/2),rect.Width-10,(int)size.Height);
-					g.DrawString(newSeries.SeriesName, font,
+					g.DrawString(legendSeries.SeriesName, font,
 						new LinearGradientBrush(rect2,c2, Color.Transparent,90), rect2);
 				}
 
@@ -637,9 +637,6 @@ namespace NetChartControl
 				numberOfSpecialCharts += 1;
 			if(numberConeSeries > 0)
 				numberOfSpecialCharts += 1;
-
-			// Check if contains pie, doughnut or pyramid series
-			bool specialSeries = (numberPieSeries+numberDoughnutSeries+numberPyramidSeries+numberConeSeries==series.Count)?true:false;
 
 			Rectangle rect2 = new Rectangle(rect.Location,rect.Size);
 			if(numberOfSpecialCharts == 1 || numberOfSpecialCharts == 2)
@@ -877,7 +874,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,
 										axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
@@ -897,7 +893,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut)
@@ -916,7 +911,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid)
@@ -935,7 +929,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid)
@@ -956,7 +949,6 @@ namespace NetChartControl
 							rect3.Width -= width;
 							if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 							{
-								Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 								s.Draw(g,rect3,
 									axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 							}
@@ -1287,7 +1279,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,
 										axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
@@ -1307,7 +1298,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut)
@@ -1326,7 +1316,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid)
@@ -1345,7 +1334,6 @@ namespace NetChartControl
 								rect3.Width -= width;
 								if(s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut)
 								{
-									Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 									s.Draw(g,rect3,axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 								}
 								else if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid)
@@ -1366,7 +1354,6 @@ namespace NetChartControl
 							rect3.Width -= width;
 							if(s.SeriesType == NetChartSeriesType.SeriesTypePie)
 							{
-								Rectangle rect4 = new Rectangle(new Point(rect3.Location.X,rect3.Location.Y),rect3.Size);
 								s.Draw(g,rect3,
 									axis,series,this.seriesJoin,this.seriesExplode,graphicsMode,-1,shadingMode,colorMode);
 							}
@@ -1545,8 +1532,8 @@ namespace NetChartControl
 			else if(imageFormat == ImageFormat.Gif)
 			{
 				ImageQuantization.OctreeQuantizer quantizer = new ImageQuantization.OctreeQuantizer(255, 8);
-				Bitmap newImage2 = quantizer.Quantize(newImage);
-				newImage2.Save(fileName,ImageFormat.Gif);
+				Bitmap gifImage = quantizer.Quantize(newImage);
+				gifImage.Save(fileName,ImageFormat.Gif);
 			}
 			else
 				// Save the bitmap in custom format
@@ -1622,11 +1609,11 @@ namespace NetChartControl
 			Bitmap newImage = GetChartBitmap();
 
 			ImageQuantization.OctreeQuantizer quantizer = new ImageQuantization.OctreeQuantizer(255, 8);
-			Bitmap newImage2 = quantizer.Quantize(newImage);
+			Bitmap gifImage = quantizer.Quantize(newImage);
 
 			httpResponse.ContentType = "image/gif";
 			httpResponse.Clear();
-			newImage2.Save(httpResponse.OutputStream,ImageFormat.Gif);
+			gifImage.Save(httpResponse.OutputStream,ImageFormat.Gif);
 			httpResponse.End();
 		}
 
@@ -1677,29 +1664,29 @@ namespace NetChartControl
 			XmlElement colorMode = myXmlDoc.CreateElement("ColorMode");
 			colorMode.InnerText = this.colorMode.ToString();
 			mode.AppendChild(colorMode);
-			XmlElement seriesFlowed = myXmlDoc.CreateElement("SeriesJoin");
-			seriesFlowed.InnerText = this.seriesJoin.ToString();
-			mode.AppendChild(seriesFlowed);
-			XmlElement seriesSplit = myXmlDoc.CreateElement("SeriesExplode");
-			seriesSplit.InnerText = this.seriesExplode.ToString();
-			mode.AppendChild(seriesSplit);
+			XmlElement seriesJoin = myXmlDoc.CreateElement("SeriesJoin");
+			seriesJoin.InnerText = this.seriesJoin.ToString();
+			mode.AppendChild(seriesJoin);
+			XmlElement seriesExplode = myXmlDoc.CreateElement("SeriesExplode");
+			seriesExplode.InnerText = this.seriesExplode.ToString();
+			mode.AppendChild(seriesExplode);
 			XmlElement graphicsMode = myXmlDoc.CreateElement("GraphicsMode");
 			graphicsMode.InnerText = this.graphicsMode.ToString();
 			mode.AppendChild(graphicsMode);
-			XmlElement shadeMode = myXmlDoc.CreateElement("ShadingMode");
-			shadeMode.InnerText = this.shadingMode.ToString();
-			mode.AppendChild(shadeMode);
+			XmlElement shadingMode = myXmlDoc.CreateElement("ShadingMode");
+			shadingMode.InnerText = this.shadingMode.ToString();
+			mode.AppendChild(shadingMode);
 			// Visibility
-			XmlElement global = myXmlDoc.CreateElement("Visibility");
+			XmlElement globalVisibility = myXmlDoc.CreateElement("Visibility");
 			XmlElement globalShowTitle = myXmlDoc.CreateElement("ShowTitle");
 			globalShowTitle.InnerText = this.showTitle.ToString();
-			global.AppendChild(globalShowTitle);
+			globalVisibility.AppendChild(globalShowTitle);
 			XmlElement globalShowLegend = myXmlDoc.CreateElement("ShowLegend");
 			globalShowLegend.InnerText = this.showLegend.ToString();
-			global.AppendChild(globalShowLegend);
+			globalVisibility.AppendChild(globalShowLegend);
 			XmlElement globalShowLabels = myXmlDoc.CreateElement("ShowLabels");
 			globalShowLabels.InnerText = this.showLabels.ToString();
-			global.AppendChild(globalShowLabels);
+			globalVisibility.AppendChild(globalShowLabels);
 			// Other
 			XmlElement other = myXmlDoc.CreateElement("Other");
 			XmlElement otherWidth = myXmlDoc.CreateElement("Width");
@@ -1714,7 +1701,7 @@ namespace NetChartControl
 			optionsElement.AppendChild(subtitle);
 			optionsElement.AppendChild(background);
 			optionsElement.AppendChild(mode);
-			optionsElement.AppendChild(global);
+			optionsElement.AppendChild(globalVisibility);
 			optionsElement.AppendChild(other);
 
 			XmlElement axisElement = myXmlDoc.CreateElement("Axis");
@@ -1724,9 +1711,9 @@ namespace NetChartControl
 			XmlElement axisLabels = myXmlDoc.CreateElement("AxisLabels");
 			for(int i=0; i<axis.AxisXLabels.Count;i++)
 			{
-				XmlElement domainElement = myXmlDoc.CreateElement("Label");
-				domainElement.InnerText = (String)this.axis.AxisXLabels[i];
-				axisLabels.AppendChild(domainElement);
+				XmlElement labelElement = myXmlDoc.CreateElement("Label");
+				labelElement.InnerText = (String)this.axis.AxisXLabels[i];
+				axisLabels.AppendChild(labelElement);
 			}
 			axisElement.AppendChild(axisLabels);
 			XmlElement axisColor = myXmlDoc.CreateElement("AxisColor");
@@ -1754,9 +1741,9 @@ namespace NetChartControl
 				XmlElement valueCollection = myXmlDoc.CreateElement("ValuesCollection");
 				for(int j=0; j< ns.Values.Count;j++)
 				{
-					XmlElement domainElement = myXmlDoc.CreateElement("Value");
-					domainElement.InnerText = ns.Values[j].ToString();
-					valueCollection.AppendChild(domainElement);
+					XmlElement valueElement = myXmlDoc.CreateElement("Value");
+					valueElement.InnerText = ns.Values[j].ToString();
+					valueCollection.AppendChild(valueElement);
 				}
 				seriesElement.AppendChild(valueCollection);
 				seriesCollection.AppendChild(seriesElement);
@@ -1798,10 +1785,10 @@ namespace NetChartControl
 						XmlElement globalSubtitle = (XmlElement)optionsElement.ChildNodes[1];
 						if(globalSubtitle.HasChildNodes && globalSubtitle.ChildNodes.Count == 2 && globalSubtitle.Name == "Subtitle")
 						{
-							XmlElement globalTitleText = (XmlElement)globalSubtitle.ChildNodes[0];
-							this.subtitleText = globalTitleText.InnerText;
-							XmlElement globalTitleColor = (XmlElement)globalSubtitle.ChildNodes[1];
-							this.subtitleColor = Color.FromArgb(Convert.ToInt32(globalTitleColor.InnerText));
+							XmlElement globalSubtitleText = (XmlElement)globalSubtitle.ChildNodes[0];
+							this.subtitleText = globalSubtitleText.InnerText;
+							XmlElement globalSubtitleColor = (XmlElement)globalSubtitle.ChildNodes[1];
+							this.subtitleColor = Color.FromArgb(Convert.ToInt32(globalSubtitleColor.InnerText));
 						}
 						//Global.Background
 						XmlElement globalBackground = (XmlElement)optionsElement.ChildNodes[2];
