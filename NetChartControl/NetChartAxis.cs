@@ -180,9 +180,9 @@ namespace NetChartControl
 			axisPen.EndCap = LineCap.ArrowAnchor;
 
 			//	Horizontal coord axis
-			int segmentLength = (int)((xPoint.X - orgPoint.X - 5) / numSegments);
+			int segmentLength = (xPoint.X - orgPoint.X - 5) / numSegments;
 
-			int diff = (int)(((xPoint.X - orgPoint.X - 5) - segmentLength * numSegments) / 2);
+			int diff = ((xPoint.X - orgPoint.X - 5) - segmentLength * numSegments) / 2;
 
 			System.Drawing.Pen scalePen = new Pen(colorAxis, 1);
 
@@ -191,9 +191,9 @@ namespace NetChartControl
 				g.DrawLine(scalePen, orgPoint.X + i * segmentLength + diff, orgPoint.Y - 2, orgPoint.X + i * segmentLength + diff, orgPoint.Y + 2);
 				System.Drawing.Drawing2D.Matrix labelMatrix = new System.Drawing.Drawing2D.Matrix();
 				if(minValue >= 0)
-					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y - 2);
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + segmentLength / 2, orgPoint.Y - 2);
 				else
-					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y + (orgPoint.Y - yPoint.Y));
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + segmentLength / 2, orgPoint.Y + (orgPoint.Y - yPoint.Y));
 				labelMatrix.Rotate(60);
 				g.Transform = labelMatrix;
 				if(showLabels)
@@ -279,9 +279,9 @@ namespace NetChartControl
 
 			int height2 = (int)(height1 * Math.Tan(angle / 180 * Math.PI));
 
-			int segmentLength = (int)((xPoint.X - orgPoint.X - 5 - height1) / numSegments);
+			int segmentLength = (xPoint.X - orgPoint.X - 5 - height1) / numSegments;
 
-			int diff = (int)(((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2);
+			int diff = ((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2;
 
 			//	Value range on the front plane: from orgPoint.Y up to yPoint.Y + 10 + height2
 			int valuesHeight = orgPoint.Y - yPoint.Y - 10 - height2;
@@ -364,16 +364,6 @@ namespace NetChartControl
 			if(axisFont != null)
 				axisFont.Dispose();
 			axisFont = new Font( "Arial", textSize, FontStyle.Bold);
-			int valuesOffset = 10;
-
-			if(showLabels)
-				valuesOffset = CalculateValuesOffset(g, axisFont);
-			int labelsOffset = CalculteLabelsOffset(g, axisFont);
-
-			int yLabelsOffset = 10;
-
-			if(showLabels)
-				yLabelsOffset = labelsOffset;
 
 			Color colorAxis = axisColor;
 
@@ -383,14 +373,14 @@ namespace NetChartControl
 			}
 			else if(colorMode == NetChartColorMode.ColorModeBW)
 			{
-				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
-				colorAxis = Color.FromArgb(tmp, tmp, tmp);				
+				int gray = (axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(gray, gray, gray);				
 			}
 			else if(colorMode == NetChartColorMode.ColorModeSepia)
 			{
 				int step = 25;
-				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
-				colorAxis = Color.FromArgb(Math.Min(tmp + step * 2, 255), Math.Min(tmp + step * 1, 255), tmp);				
+				int gray = (axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(Math.Min(gray + step * 2, 255), Math.Min(gray + step * 1, 255), gray);				
 			}
 
 			System.Drawing.Pen axisPen = new Pen(colorAxis, 1);
@@ -403,9 +393,9 @@ namespace NetChartControl
 
 			int height2 = (int)(height1 * Math.Tan(angle / 180 * Math.PI));
 
-			int segmentLength = (int)((xPoint.X - orgPoint.X - 5 - height1) / numSegments);
+			int segmentLength = (xPoint.X - orgPoint.X - 5 - height1) / numSegments;
 
-			int diff = (int)(((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2);
+			int diff = ((xPoint.X - orgPoint.X - 5 - height1) - segmentLength * numSegments) / 2;
 			
 			Color colorTop = Color.FromArgb(128, colorAxis);
 			Color colorBottom = Color.FromArgb(128, (byte)(0.5 * colorAxis.R), (byte)(0.5 * colorAxis.G), (byte)(0.5 * colorAxis.B));
@@ -430,9 +420,9 @@ namespace NetChartControl
 				g.DrawLine(scalePen, orgPoint.X + i * segmentLength + diff, orgPoint.Y - 2, orgPoint.X + i * segmentLength + diff, orgPoint.Y + 2);
 				System.Drawing.Drawing2D.Matrix labelMatrix = new System.Drawing.Drawing2D.Matrix();
 				if(minValue >= 0)
-					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y - 2);
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + segmentLength / 2, orgPoint.Y - 2);
 				else
-					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + (int)(segmentLength / 2), orgPoint.Y + (orgPoint.Y - yPoint.Y));
+					labelMatrix.Translate(orgPoint.X + (i - 1) * segmentLength + diff + segmentLength / 2, orgPoint.Y + (orgPoint.Y - yPoint.Y));
 				labelMatrix.Rotate(60);
 				g.Transform = labelMatrix;
 				if(showLabels)
@@ -744,7 +734,7 @@ namespace NetChartControl
 			return calcOffset;
 		}
 
-		private int CalculteLabelsOffset(Graphics g, Font font)
+		private int CalculateLabelsOffset(Graphics g, Font font)
 		{
 			int maxWidth = 0;
 			int calcMax;
@@ -774,7 +764,7 @@ namespace NetChartControl
 			if(showLabels)
 			{
 				valuesOffset = CalculateValuesOffset(g, axisFont);
-				labelsOffset = CalculteLabelsOffset(g, axisFont);
+				labelsOffset = CalculateLabelsOffset(g, axisFont);
 			}
 
 			//	Room above the vertical axis for its arrow and the "y" marker,
@@ -783,7 +773,7 @@ namespace NetChartControl
 			int topOffset = (int)markerSize.Height;
 			int rightOffset = (int)markerSize.Width + 5;
 
-			//	CalculteLabelsOffset leaves 10 pixels for the height of the rotated x labels:
+			//	CalculateLabelsOffset leaves 10 pixels for the height of the rotated x labels:
 			//	they need half the font height and their offset, and the frame some pixels
 			int bottomOffset = labelsOffset;
 			if(showLabels)
@@ -808,7 +798,7 @@ namespace NetChartControl
 			if(showLabels && numSegments > 0)
 			{
 				int labelWidth = (int)((labelsOffset - 10) / Math.Cos(Math.PI / 6));
-				int segmentLength = (int)((rightX - orgX - 5) / numSegments);
+				int segmentLength = (rightX - orgX - 5) / numSegments;
 				int labelsRight = rightX - 5 - segmentLength / 2 + 3 + labelWidth / 2;
 
 				if(labelsRight > clientRect.Right - 5)
@@ -830,14 +820,14 @@ namespace NetChartControl
 			}
 			else if(colorMode == NetChartColorMode.ColorModeBW)
 			{
-				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
-				colorAxis = Color.FromArgb(tmp, tmp, tmp);
+				int gray = (axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(gray, gray, gray);
 			}
 			else if(colorMode == NetChartColorMode.ColorModeSepia)
 			{
 				int step = 25;
-				int tmp = (int)(axisColor.R + axisColor.G + axisColor.B) / 3;
-				colorAxis = Color.FromArgb(Math.Min(tmp + step * 2, 255), Math.Min(tmp + step * 1, 255), tmp);
+				int gray = (axisColor.R + axisColor.G + axisColor.B) / 3;
+				colorAxis = Color.FromArgb(Math.Min(gray + step * 2, 255), Math.Min(gray + step * 1, 255), gray);
 			}
 
 			return colorAxis;
