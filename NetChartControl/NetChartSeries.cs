@@ -135,8 +135,8 @@ namespace NetChartControl
 
 		private void Draw3DCylinderSeries(Graphics g, Rectangle clientRect, NetChartAxis axis, ArrayList series, NetChartSeriesJoin seriesJoin, int segmentNumber, NetChartShadingMode shadingMode, NetChartColorMode colorMode)
 		{
-			int					cyclinderType = 0;
-			double				cylinderHeight;
+			int					cylinderCount = 0;
+			double				depthAngle;
 			int					cylinderEllipseSize;
 			int					segmentHeight;
 			int					index;
@@ -147,13 +147,13 @@ namespace NetChartControl
 				currentSeries  = (NetChartSeries)series[index];
 			
 				if (currentSeries.SeriesType == NetChartSeriesType.SeriesTypeCylinder)
-					cyclinderType++;			
+					cylinderCount++;			
 			}
 
-			cylinderHeight = 30;
+			depthAngle = 30;
 			
 			cylinderEllipseSize = (int)(clientRect.Height * 0.10);
-			segmentHeight = (int)(cylinderEllipseSize * Math.Tan(cylinderHeight / 180 * Math.PI));
+			segmentHeight = (int)(cylinderEllipseSize * Math.Tan(depthAngle / 180 * Math.PI));
 			
 			int segmentStep;
 			
@@ -166,7 +166,7 @@ namespace NetChartControl
 			
 			if (seriesJoin == NetChartSeriesJoin.SeriesJoinGroup)
 			{
-				maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+				maximumValue = Math.Max(axis.MaxValue, Math.Abs(axis.MinValue));
 				
 				for (int segment = 0; segment < axis.NumSegments; segment++)
 				{
@@ -273,19 +273,19 @@ namespace NetChartControl
 							Color	topColor = Color.FromArgb(128, drawColor);
 							Color	sideColor  = Color.FromArgb(128, drawColor1);
 
-							if (cyclinderType == series.Count)
+							if (cylinderCount == series.Count)
 							{
 								topColor	=  Color.FromArgb(192, drawColor);
 								sideColor	=  Color.FromArgb(240, drawColor1);
 							}
 
-							float	midPoint;
-							float	secondMidPoint;
+							float	ellipseWidth;
+							float	ellipseHeight;
 							
-							midPoint = ellipseRect.Width;
-							secondMidPoint = (float)( segmentHeight * 0.50);
+							ellipseWidth = ellipseRect.Width;
+							ellipseHeight = (float)( segmentHeight * 0.50);
 							
-							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2  - 1, midPoint - 1, secondMidPoint);
+							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2  - ellipseHeight / 2  - 1, ellipseWidth - 1, ellipseHeight);
 						
 							if (shadingMode == NetChartShadingMode.ShadingMode1)						
 								g.FillPath(new SolidBrush(sideColor), path);
@@ -294,16 +294,16 @@ namespace NetChartControl
 						
 							path.Reset();
 								
-							path.AddArc((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint, secondMidPoint, 0, 180);
-							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.AddArc((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2  - ellipseHeight / 2 - 1, ellipseWidth, ellipseHeight, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height);
 							path.Reverse();
 
-							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
-							path.AddArc(path.GetLastPoint().X -   midPoint, path.GetLastPoint().Y - 2, midPoint, secondMidPoint, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height);
+							path.AddArc(path.GetLastPoint().X -   ellipseWidth, path.GetLastPoint().Y - 2, ellipseWidth, ellipseHeight, 0, 180);
 
 							lineargrad = new LinearGradientBrush(
-								new PointF((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - 1),
-								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + ellipseWidth / 2, ellipseRect.Bottom - 1),
 								sideColor,
 								topColor);
 
@@ -319,7 +319,7 @@ namespace NetChartControl
 						
 							path.Reset();
 						
-							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height - 2, midPoint, secondMidPoint);
+							path.AddEllipse((ellipseRect.Left +ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height - 2, ellipseWidth, ellipseHeight);
 							g.FillPath(new SolidBrush(topColor), path);
 							path.Dispose();
 						}
@@ -331,8 +331,8 @@ namespace NetChartControl
 				int		seriesStep;
 				int		startSerieIndent;
 				
-				seriesStep = (segmentStep - 8) / cyclinderType;
-				startSerieIndent = (segmentStep - 2 - seriesStep * cyclinderType)/2;
+				seriesStep = (segmentStep - 8) / cylinderCount;
+				startSerieIndent = (segmentStep - 2 - seriesStep * cylinderCount)/2;
 				
 				for (int segment = 0; segment < axis.NumSegments; segment++)
 				{
@@ -359,7 +359,7 @@ namespace NetChartControl
 						int	 valueHeight;
 
 						double	maxMinValue;
-						maxMinValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+						maxMinValue = Math.Max(axis.MaxValue, Math.Abs(axis.MinValue));
 						
 						if (axis.MinValue >= 0)
 							valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10 - segmentHeight));	
@@ -426,19 +426,19 @@ namespace NetChartControl
 							Color	topColor	=  Color.FromArgb(128, drawColor);
 							Color	sideColor  = Color.FromArgb(128, drawColor1);
 
-							if (cyclinderType == series.Count)
+							if (cylinderCount == series.Count)
 							{
 								topColor	=  Color.FromArgb(192, drawColor);
 								sideColor	=  Color.FromArgb(240, drawColor1);
 							}
 
-							float	midPoint;
-							float	secondMidPoint;
+							float	ellipseWidth;
+							float	ellipseHeight;
 							
-							midPoint = ellipseRect.Width;
-							secondMidPoint = (float)( segmentHeight * 0.25);
+							ellipseWidth = ellipseRect.Width;
+							ellipseHeight = (float)( segmentHeight * 0.25);
 
-							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint - 1, secondMidPoint);
+							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2  - ellipseHeight / 2 - 1, ellipseWidth - 1, ellipseHeight);
 			
 							if (shadingMode == NetChartShadingMode.ShadingMode1)
 								g.FillPath(new SolidBrush(sideColor), path);
@@ -447,16 +447,16 @@ namespace NetChartControl
 						
 							path.Reset();
 								
-							path.AddArc((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2)  - secondMidPoint / 2 - 1, midPoint, secondMidPoint, 0, 180);
-							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
+							path.AddArc((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2  - ellipseHeight / 2 - 1, ellipseWidth, ellipseHeight, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height);
 							path.Reverse();
 
-							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height);
-							path.AddArc(path.GetLastPoint().X -   midPoint, path.GetLastPoint().Y - 2, midPoint, secondMidPoint, 0, 180);
+							path.AddLine(path.GetLastPoint().X, path.GetLastPoint().Y, path.GetLastPoint().X, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height);
+							path.AddArc(path.GetLastPoint().X -   ellipseWidth, path.GetLastPoint().Y - 2, ellipseWidth, ellipseHeight, 0, 180);
 
 							lineargrad = new LinearGradientBrush(
-								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - 1),
-								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - 1),
+								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + ellipseWidth / 2, ellipseRect.Bottom - 1),
 								sideColor,
 								topColor);
 								
@@ -472,19 +472,9 @@ namespace NetChartControl
 						
 							path.Reset();
 						
-							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - ellipseRect.Height - 2, midPoint, secondMidPoint);
-
-							lineargrad = new LinearGradientBrush(
-								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - 1),
-								new PointF((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 + midPoint / 2, ellipseRect.Bottom - (int)(segmentHeight / 2) - secondMidPoint / 2 - 1),
-								sideColor,
-								topColor);
-							
-							lineargrad.SetSigmaBellShape(1,1);
-									 
+							path.AddEllipse((ellipseRect.Left + ellipseRect.Right + cylinderEllipseSize) / 2 - ellipseWidth / 2, ellipseRect.Bottom - segmentHeight / 2 - ellipseHeight / 2 - ellipseRect.Height - 2, ellipseWidth, ellipseHeight);
 
 							g.FillPath(new SolidBrush(topColor), path);
-							lineargrad.Dispose();
 							path.Dispose();
 						}
 					}
@@ -522,7 +512,7 @@ namespace NetChartControl
 					int	valueHeight;
 				
 					double	maximumValue;
-					maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+					maximumValue = Math.Max(axis.MaxValue, Math.Abs(axis.MinValue));
 						
 					if (axis.MinValue >= 0)
 						valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));	
@@ -623,7 +613,7 @@ namespace NetChartControl
 					int	valueHeight;
 				
 					double	maximumValue;
-					maximumValue = Math.Max((double)axis.MaxValue, Math.Abs(axis.MinValue));
+					maximumValue = Math.Max(axis.MaxValue, Math.Abs(axis.MinValue));
 						
 					if (axis.MinValue >= 0)
 						valueHeight = (int)((value / axis.MaxValue) * (axis.OrgPoint.Y - axis.YPoint.Y - 10));	
