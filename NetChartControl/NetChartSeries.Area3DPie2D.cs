@@ -438,7 +438,7 @@ namespace NetChartControl
 			}
 
 			/// Accumulate any pie angles up to me
-			float accumAngle = (float)0.0;
+			float accumAngle = 0f;
 			for(int i=0;i < series.Count;i++)
 			{
 				NetChartSeries s = (NetChartSeries)series[i];
@@ -464,8 +464,8 @@ namespace NetChartControl
 			double xMargin = clientRect.Width * 0.25;
 			double yMargin = clientRect.Height * 0.25;
 
-			double xShift = clientRect.Width * 0.02 * Math.Cos(-(sAngle + endAngle)/(float)2 / 180 * Math.PI);
-			double yShift = clientRect.Height * 0.02 * Math.Sin(-(sAngle + endAngle)/(float)2 / 180 * Math.PI);
+			double xShift = clientRect.Width * 0.02 * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI);
+			double yShift = clientRect.Height * 0.02 * Math.Sin(-(sAngle + endAngle)/2 / 180 * Math.PI);
 
 			double xStart = (clientRect.Width/2.0 - xMargin) * Math.Cos(-sAngle / 180 * Math.PI);
 			double yStart = (clientRect.Height/2.0 - yMargin) * Math.Sin(-sAngle / 180 * Math.PI);
@@ -547,10 +547,10 @@ namespace NetChartControl
 			pgBrush.Dispose();
 			myPath.Dispose();
 
-			int strX = origin.X + (int)((clientRect.Width/2.0 - 0.7*xMargin) * Math.Cos(-(sAngle + endAngle)/(float)2 / 180 * Math.PI));
-			int strY = origin.Y + (int)((clientRect.Height/2.0 - 0.7*yMargin) * Math.Sin(-(sAngle + endAngle)/(float)2 / 180 * Math.PI));
-			int lnX = origin.X + (int)((clientRect.Width/2.0 - xMargin) * Math.Cos(-(sAngle + endAngle)/(float)2 / 180 * Math.PI));
-			int lnY = origin.Y + (int)((clientRect.Height/2.0 - yMargin) * Math.Sin(-(sAngle + endAngle)/(float)2 / 180 * Math.PI));
+			int strX = origin.X + (int)((clientRect.Width/2.0 - 0.7*xMargin) * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI));
+			int strY = origin.Y + (int)((clientRect.Height/2.0 - 0.7*yMargin) * Math.Sin(-(sAngle + endAngle)/2 / 180 * Math.PI));
+			int lnX = origin.X + (int)((clientRect.Width/2.0 - xMargin) * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI));
+			int lnY = origin.Y + (int)((clientRect.Height/2.0 - yMargin) * Math.Sin(-(sAngle + endAngle)/2 / 180 * Math.PI));
 			
 			if(pieSeries == 1)
 			{
