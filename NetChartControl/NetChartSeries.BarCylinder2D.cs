@@ -33,7 +33,7 @@ namespace NetChartControl
 					for (int index = 0; index < series.Count; index++)
 					{
 						NetChartSeries other = (NetChartSeries)series[index];
-						if ((object)other == (object)this)
+						if (other == this)
 							break;
 						if (other.Values.Count > segment && other.SeriesType == NetChartSeriesType.SeriesTypeCylinder)
 						{
@@ -190,7 +190,7 @@ namespace NetChartControl
 					for (int index = 0; index < series.Count; index++)
 					{
 						NetChartSeries other = (NetChartSeries)series[index];
-						if ((object)other == (object)this)
+						if (other == this)
 							break;
 						if (other.Values.Count > segment && other.SeriesType == NetChartSeriesType.SeriesTypeCylinder)
 							barShift += barWidth;
@@ -353,7 +353,7 @@ namespace NetChartControl
 				for (int index = 0; index < series.Count; index++)
 				{
 					NetChartSeries other = (NetChartSeries)series[index];
-					if ((object)other == (object)this)
+					if (other == this)
 						break;
 					if (other.Values.Count > segment && other.SeriesType == NetChartSeriesType.SeriesTypeBar)
 					{
