@@ -28,7 +28,6 @@ namespace NetChartControl
 				return;
 
 			int nBars = 0;
-			int nPies = 0;
 			int nAreas = 0;
 			int nLines = 0;
 			int nBubbles = 0;
@@ -44,8 +43,6 @@ namespace NetChartControl
 					nLines++;
 				else if(s.SeriesType == NetChartSeriesType.SeriesTypeBubble)
 					nBubbles++;
-				else if(s.SeriesType == NetChartSeriesType.SeriesTypePie || s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut)
-					nPies++;
 			}
 			
 			/// Calculate number of stacks (Z values) and number of segments (X values)
@@ -456,10 +453,9 @@ namespace NetChartControl
 			/// Calculate pie center point
 			Point origin = new Point((clientRect.Left + clientRect.Right)/2,(clientRect.Top + clientRect.Bottom)/2);
 
-			/// Calculate starting pie angle, ending pie angle and total angle
+			/// Calculate starting pie angle and ending pie angle
 			float sAngle = accumAngle; // in degrees
 			float endAngle = sAngle + (float)(Math.Abs(Convert.ToDouble(values[0]))/total * 360); // in degrees
-			float nwdegrees = endAngle - sAngle;
 
 			double xMargin = clientRect.Width * 0.25;
 			double yMargin = clientRect.Height * 0.25;
