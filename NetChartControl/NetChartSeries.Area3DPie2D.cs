@@ -132,20 +132,20 @@ namespace NetChartControl
 						}
 						else if(colorMode == NetChartColorMode.ColorModeBW)
 						{
-							int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-							brushColor1 = Color.FromArgb(i1,i1,i1);
+							int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+							brushColor1 = Color.FromArgb(grey1,grey1,grey1);
 
-							int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-							brushColor2 = Color.FromArgb(i2,i2,i2);
+							int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+							brushColor2 = Color.FromArgb(grey2,grey2,grey2);
 						}
 						else if(colorMode == NetChartColorMode.ColorModeSepia)
 						{
 							int adj = 25;
-							int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-							brushColor1 = Color.FromArgb(Math.Min(i1 + 2 * adj,255),Math.Min(i1 + adj,255),i1);
+							int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+							brushColor1 = Color.FromArgb(Math.Min(grey1 + 2 * adj,255),Math.Min(grey1 + adj,255),grey1);
 							
-							int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-							brushColor2 = Color.FromArgb(Math.Min(i2 + 2 * adj,255),Math.Min(i2 + adj,255),i2);
+							int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+							brushColor2 = Color.FromArgb(Math.Min(grey2 + 2 * adj,255),Math.Min(grey2 + adj,255),grey2);
 						}
 
 						Color c1 = Color.FromArgb(192,brushColor1);
@@ -168,8 +168,8 @@ namespace NetChartControl
 								if(slicePoints.Count == 0)
 								{
 									double slopeX = (double)(ptEnd.Y - ptStart.Y)/(double)(ptEnd.X - ptStart.X);
-									int intX = ptStart.Y - (int)(slopeX * ptStart.X);
-									int axisZeroX = (int)((axis.OrgPoint.Y - intX)/slopeX); 
+									int yIntercept = ptStart.Y - (int)(slopeX * ptStart.X);
+									int axisZeroX = (int)((axis.OrgPoint.Y - yIntercept)/slopeX); 
 
 									Point pt0 = new Point(axisZeroX,axis.OrgPoint.Y);
 									slicePoints.Add(pt0);
@@ -186,8 +186,8 @@ namespace NetChartControl
 								if(slicePoints.Count == 0)
 								{
 									double slopeX = (double)(ptEnd.Y - ptStart.Y)/(double)(ptEnd.X - ptStart.X);
-									int intX = ptStart.Y - (int)(slopeX * ptStart.X);
-									int axisZeroX = (int)((axis.OrgPoint.Y - intX)/slopeX); 
+									int yIntercept = ptStart.Y - (int)(slopeX * ptStart.X);
+									int axisZeroX = (int)((axis.OrgPoint.Y - yIntercept)/slopeX); 
 
 									Point pt0 = new Point(axisZeroX,axis.OrgPoint.Y);
 									slicePoints.Add(pt0);
@@ -204,8 +204,8 @@ namespace NetChartControl
 								ptStart = (Point)slicePoints[slicePoints.Count - 1];
 
 							double slopeX = (double)(ptEnd.Y - ptStart.Y)/(double)(ptEnd.X - ptStart.X);
-							int intX = ptStart.Y - (int)(slopeX * ptStart.X);
-							int axisZeroX = (int)((axis.OrgPoint.Y - intX)/slopeX); 
+							int yIntercept = ptStart.Y - (int)(slopeX * ptStart.X);
+							int axisZeroX = (int)((axis.OrgPoint.Y - yIntercept)/slopeX); 
 
 							Point pt1 = new Point(axisZeroX,axis.OrgPoint.Y);
 							slicePoints.Add(pt1);
@@ -311,20 +311,20 @@ namespace NetChartControl
 				}
 				else if(colorMode == NetChartColorMode.ColorModeBW)
 				{
-					int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-					brushColor1 = Color.FromArgb(i1,i1,i1);
+					int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+					brushColor1 = Color.FromArgb(grey1,grey1,grey1);
 
-					int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-					brushColor2 = Color.FromArgb(i2,i2,i2);
+					int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+					brushColor2 = Color.FromArgb(grey2,grey2,grey2);
 				}
 				else if(colorMode == NetChartColorMode.ColorModeSepia)
 				{
 					int adj = 25;
-					int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-					brushColor1 = Color.FromArgb(Math.Min(i1 + 2 * adj,255),Math.Min(i1 + adj,255),i1);
+					int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+					brushColor1 = Color.FromArgb(Math.Min(grey1 + 2 * adj,255),Math.Min(grey1 + adj,255),grey1);
 							
-					int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-					brushColor2 = Color.FromArgb(Math.Min(i2 + 2 * adj,255),Math.Min(i2 + adj,255),i2);
+					int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+					brushColor2 = Color.FromArgb(Math.Min(grey2 + 2 * adj,255),Math.Min(grey2 + adj,255),grey2);
 				}
 
 				Color c1 = Color.FromArgb(192,brushColor1);
@@ -422,7 +422,7 @@ namespace NetChartControl
 			
 			/// Determine total sum of pie values
 			double total = 0;
-			int pieSeries = 0;
+			int pieCount = 0;
 			for(int i=0;i < series.Count;i++)
 			{
 				NetChartSeries s = (NetChartSeries)series[i];
@@ -430,7 +430,7 @@ namespace NetChartControl
 				{
 					if(s.Values.Count > 0)
 						total = total + Math.Abs(Convert.ToDouble(s.Values[0]));
-					pieSeries++;
+					pieCount++;
 				}
 			}
 
@@ -469,9 +469,9 @@ namespace NetChartControl
 			double yFinish = (clientRect.Height/2.0 - yMargin) * Math.Sin(-endAngle / 180 * Math.PI);
 			float angle1 = (float)(Math.Atan2(yStart,xStart) / Math.PI * 180);
 			float angle2 = (float)(Math.Atan2(yFinish,xFinish) / Math.PI * 180);
-			float testAngle = angle2 - angle1;
-			if(testAngle > 0)
-				testAngle = testAngle - 360;
+			float sweepAngle = angle2 - angle1;
+			if(sweepAngle > 0)
+				sweepAngle = sweepAngle - 360;
 
 			/// Draw pie slice
 			Color brushColor1 = seriesColor;
@@ -486,26 +486,26 @@ namespace NetChartControl
 			}
 			else if(colorMode == NetChartColorMode.ColorModeBW)
 			{
-				int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-				brushColor1 = Color.FromArgb(i1,i1,i1);
+				int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+				brushColor1 = Color.FromArgb(grey1,grey1,grey1);
 
-				int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-				brushColor2 = Color.FromArgb(i2,i2,i2);
+				int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+				brushColor2 = Color.FromArgb(grey2,grey2,grey2);
 
-				int i3 = (brushColor3.R + brushColor3.G + brushColor3.B)/3;
-				brushColor3 = Color.FromArgb(i3,i3,i3);
+				int grey3 = (brushColor3.R + brushColor3.G + brushColor3.B)/3;
+				brushColor3 = Color.FromArgb(grey3,grey3,grey3);
 			}
 			else if(colorMode == NetChartColorMode.ColorModeSepia)
 			{
 				int adj = 25;
-				int i1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
-				brushColor1 = Color.FromArgb(Math.Min(i1 + 2 * adj,255),Math.Min(i1 + adj,255),i1);
+				int grey1 = (brushColor1.R + brushColor1.G + brushColor1.B)/3;
+				brushColor1 = Color.FromArgb(Math.Min(grey1 + 2 * adj,255),Math.Min(grey1 + adj,255),grey1);
 				
-				int i2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
-				brushColor2 = Color.FromArgb(Math.Min(i2 + 2 * adj,255),Math.Min(i2 + adj,255),i2);
+				int grey2 = (brushColor2.R + brushColor2.G + brushColor2.B)/3;
+				brushColor2 = Color.FromArgb(Math.Min(grey2 + 2 * adj,255),Math.Min(grey2 + adj,255),grey2);
 
-				int i3 = (brushColor3.R + brushColor3.G + brushColor3.B)/3;
-				brushColor3 = Color.FromArgb(Math.Min(i3 + 2 * adj,255),Math.Min(i3 + adj,255),i3);
+				int grey3 = (brushColor3.R + brushColor3.G + brushColor3.B)/3;
+				brushColor3 = Color.FromArgb(Math.Min(grey3 + 2 * adj,255),Math.Min(grey3 + adj,255),grey3);
 			}
 
 			Color b1 = Color.FromArgb(192,brushColor1);
@@ -513,15 +513,15 @@ namespace NetChartControl
 			Color b3 = Color.FromArgb(192,brushColor1);
 
 			GraphicsPath myPath = new GraphicsPath();
-			if(pieSeries > 1)
+			if(pieCount > 1)
 				if(pieExplode == NetChartSeriesExplode.SeriesExplodeNone)
 					myPath.AddPie((int)(clientRect.Left + xMargin),(int)(clientRect.Top + yMargin),
 						(int)(clientRect.Width - 2 * xMargin),(int)(clientRect.Height - 2 * yMargin),
-						angle1,testAngle);
+						angle1,sweepAngle);
 				else
 					myPath.AddPie((int)(clientRect.Left + xMargin + xShift),(int)(clientRect.Top + yMargin + yShift),
 						(int)(clientRect.Width - 2 * xMargin),(int)(clientRect.Height - 2 * yMargin),
-						angle1,testAngle);
+						angle1,sweepAngle);
 			else
 				myPath.AddEllipse((int)(clientRect.Left + xMargin),clientRect.Top+(int)yMargin,
 					(int)(clientRect.Width - 2 * xMargin),(int)(clientRect.Height - 2 * yMargin));
@@ -548,7 +548,7 @@ namespace NetChartControl
 			int lnX = origin.X + (int)((clientRect.Width/2.0 - xMargin) * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI));
 			int lnY = origin.Y + (int)((clientRect.Height/2.0 - yMargin) * Math.Sin(-(sAngle + endAngle)/2 / 180 * Math.PI));
 			
-			if(pieSeries == 1)
+			if(pieCount == 1)
 			{
 				strX = origin.X + (int)(clientRect.Width/2.0 - 0.8*xMargin);
 				strY = origin.Y;
@@ -589,7 +589,7 @@ namespace NetChartControl
 			
 				double percent = (Convert.ToDouble(values[0])/total) * 100;
 
-				if(pieSeries>1)
+				if(pieCount>1)
 					g.DrawString(Math.Abs(percent).ToString("F") + "%",axis.AxisFont,new SolidBrush(brushColor3),
 						strP.X ,strP.Y - drawSize.Height/2,drawFormat);
 				else
