@@ -30,7 +30,7 @@ namespace NetChartControl
 				{
 					// get first value only
 					if (tmpSeries.Values.Count > 0)
-						sum += Math.Abs((double)Convert.ToDouble(tmpSeries.Values[0]));
+						sum += Math.Abs(Convert.ToDouble(tmpSeries.Values[0]));
 
 					n++;
 				}
@@ -67,7 +67,7 @@ namespace NetChartControl
 				// process pyramid series only
 				tmpSeries = (NetChartSeries)series[i];
 
-				if ((object)this == (object)tmpSeries) break;
+				if (this == tmpSeries) break;
 
 				if (tmpSeries.SeriesType == NetChartSeriesType.SeriesTypePyramid)
 				{
@@ -80,7 +80,7 @@ namespace NetChartControl
 						// compute volume of series + series under it
 						float a = myv - vs;
 						int y1 = (int)Math.Pow(3 * a * mys1 / mys0, (double)1 / 3);
-						int y1p = (int)((double)y1 / (double)mys1 * mys0);
+						int y1p = (int)((double)y1 / mys1 * mys0);
 						int ys0 = (int)(mys0 - y1p);
 
 						mys0 = y1p; mys1 = y1; myv = a;
@@ -97,7 +97,7 @@ namespace NetChartControl
 			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
-			int my1p = (int)((double)my1 / (double)mys1 * mys0);
+			int my1p = (int)((double)my1 / mys1 * mys0);
 			int mys0d = (int)(mys0 - my1p), mys1d = my1;
 
 			// prepare for drawing
@@ -187,7 +187,7 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X, pos.Y-offset-(float)mys0d),
+								new PointF(pos.X, pos.Y-offset-mys0d),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -197,7 +197,7 @@ namespace NetChartControl
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-(float)mys0d, mys1, (float)mys0d);
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-mys0d, mys1, mys0d);
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					g.FillPath(mybr, myPath);
 					mybr.Dispose();
@@ -208,7 +208,7 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X+mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X, pos.Y-offset-(float)mys0d-v1),
+								new PointF(pos.X, pos.Y-offset-mys0d-v1),
 								new PointF(pos.X+mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -221,7 +221,7 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X, pos.Y-offset-(float)mys0d-v1),
+								new PointF(pos.X, pos.Y-offset-mys0d-v1),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -344,7 +344,7 @@ namespace NetChartControl
 				{
 					// get first value only
 					if (tmpSeries.Values.Count > 0)
-						sum += Math.Abs((double)Convert.ToDouble(tmpSeries.Values[0]));
+						sum += Math.Abs(Convert.ToDouble(tmpSeries.Values[0]));
 
 					n++;
 				}
@@ -378,7 +378,7 @@ namespace NetChartControl
 				// process cone series only
 				tmpSeries = (NetChartSeries)series[i];
 
-				if ((object)this == (object)tmpSeries) break;
+				if (this == tmpSeries) break;
 
 				if (tmpSeries.SeriesType == NetChartSeriesType.SeriesTypeCone)
 				{
@@ -391,7 +391,7 @@ namespace NetChartControl
 						// compute volume of series + series under it
 						float a = myv - vs;
 						int y1 = (int)Math.Pow(3 * a * mys1 / mys0, (double)1 / 3);
-						int y1p = (int)((double)y1 / (double)mys1 * mys0);
+						int y1p = (int)((double)y1 / mys1 * mys0);
 						int ys0 = (int)(mys0 - y1p);
 
 						mys0 = y1p; mys1 = y1; myv = a;
@@ -408,7 +408,7 @@ namespace NetChartControl
 			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
-			int my1p = (int)((double)my1 / (double)mys1 * mys0);
+			int my1p = (int)((double)my1 / mys1 * mys0);
 			int mys0d = (int)(mys0 - my1p), mys1d = my1;
 
 			// prepare for drawing: the heights of the bottom and top ellipses
@@ -503,7 +503,7 @@ namespace NetChartControl
 				{
 					// get first value only
 					if (tmpSeries.Values.Count > 0)
-						sum += Math.Abs((double)Convert.ToDouble(tmpSeries.Values[0]));
+						sum += Math.Abs(Convert.ToDouble(tmpSeries.Values[0]));
 
 					n++;
 				}
@@ -531,7 +531,7 @@ namespace NetChartControl
 				// process cone series only
 				tmpSeries = (NetChartSeries)series[i];
 
-				if ((object)this == (object)tmpSeries) break;
+				if (this == tmpSeries) break;
 
 				if (tmpSeries.SeriesType == NetChartSeriesType.SeriesTypeCone)
 				{
@@ -544,7 +544,7 @@ namespace NetChartControl
 						// compute volume of series + series under it
 						float a = myv-vs;
 						int y1 = (int)Math.Sqrt(2 * a * mys1 / mys0);
-						int y1p = (int)((double)y1/(double)mys1 * mys0);
+						int y1p = (int)((double)y1/mys1 * mys0);
 						int ys0 = (int)(mys0 - y1p);
 
 						mys0 = y1p; mys1 = y1; myv = a;
@@ -561,7 +561,7 @@ namespace NetChartControl
 			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Sqrt(2 * mda * mys1 / mys0);
-			int my1p = (int)((double)my1/(double)mys1 * mys0);
+			int my1p = (int)((double)my1/mys1 * mys0);
 			int mys0d = (int)(mys0 - my1p), mys1d = my1;
 
 			Color colLight = this.seriesColor;
