@@ -48,9 +48,6 @@ namespace NetChartControl
 			// depth of 3D pyramid base
 			int baseDepth = (int)(s0 * 0.1);
 
-			// project baseDepth
-			int baseDepthPrj = (int)(baseDepth * Math.Tan(sideTilt / 180 * Math.PI));
-
 			// position of 3D pyramid
 			PointF pos = new PointF((clientRect.Left + clientRect.Right - baseDepth) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 4F + (n-1) * expFrac / 2);
 			if (series.Count == n)
@@ -98,7 +95,7 @@ namespace NetChartControl
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
 			int my1p = (int)((double)my1 / mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p), mys1d = my1;
+			int mys0d = (int)(mys0 - my1p);
 
 			// prepare for drawing
 			float height0 = mys1 * 0.2F, v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
@@ -258,8 +255,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+mys1d/2, pos.Y-offset-mys0d),
-								new PointF(pos.X-mys1d/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -279,8 +276,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X+mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X+mys1d/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X+mys1d/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+my1/2+height1, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
 								new PointF(pos.X+mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -292,8 +289,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X-mys1d/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-mys1d/2, pos.Y-offset-mys0d),
+								new PointF(pos.X-my1/2+height1, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -306,11 +303,11 @@ namespace NetChartControl
 
 				myPts = new PointF[5]
 							{ 
-								new PointF(pos.X-mys1d/2, pos.Y-offset-mys0d),
-								new PointF(pos.X+mys1d/2, pos.Y-offset-mys0d),
-								new PointF(pos.X+mys1d/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-mys1d/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-mys1d/2, pos.Y-offset-mys0d)
+								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+my1/2+height1, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X-my1/2+height1, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X-my1/2, pos.Y-offset-mys0d)
 							};
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
@@ -409,7 +406,7 @@ namespace NetChartControl
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
 			int my1p = (int)((double)my1 / mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p), mys1d = my1;
+			int mys0d = (int)(mys0 - my1p);
 
 			// prepare for drawing: the heights of the bottom and top ellipses
 			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
@@ -455,7 +452,7 @@ namespace NetChartControl
 			if (k == n-1)
 				myPath.AddLine(pos.X-mys1/2, pos.Y-offset, pos.X, pos.Y-offset-mys0d);
 			else
-				myPath.AddArc(pos.X-Math.Max(mys1d, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(mys1d, 1), height1, 180, -180);
+				myPath.AddArc(pos.X-Math.Max(my1, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(my1, 1), height1, 180, -180);
 			myPath.CloseFigure();
 			g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 			if (shadingMode == NetChartShadingMode.ShadingMode0)
@@ -473,7 +470,7 @@ namespace NetChartControl
 			if (k != n-1)
 			{
 				myPath.Reset();
-				myPath.AddEllipse(pos.X-Math.Max(mys1d, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(mys1d, 1), height1);
+				myPath.AddEllipse(pos.X-Math.Max(my1, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(my1, 1), height1);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 				g.FillPath(new SolidBrush(colLighter2), myPath);
 			}
@@ -562,7 +559,7 @@ namespace NetChartControl
 			int mda = (int)(myv - volume);
 			int my1 = (int)Math.Sqrt(2 * mda * mys1 / mys0);
 			int my1p = (int)((double)my1/mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p), mys1d = my1;
+			int mys0d = (int)(mys0 - my1p);
 
 			Color colLight = this.seriesColor;
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
@@ -632,8 +629,8 @@ namespace NetChartControl
 				System.Drawing.Drawing2D.GraphicsPath myPath = new System.Drawing.Drawing2D.GraphicsPath();
 				myPath.AddArc(pos.X-mys1/2, pos.Y-offset, mys1, 5, 0, 180);
 				myPath.Reverse();
-				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X+mys1d/2, pos.Y-mys0d-offset+2);
-				myPath.AddArc(pos.X-mys1d/2, pos.Y-mys0d-offset, Math.Max(mys1d, 1), 5, 0, 180);
+				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X+my1/2, pos.Y-mys0d-offset+2);
+				myPath.AddArc(pos.X-my1/2, pos.Y-mys0d-offset, Math.Max(my1, 1), 5, 0, 180);
 				myPath.CloseFigure();
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 				if (shadingMode == NetChartShadingMode.ShadingMode0)
