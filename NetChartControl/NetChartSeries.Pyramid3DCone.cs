@@ -37,7 +37,7 @@ namespace NetChartControl
 			}
 
 			// explode value
-			double sideTilt = 30;
+			double depthAngle = 30;
 			float expFrac = clientRect.Height * 0.02F;
 			if (pyramidExplode == NetChartSeriesExplode.SeriesExplodeNone)
 				expFrac = 0;
@@ -98,8 +98,8 @@ namespace NetChartControl
 			int mys0d = (int)(mys0 - my1p);
 
 			// prepare for drawing
-			float height0 = mys1 * 0.2F, v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
-			float height1 = my1 * 0.2F, v1 = (float)(height1 * Math.Tan(sideTilt / 180 * Math.PI));
+			float height0 = mys1 * 0.2F, v0 = (float)(height0 * Math.Tan(depthAngle / 180 * Math.PI));
+			float height1 = my1 * 0.2F, v1 = (float)(height1 * Math.Tan(depthAngle / 180 * Math.PI));
 
 			Color colLight = this.seriesColor;
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
@@ -348,7 +348,7 @@ namespace NetChartControl
 			}
 
 			// explode value
-			double sideTilt = 30;
+			double depthAngle = 30;
 			float expFrac = clientRect.Height * 0.02F;
 			if (coneExplode == NetChartSeriesExplode.SeriesExplodeNone)
 				expFrac = 0;
@@ -409,7 +409,7 @@ namespace NetChartControl
 			int mys0d = (int)(mys0 - my1p);
 
 			// prepare for drawing: the heights of the bottom and top ellipses
-			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(sideTilt / 180 * Math.PI));
+			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(depthAngle / 180 * Math.PI));
 			float height1 = Math.Max(my1 * 0.2F, 1);
 
 			Color colLight = ModeColor(this.seriesColor, colorMode);
