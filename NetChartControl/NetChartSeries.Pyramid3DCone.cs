@@ -43,10 +43,10 @@ namespace NetChartControl
 				expFrac = 0;
 
 			// 3D pyramid's height and base area
-			float height = clientRect.Height * 0.4F, s0 = height * 0.9F, v = (float)(Math.Pow(s0, 2) * height / 3);
+			float height = clientRect.Height * 0.4F, baseWidth = height * 0.9F, totalVolume = (float)(Math.Pow(baseWidth, 2) * height / 3);
 
 			// depth of 3D pyramid base
-			int baseDepth = (int)(s0 * 0.1);
+			int baseDepth = (int)(baseWidth * 0.1);
 
 			// position of 3D pyramid
 			PointF pos = new PointF((clientRect.Left + clientRect.Right - baseDepth) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 4F + (n-1) * expFrac / 2);
@@ -58,7 +58,7 @@ namespace NetChartControl
 			//
 			int k = 0;
 			int offset = 0;
-			float mys0 = height, mys1 = s0, myv = v;
+			float restHeight = height, mys1 = baseWidth, restVolume = totalVolume;
 			for( i=0; i<series.Count; i++ )
 			{
 				// process pyramid series only
@@ -72,17 +72,17 @@ namespace NetChartControl
 					if (tmpSeries.Values.Count > 0)
 					{
 						// compute volume of series
-						float vs = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * v;
+						float seriesVolume = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * totalVolume;
 
 						// compute volume of series + series under it
-						float a = myv - vs;
-						int y1 = (int)Math.Pow(3 * a * mys1 / mys0, (double)1 / 3);
-						int y1p = (int)((double)y1 / mys1 * mys0);
-						int ys0 = (int)(mys0 - y1p);
+						float aboveVolume = restVolume - seriesVolume;
+						int topWidth = (int)Math.Pow(3 * aboveVolume * mys1 / restHeight, (double)1 / 3);
+						int aboveHeight = (int)((double)topWidth / mys1 * restHeight);
+						int seriesHeight = (int)(restHeight - aboveHeight);
 
-						mys0 = y1p; mys1 = y1; myv = a;
+						restHeight = aboveHeight; mys1 = topWidth; restVolume = aboveVolume;
 
-						offset += ys0;
+						offset += seriesHeight;
 
 						// add explosion
 						if (pyramidExplode == NetChartSeriesExplode.SeriesExplodeFar)
@@ -91,15 +91,15 @@ namespace NetChartControl
 				}
 			}
 		
-			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
-			int mda = (int)(myv - volume);
-			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
-			int my1p = (int)((double)my1 / mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p);
+			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * totalVolume;
+			int myAboveVolume = (int)(restVolume - volume);
+			int myTopWidth = (int)Math.Pow(3 * myAboveVolume * mys1 / restHeight, (double)1 / 3);
+			int myAboveHeight = (int)((double)myTopWidth / mys1 * restHeight);
+			int myHeight = (int)(restHeight - myAboveHeight);
 
 			// prepare for drawing
-			float height0 = mys1 * 0.2F, v0 = (float)(height0 * Math.Tan(depthAngle / 180 * Math.PI));
-			float height1 = my1 * 0.2F, v1 = (float)(height1 * Math.Tan(depthAngle / 180 * Math.PI));
+			float bottomDepthX = mys1 * 0.2F, bottomDepthY = (float)(bottomDepthX * Math.Tan(depthAngle / 180 * Math.PI));
+			float topDepthX = myTopWidth * 0.2F, topDepthY = (float)(topDepthX * Math.Tan(depthAngle / 180 * Math.PI));
 
 			Color colLight = this.seriesColor;
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
@@ -141,7 +141,7 @@ namespace NetChartControl
 			if (axis.ShowLabels)
 			{
 				// draw connected line
-				g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-mys0d/2-offset-v0/4), new PointF(pos.X, pos.Y-mys0d/2-offset-v0/4));
+				g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-myHeight/2-offset-bottomDepthY/4), new PointF(pos.X, pos.Y-myHeight/2-offset-bottomDepthY/4));
 
 				StringFormat sf = new StringFormat();
 				sf.Alignment = StringAlignment.Far;
@@ -150,7 +150,7 @@ namespace NetChartControl
 				double perc = Math.Abs(Convert.ToDouble(this.values[0])) / sum * 100;
 
 				// value
-				g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-mys0d/2-offset-sz.Height/2-v0/4, sf);
+				g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-myHeight/2-offset-sz.Height/2-bottomDepthY/4, sf);
 
 				sf.Dispose();
 			}
@@ -167,8 +167,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
+								new PointF(pos.X+mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X-mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath = new System.Drawing.Drawing2D.GraphicsPath();
@@ -184,7 +184,7 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X, pos.Y-offset-mys0d),
+								new PointF(pos.X, pos.Y-offset-myHeight),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -194,7 +194,7 @@ namespace NetChartControl
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-mys0d, mys1, mys0d);
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-myHeight, mys1, myHeight);
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					g.FillPath(mybr, myPath);
 					mybr.Dispose();
@@ -204,8 +204,8 @@ namespace NetChartControl
 				myPts = new PointF[4]
 							{ 
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X+mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X, pos.Y-offset-myHeight-topDepthY),
 								new PointF(pos.X+mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -217,8 +217,8 @@ namespace NetChartControl
 				myPts = new PointF[4]
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
-								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X, pos.Y-offset-mys0d-v1),
+								new PointF(pos.X-mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X, pos.Y-offset-myHeight-topDepthY),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -239,8 +239,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
+								new PointF(pos.X+mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X-mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath = new System.Drawing.Drawing2D.GraphicsPath();
@@ -255,8 +255,8 @@ namespace NetChartControl
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
-								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+myTopWidth/2, pos.Y-offset-myHeight),
+								new PointF(pos.X-myTopWidth/2, pos.Y-offset-myHeight),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -266,7 +266,7 @@ namespace NetChartControl
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-mys0d, mys1, Math.Max(mys0d, 1));
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-myHeight, mys1, Math.Max(myHeight, 1));
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					g.FillPath(mybr, myPath);
 					mybr.Dispose();
@@ -275,9 +275,9 @@ namespace NetChartControl
 				myPts = new PointF[5]
 							{ 
 								new PointF(pos.X+mys1/2, pos.Y-offset),
-								new PointF(pos.X+mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X+my1/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X+mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X+myTopWidth/2+topDepthX, pos.Y-offset-myHeight-topDepthY),
+								new PointF(pos.X+myTopWidth/2, pos.Y-offset-myHeight),
 								new PointF(pos.X+mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -288,9 +288,9 @@ namespace NetChartControl
 				myPts = new PointF[5]
 							{ 
 								new PointF(pos.X-mys1/2, pos.Y-offset),
-								new PointF(pos.X-mys1/2+height0, pos.Y-offset-v0),
-								new PointF(pos.X-my1/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
+								new PointF(pos.X-mys1/2+bottomDepthX, pos.Y-offset-bottomDepthY),
+								new PointF(pos.X-myTopWidth/2+topDepthX, pos.Y-offset-myHeight-topDepthY),
+								new PointF(pos.X-myTopWidth/2, pos.Y-offset-myHeight),
 								new PointF(pos.X-mys1/2, pos.Y-offset)
 							};
 				myPath.Reset();
@@ -303,11 +303,11 @@ namespace NetChartControl
 
 				myPts = new PointF[5]
 							{ 
-								new PointF(pos.X-my1/2, pos.Y-offset-mys0d),
-								new PointF(pos.X+my1/2, pos.Y-offset-mys0d),
-								new PointF(pos.X+my1/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-my1/2+height1, pos.Y-offset-mys0d-v1),
-								new PointF(pos.X-my1/2, pos.Y-offset-mys0d)
+								new PointF(pos.X-myTopWidth/2, pos.Y-offset-myHeight),
+								new PointF(pos.X+myTopWidth/2, pos.Y-offset-myHeight),
+								new PointF(pos.X+myTopWidth/2+topDepthX, pos.Y-offset-myHeight-topDepthY),
+								new PointF(pos.X-myTopWidth/2+topDepthX, pos.Y-offset-myHeight-topDepthY),
+								new PointF(pos.X-myTopWidth/2, pos.Y-offset-myHeight)
 							};
 				myPath.Reset();
 				myPath.AddPolygon(myPts);
@@ -354,10 +354,10 @@ namespace NetChartControl
 				expFrac = 0;
 
 			// 3D cone's height, base diameter and volume (grows with the cube of the height, as the pyramid's)
-			float height = clientRect.Height * 0.4F, s0 = height * 0.9F, v = (float)(Math.Pow(s0, 2) * height / 3);
+			float height = clientRect.Height * 0.4F, baseWidth = height * 0.9F, totalVolume = (float)(Math.Pow(baseWidth, 2) * height / 3);
 
 			// depth of 3D cone base
-			int baseDepth = (int)(s0 * 0.1);
+			int baseDepth = (int)(baseWidth * 0.1);
 
 			// position of 3D cone
 			PointF pos = new PointF((clientRect.Left + clientRect.Right - baseDepth) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 4F + (n-1) * expFrac / 2);
@@ -369,7 +369,7 @@ namespace NetChartControl
 			//
 			int k = 0;
 			int offset = 0;
-			float mys0 = height, mys1 = s0, myv = v;
+			float restHeight = height, mys1 = baseWidth, restVolume = totalVolume;
 			for( i=0; i<series.Count; i++ )
 			{
 				// process cone series only
@@ -383,17 +383,17 @@ namespace NetChartControl
 					if (tmpSeries.Values.Count > 0)
 					{
 						// compute volume of series
-						float vs = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * v;
+						float seriesVolume = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * totalVolume;
 
 						// compute volume of series + series under it
-						float a = myv - vs;
-						int y1 = (int)Math.Pow(3 * a * mys1 / mys0, (double)1 / 3);
-						int y1p = (int)((double)y1 / mys1 * mys0);
-						int ys0 = (int)(mys0 - y1p);
+						float aboveVolume = restVolume - seriesVolume;
+						int topWidth = (int)Math.Pow(3 * aboveVolume * mys1 / restHeight, (double)1 / 3);
+						int aboveHeight = (int)((double)topWidth / mys1 * restHeight);
+						int seriesHeight = (int)(restHeight - aboveHeight);
 
-						mys0 = y1p; mys1 = y1; myv = a;
+						restHeight = aboveHeight; mys1 = topWidth; restVolume = aboveVolume;
 
-						offset += ys0;
+						offset += seriesHeight;
 
 						// add explosion
 						if (coneExplode == NetChartSeriesExplode.SeriesExplodeFar)
@@ -402,15 +402,15 @@ namespace NetChartControl
 				}
 			}
 		
-			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
-			int mda = (int)(myv - volume);
-			int my1 = (int)Math.Pow(3 * mda * mys1 / mys0, (double)1 / 3);
-			int my1p = (int)((double)my1 / mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p);
+			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * totalVolume;
+			int myAboveVolume = (int)(restVolume - volume);
+			int myTopWidth = (int)Math.Pow(3 * myAboveVolume * mys1 / restHeight, (double)1 / 3);
+			int myAboveHeight = (int)((double)myTopWidth / mys1 * restHeight);
+			int myHeight = (int)(restHeight - myAboveHeight);
 
 			// prepare for drawing: the heights of the bottom and top ellipses
 			float height0 = Math.Max(mys1 * 0.2F, 1), v0 = (float)(height0 * Math.Tan(depthAngle / 180 * Math.PI));
-			float height1 = Math.Max(my1 * 0.2F, 1);
+			float height1 = Math.Max(myTopWidth * 0.2F, 1);
 
 			Color colLight = ModeColor(this.seriesColor, colorMode);
 			Color colDark = ModeColor(Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)), colorMode);
@@ -422,7 +422,7 @@ namespace NetChartControl
 			if (axis.ShowLabels)
 			{
 				// draw connected line
-				g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-mys0d/2-offset-v0/4), new PointF(pos.X, pos.Y-mys0d/2-offset-v0/4));
+				g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-myHeight/2-offset-v0/4), new PointF(pos.X, pos.Y-myHeight/2-offset-v0/4));
 
 				StringFormat sf = new StringFormat();
 				sf.Alignment = StringAlignment.Far;
@@ -431,7 +431,7 @@ namespace NetChartControl
 				double perc = Math.Abs(Convert.ToDouble(this.values[0])) / sum * 100;
 
 				// value
-				g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-mys0d/2-offset-sz.Height/2-v0/4, sf);
+				g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-myHeight/2-offset-sz.Height/2-v0/4, sf);
 
 				sf.Dispose();
 			}
@@ -450,16 +450,16 @@ namespace NetChartControl
 			myPath.Reset();
 			myPath.AddArc(pos.X-mys1/2, pos.Y-offset-height0/2, mys1, height0, 0, 180);
 			if (k == n-1)
-				myPath.AddLine(pos.X-mys1/2, pos.Y-offset, pos.X, pos.Y-offset-mys0d);
+				myPath.AddLine(pos.X-mys1/2, pos.Y-offset, pos.X, pos.Y-offset-myHeight);
 			else
-				myPath.AddArc(pos.X-Math.Max(my1, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(my1, 1), height1, 180, -180);
+				myPath.AddArc(pos.X-Math.Max(myTopWidth, 1)/2F, pos.Y-offset-myHeight-height1/2, Math.Max(myTopWidth, 1), height1, 180, -180);
 			myPath.CloseFigure();
 			g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 			if (shadingMode == NetChartShadingMode.ShadingMode0)
 				g.FillPath(new SolidBrush(colLighter2), myPath);
 			else
 			{
-				RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-mys0d, mys1, Math.Max(mys0d, 1));
+				RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-offset-myHeight, mys1, Math.Max(myHeight, 1));
 				System.Drawing.Drawing2D.LinearGradientBrush mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 				mybr.SetBlendTriangularShape(0.5F, 1.0F); // smooth triangular shape
 				g.FillPath(mybr, myPath);
@@ -470,7 +470,7 @@ namespace NetChartControl
 			if (k != n-1)
 			{
 				myPath.Reset();
-				myPath.AddEllipse(pos.X-Math.Max(my1, 1)/2F, pos.Y-offset-mys0d-height1/2, Math.Max(my1, 1), height1);
+				myPath.AddEllipse(pos.X-Math.Max(myTopWidth, 1)/2F, pos.Y-offset-myHeight-height1/2, Math.Max(myTopWidth, 1), height1);
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 				g.FillPath(new SolidBrush(colLighter2), myPath);
 			}
@@ -512,7 +512,7 @@ namespace NetChartControl
 				expFrac = 0;
 
 			// 2D cone's height and base diameter
-			float height = clientRect.Height * 0.5F, s0 = height * 0.9F, v = s0 * height / 2;
+			float height = clientRect.Height * 0.5F, baseWidth = height * 0.9F, totalVolume = baseWidth * height / 2;
 
 			// position of 2D cone
 			PointF pos = new PointF((clientRect.Left + clientRect.Right) / 2, (clientRect.Top + clientRect.Bottom) / 2 + height / 2 + (n-1) * expFrac / 2);
@@ -522,7 +522,7 @@ namespace NetChartControl
 			//
 			int k = 0;
 			int offset = 0;
-			float mys0 = height, mys1 = s0, myv = v;
+			float restHeight = height, mys1 = baseWidth, restVolume = totalVolume;
 			for (i=0; i<series.Count; i++)
 			{
 				// process cone series only
@@ -536,17 +536,17 @@ namespace NetChartControl
 					if (tmpSeries.Values.Count > 0)
 					{
 						// compute volume of series
-						float vs = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * v;
+						float seriesVolume = Math.Abs((float)Convert.ToDouble(tmpSeries.Values[0])) / (float)sum * totalVolume;
 
 						// compute volume of series + series under it
-						float a = myv-vs;
-						int y1 = (int)Math.Sqrt(2 * a * mys1 / mys0);
-						int y1p = (int)((double)y1/mys1 * mys0);
-						int ys0 = (int)(mys0 - y1p);
+						float aboveVolume = restVolume-seriesVolume;
+						int topWidth = (int)Math.Sqrt(2 * aboveVolume * mys1 / restHeight);
+						int aboveHeight = (int)((double)topWidth/mys1 * restHeight);
+						int seriesHeight = (int)(restHeight - aboveHeight);
 
-						mys0 = y1p; mys1 = y1; myv = a;
+						restHeight = aboveHeight; mys1 = topWidth; restVolume = aboveVolume;
 
-						offset += ys0;
+						offset += seriesHeight;
 
 						// add explosion
 						if (coneExplode == NetChartSeriesExplode.SeriesExplodeFar)
@@ -555,11 +555,11 @@ namespace NetChartControl
 				}
 			}
 		
-			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * v;
-			int mda = (int)(myv - volume);
-			int my1 = (int)Math.Sqrt(2 * mda * mys1 / mys0);
-			int my1p = (int)((double)my1/mys1 * mys0);
-			int mys0d = (int)(mys0 - my1p);
+			double volume = Math.Abs(Convert.ToDouble(this.values[0])) / sum * totalVolume;
+			int myAboveVolume = (int)(restVolume - volume);
+			int myTopWidth = (int)Math.Sqrt(2 * myAboveVolume * mys1 / restHeight);
+			int myAboveHeight = (int)((double)myTopWidth/mys1 * restHeight);
+			int myHeight = (int)(restHeight - myAboveHeight);
 
 			Color colLight = this.seriesColor;
 			Color colDark = Color.FromArgb((byte)(0.5 * this.seriesColor.R), (byte)(0.5 * this.seriesColor.G), (byte)(0.5 * this.seriesColor.B)) ;
@@ -605,14 +605,14 @@ namespace NetChartControl
 				System.Drawing.Drawing2D.GraphicsPath myPath = new System.Drawing.Drawing2D.GraphicsPath();
 				myPath.AddArc(pos.X-mys1/2, pos.Y-offset, mys1, 5, 0, 180);
 				myPath.Reverse();
-				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X, pos.Y-mys0d-offset);
+				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X, pos.Y-myHeight-offset);
 				myPath.CloseFigure();
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-mys0d-offset, mys1, mys0d);
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-myHeight-offset, mys1, myHeight);
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					mybr.SetBlendTriangularShape(0.5F, 1.0F); // smooth triangular shape
 					g.FillPath(mybr, myPath);
@@ -629,15 +629,15 @@ namespace NetChartControl
 				System.Drawing.Drawing2D.GraphicsPath myPath = new System.Drawing.Drawing2D.GraphicsPath();
 				myPath.AddArc(pos.X-mys1/2, pos.Y-offset, mys1, 5, 0, 180);
 				myPath.Reverse();
-				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X+my1/2, pos.Y-mys0d-offset+2);
-				myPath.AddArc(pos.X-my1/2, pos.Y-mys0d-offset, Math.Max(my1, 1), 5, 0, 180);
+				myPath.AddLine(myPath.GetLastPoint().X, myPath.GetLastPoint().Y, pos.X+myTopWidth/2, pos.Y-myHeight-offset+2);
+				myPath.AddArc(pos.X-myTopWidth/2, pos.Y-myHeight-offset, Math.Max(myTopWidth, 1), 5, 0, 180);
 				myPath.CloseFigure();
 				g.DrawPath(new System.Drawing.Pen(colDarker2), myPath);
 				if (shadingMode == NetChartShadingMode.ShadingMode0)
 					g.FillPath(new SolidBrush(colLighter2), myPath);
 				else
 				{
-					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-mys0d-offset, mys1, Math.Max(mys0d, 1));
+					RectangleF rect = new RectangleF(pos.X-mys1/2, pos.Y-myHeight-offset, mys1, Math.Max(myHeight, 1));
 					mybr = new LinearGradientBrush(rect, colDarker2, colLighter2, 0.0F, false);
 					mybr.SetBlendTriangularShape(0.5F, 1.0F); // smooth triangular shape
 					g.FillPath(mybr, myPath);
@@ -652,10 +652,10 @@ namespace NetChartControl
 				// draw connected line
 				if (k % 2 == 0)
 					// even position: left
-					g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-mys0d/2-offset+2), new PointF(pos.X, pos.Y-mys0d/2-offset+2));
+					g.DrawLine(new Pen(colAxis), new PointF(pos.X-mys1/2-20, pos.Y-myHeight/2-offset+2), new PointF(pos.X, pos.Y-myHeight/2-offset+2));
 				else
 					// odd position: right
-					g.DrawLine(new Pen(colAxis), new PointF(pos.X+mys1/2+20, pos.Y-mys0d/2-offset+2), new PointF(pos.X, pos.Y-mys0d/2-offset+2));
+					g.DrawLine(new Pen(colAxis), new PointF(pos.X+mys1/2+20, pos.Y-myHeight/2-offset+2), new PointF(pos.X, pos.Y-myHeight/2-offset+2));
 				
 
 				StringFormat sf = new StringFormat();
@@ -672,10 +672,10 @@ namespace NetChartControl
 				// value
 				if (k % 2 == 0)
 					// even position: left
-					g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-mys0d/2-offset-sz.Height/2+2, sf);
+					g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X-mys1/2-20, pos.Y-myHeight/2-offset-sz.Height/2+2, sf);
 				else
 					// odd position: right
-					g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X+mys1/2+20, pos.Y-mys0d/2-offset-sz.Height/2+2, sf);
+					g.DrawString(Math.Abs(perc).ToString("F")+"%", axis.AxisFont, new SolidBrush(colAxis), pos.X+mys1/2+20, pos.Y-myHeight/2-offset-sz.Height/2+2, sf);
 
 				sf.Dispose();
 			}
