@@ -14,7 +14,7 @@ namespace NetChartControl
 	{
 		private void Draw3DLineSeries(Graphics g,Rectangle clientRect,NetChartAxis axis,ArrayList series,int segmentNumber,
 			NetChartShadingMode shadingMode,NetChartColorMode colorMode) {
-			int			countBar=0,countPie=0,countArea=0,countLine=0,countBubble=0;
+			int			countBar=0,countArea=0,countLine=0,countBubble=0;
 
 			for(int i=0;i<series.Count;i++) {
 				NetChartSeries serie=(NetChartSeries)series[i];
@@ -23,12 +23,9 @@ namespace NetChartControl
 				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeArea) countArea++;
 				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeLine) countLine++;
 				else if(serie.SeriesType==NetChartSeriesType.SeriesTypeBubble) countBubble++;
-				else if(serie.SeriesType==NetChartSeriesType.SeriesTypePie || 
-					serie.SeriesType==NetChartSeriesType.SeriesTypeDoughnut) countPie++;
 			}
 
 			int			allCount=countBar+countArea+countLine+countBubble;
-			int			bubbleRefCount=countBubble;
 
 			int			segmentCount=Math.Min(axis.NumSegments,values.Count);
 
@@ -46,10 +43,9 @@ namespace NetChartControl
 
 			Point		cPoint=new Point();
 			Point		tPoint=new Point();
-			ArrayList	pointArray=new ArrayList();
 
-			int			movedPixelDistanceX=bubbleRefCount*(regionDistance/allCount);
-			int			movedPixelDistanceY=bubbleRefCount*(offsetY/allCount);
+			int			movedPixelDistanceX=countBubble*(regionDistance/allCount);
+			int			movedPixelDistanceY=countBubble*(offsetY/allCount);
 
 			for(int i=0;i<series.Count;i++) {
 				NetChartSeries serie=(NetChartSeries)series[i];
@@ -115,11 +111,10 @@ namespace NetChartControl
 							if(i==0) {
 								if(values.Count>i+1) {
 									double	fValue=Convert.ToDouble(values[i+1]);
-									double	vValue2=Math.Max(axis.MaxValue,Math.Abs(axis.MinValue));
 									int		pixelHeight2;
 
 									if(axis.MinValue>=0) pixelHeight2=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-									else pixelHeight2=(int)(Math.Abs(fValue)/vValue2*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									else pixelHeight2=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
 									Rectangle	nPoint2;
 
@@ -197,7 +192,6 @@ namespace NetChartControl
 								// middle
 								double	sValue=Convert.ToDouble(values[i+1]);
 								double	fValue=Convert.ToDouble(values[i-1]);
-								double	vValue2=Math.Max(axis.MaxValue,Math.Abs(axis.MinValue));
 								int		pixelHeight2,pixelHeight3;
 
 								if(axis.MinValue>=0) {
@@ -205,8 +199,8 @@ namespace NetChartControl
 									pixelHeight3=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 								}
 								else {
-									pixelHeight2=(int)(Math.Abs(sValue)/vValue2*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-									pixelHeight3=(int)(Math.Abs(fValue)/vValue2*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									pixelHeight2=(int)(Math.Abs(sValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									pixelHeight3=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 								}
 
 								Rectangle	nPoint2;
@@ -353,11 +347,10 @@ namespace NetChartControl
 							else if(i==segmentCount-1) {
 								// end
 								double	fValue=Convert.ToDouble(values[i-1]);
-								double	vValue2=Math.Max(axis.MaxValue,Math.Abs(axis.MinValue));
 								int		pixelHeight2;
 
 								if(axis.MinValue>=0) pixelHeight2=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-								else pixelHeight2=(int)(Math.Abs(fValue)/vValue2*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+								else pixelHeight2=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
 								Rectangle	nPoint2;
 
@@ -561,8 +554,6 @@ namespace NetChartControl
 						if(serieCount>1) {
 							tPoint=new Point(nPoint.X,nPoint.Y);
 
-							Pen			nPen=new Pen(Color.FromArgb(128,seriesColor),1.0f);
-
 							if((tPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y)
 								|| (tPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
 
@@ -639,8 +630,6 @@ namespace NetChartControl
 								pointArray.Add(cPoint);
 								pointArray.Add(tPoint);
 							}
-
-							nPen.Dispose();
 
 							cPoint=tPoint;
 						}
