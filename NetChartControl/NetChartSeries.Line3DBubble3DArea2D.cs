@@ -602,7 +602,7 @@ namespace NetChartControl
 								RectangleF	pBound=nPath.GetBounds();
 
 								if(pBound.Width>0 && pBound.Height>0) {
-									if((int)shadingMode==(int)NetChartShadingMode.ShadingMode0) {
+									if(shadingMode==NetChartShadingMode.ShadingMode0) {
 										g.DrawPath(new Pen(bottomColor),nPath);
 										g.FillPath(new SolidBrush(topColor),nPath);
 									}
@@ -687,7 +687,7 @@ namespace NetChartControl
 				RectangleF	pBound=nPath.GetBounds();
 
 				if(pBound.Width>0 && pBound.Height>0) {
-					if((int)shadingMode==(int)NetChartShadingMode.ShadingMode0) {
+					if(shadingMode==NetChartShadingMode.ShadingMode0) {
 						g.DrawPath(new Pen(bottomColor),nPath);
 						g.FillPath(new SolidBrush(topColor),nPath);
 					}
