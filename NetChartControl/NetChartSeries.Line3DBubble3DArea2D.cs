@@ -29,11 +29,11 @@ namespace NetChartControl
 
 			int			segmentCount=Math.Min(axis.NumSegments,values.Count);
 
-			double		angle=30;
+			double		depthAngle=30;
 
 			int			regionDistance=(int)(clientRect.Height*0.1);
-			int			offsetY=(int)(regionDistance*Math.Tan(angle/180*Math.PI));
-			int			pixelDistanceY=regionDistance/allCount;
+			int			offsetY=(int)(regionDistance*Math.Tan(depthAngle/180*Math.PI));
+			int			pixelDistanceX=regionDistance/allCount;
 			int			pixelOffsetY=offsetY/allCount;
 
 			int			width=(axis.XPoint.X-axis.OrgPoint.X-5-regionDistance)/axis.NumSegments;
@@ -70,18 +70,18 @@ namespace NetChartControl
 						if(axis.MinValue>=0) pixelHeight=(int)(vValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 						else pixelHeight=(int)(Math.Abs(vValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
-						Rectangle	nPoint;
+						Rectangle	pointRect;
 
-						if(vValue>=0) nPoint=new Rectangle(
+						if(vValue>=0) pointRect=new Rectangle(
 							axis.OrgPoint.X+i*width+offsetX+width/2,
 							axis.OrgPoint.Y-pixelHeight-1,
 							bubbleSize,bubbleSize);
-						else nPoint=new Rectangle(
+						else pointRect=new Rectangle(
 							axis.OrgPoint.X+i*width+offsetX+width/2,
 							axis.OrgPoint.Y+pixelHeight,
 							bubbleSize,bubbleSize);
 						
-						if(nPoint.Width>0 && nPoint.Height>0) {
+						if(pointRect.Width>0 && pointRect.Height>0) {
 							Pen borderPen=new Pen(Color.FromArgb(164,Color.DarkGray));
 
 							Color	newColor=seriesColor;
@@ -110,49 +110,49 @@ namespace NetChartControl
 
 							if(i==0) {
 								if(values.Count>i+1) {
-									double	fValue=Convert.ToDouble(values[i+1]);
-									int		pixelHeight2;
+									double	nextValue=Convert.ToDouble(values[i+1]);
+									int		nextPixelHeight;
 
-									if(axis.MinValue>=0) pixelHeight2=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-									else pixelHeight2=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									if(axis.MinValue>=0) nextPixelHeight=(int)(nextValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									else nextPixelHeight=(int)(Math.Abs(nextValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
-									Rectangle	nPoint2;
+									Rectangle	nextRect;
 
-									if(fValue>=0) nPoint2=new Rectangle(
+									if(nextValue>=0) nextRect=new Rectangle(
 												axis.OrgPoint.X+(i+1)*width+offsetX+width/2,
-												axis.OrgPoint.Y-pixelHeight2-1,
+												axis.OrgPoint.Y-nextPixelHeight-1,
 												bubbleSize,bubbleSize);
-									else nPoint2=new Rectangle(
+									else nextRect=new Rectangle(
 												axis.OrgPoint.X+(i+1)*width+offsetX+width/2,
-												axis.OrgPoint.Y+pixelHeight2,
+												axis.OrgPoint.Y+nextPixelHeight,
 												bubbleSize,bubbleSize);
 
-									cPoint=new Point(nPoint.X,nPoint.Y);
-									tPoint=new Point(nPoint2.X,nPoint2.Y);
+									cPoint=new Point(pointRect.X,pointRect.Y);
+									tPoint=new Point(nextRect.X,nextRect.Y);
 
 									if((tPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
 										(tPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
 										// cross smoothing
 										double			slope=(double)(tPoint.Y-cPoint.Y)/(double)(tPoint.X-cPoint.X);
-										int				step=cPoint.Y-(int)(slope*cPoint.X);
-										int				nextX=(int)((axis.OrgPoint.Y-step)/slope);
-										Point			nextPoint=new Point(nextX,axis.OrgPoint.Y);
+										int				intercept=cPoint.Y-(int)(slope*cPoint.X);
+										int				crossX=(int)((axis.OrgPoint.Y-intercept)/slope);
+										Point			crossPoint=new Point(crossX,axis.OrgPoint.Y);
 
 										GraphicsPath	nPath=new GraphicsPath();
 
 										nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-											nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY);
-										nPath.AddLine(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY,
-											nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY);
-										nPath.AddLine(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY,
-											cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-										nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+											crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY);
+										nPath.AddLine(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY,
+											crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY);
+										nPath.AddLine(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY,
+											cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+										nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
 											cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 
 										g.DrawPath(borderPen,nPath);
 
 										LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY),
-											new Point(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+											new Point(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 										lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 										if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -168,16 +168,16 @@ namespace NetChartControl
 										nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
 												tPoint.X+movedPixelDistanceX,tPoint.Y-movedPixelDistanceY);
 										nPath.AddLine(tPoint.X+movedPixelDistanceX,tPoint.Y-movedPixelDistanceY,
-												tPoint.X+pixelDistanceY+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY);
-										nPath.AddLine(tPoint.X+pixelDistanceY+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY,
-											cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-										nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+												tPoint.X+pixelDistanceX+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY);
+										nPath.AddLine(tPoint.X+pixelDistanceX+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY,
+											cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+										nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
 											cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 
 										g.DrawPath(borderPen,nPath);
 
 										LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY),
-													new Point(tPoint.X+pixelDistanceY+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+													new Point(tPoint.X+pixelDistanceX+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 										lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 										if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -190,69 +190,69 @@ namespace NetChartControl
 							}
 							else if(i<segmentCount-1) {
 								// middle
-								double	sValue=Convert.ToDouble(values[i+1]);
-								double	fValue=Convert.ToDouble(values[i-1]);
-								int		pixelHeight2,pixelHeight3;
+								double	nextValue=Convert.ToDouble(values[i+1]);
+								double	prevValue=Convert.ToDouble(values[i-1]);
+								int		nextPixelHeight,prevPixelHeight;
 
 								if(axis.MinValue>=0) {
-									pixelHeight2=(int)(sValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-									pixelHeight3=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									nextPixelHeight=(int)(nextValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									prevPixelHeight=(int)(prevValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 								}
 								else {
-									pixelHeight2=(int)(Math.Abs(sValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-									pixelHeight3=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									nextPixelHeight=(int)(Math.Abs(nextValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+									prevPixelHeight=(int)(Math.Abs(prevValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 								}
 
-								Rectangle	nPoint2;
+								Rectangle	nextRect;
 
-								if(sValue>=0) nPoint2=new Rectangle(
+								if(nextValue>=0) nextRect=new Rectangle(
 												axis.OrgPoint.X+(i+1)*width+offsetX+width/2,
-												axis.OrgPoint.Y-pixelHeight2-1,
+												axis.OrgPoint.Y-nextPixelHeight-1,
 												bubbleSize,bubbleSize);
-								else nPoint2=new Rectangle(
+								else nextRect=new Rectangle(
 												axis.OrgPoint.X+(i+1)*width+offsetX+width/2,
-												axis.OrgPoint.Y+pixelHeight2,
+												axis.OrgPoint.Y+nextPixelHeight,
 												bubbleSize,bubbleSize);
 
-								Rectangle	nPoint3;
+								Rectangle	prevRect;
 
-								if(fValue>=0) nPoint3=new Rectangle(
+								if(prevValue>=0) prevRect=new Rectangle(
 													axis.OrgPoint.X+(i-1)*width+offsetX+width/2,
-													axis.OrgPoint.Y-pixelHeight3-1,
+													axis.OrgPoint.Y-prevPixelHeight-1,
 													bubbleSize,bubbleSize);
-								else nPoint3=new Rectangle(
+								else prevRect=new Rectangle(
 													axis.OrgPoint.X+(i-1)*width+offsetX+width/2,
-													axis.OrgPoint.Y+pixelHeight3,
+													axis.OrgPoint.Y+prevPixelHeight,
 													bubbleSize,bubbleSize);
 
-								cPoint=new Point(nPoint.X,nPoint.Y);
+								cPoint=new Point(pointRect.X,pointRect.Y);
 
-								Point		fPoint=new Point(nPoint2.X,nPoint2.Y);
-								Point		sPoint=new Point(nPoint3.X,nPoint3.Y);
+								Point		nextPoint=new Point(nextRect.X,nextRect.Y);
+								Point		prevPoint=new Point(prevRect.X,prevRect.Y);
 
-								if((fPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
-									(fPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
+								if((nextPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
+									(nextPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
 									// cross smoothing
-									double			slope=(double)(fPoint.Y-cPoint.Y)/(double)(fPoint.X-cPoint.X);
-									int				step=cPoint.Y-(int)(slope*cPoint.X);
-									int				nextX=(int)((axis.OrgPoint.Y-step)/slope);
-									Point			nextPoint=new Point(nextX,axis.OrgPoint.Y);
+									double			slope=(double)(nextPoint.Y-cPoint.Y)/(double)(nextPoint.X-cPoint.X);
+									int				intercept=cPoint.Y-(int)(slope*cPoint.X);
+									int				crossX=(int)((axis.OrgPoint.Y-intercept)/slope);
+									Point			crossPoint=new Point(crossX,axis.OrgPoint.Y);
 
 									GraphicsPath	nPath=new GraphicsPath();
 
 									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY);
-									nPath.AddLine(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY,
-										nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY);
+									nPath.AddLine(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY,
+										crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
 										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 
 									g.DrawPath(borderPen,nPath);
 
 									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY),
-										new Point(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+										new Point(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 									lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -266,51 +266,51 @@ namespace NetChartControl
 									GraphicsPath	nPath=new GraphicsPath();
 
 									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										fPoint.X+movedPixelDistanceX,fPoint.Y-movedPixelDistanceY);
-									nPath.AddLine(fPoint.X+movedPixelDistanceX,fPoint.Y-movedPixelDistanceY,
-										fPoint.X+pixelDistanceY+movedPixelDistanceX,fPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(fPoint.X+pixelDistanceY+movedPixelDistanceX,fPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
-
-									g.DrawPath(borderPen,nPath);
-
-									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(fPoint.X+movedPixelDistanceX,fPoint.Y-movedPixelDistanceY),
-										new Point(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
-									lGradientBrush.SetSigmaBellShape(0.5f,1);
-
-									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
-									else g.FillPath(new SolidBrush(topColor),nPath);
-
-									lGradientBrush.Dispose();
-									nPath.Dispose();
-
-								}
-
-								if((sPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
-									(sPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
-									// cross smoothing
-									double			slope=(double)(sPoint.Y-cPoint.Y)/(double)(sPoint.X-cPoint.X);
-									int				step=cPoint.Y-(int)(slope*cPoint.X);
-									int				nextX=(int)((axis.OrgPoint.Y-step)/slope);
-									Point			nextPoint=new Point(nextX,axis.OrgPoint.Y);
-
-									GraphicsPath	nPath=new GraphicsPath();
-
-									nPath.AddLine(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY,
-										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY,
 										nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY);
+									nPath.AddLine(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY,
+										nextPoint.X+pixelDistanceX+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(nextPoint.X+pixelDistanceX+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 
 									g.DrawPath(borderPen,nPath);
 
 									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY),
-										new Point(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+										new Point(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+									lGradientBrush.SetSigmaBellShape(0.5f,1);
+
+									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
+									else g.FillPath(new SolidBrush(topColor),nPath);
+
+									lGradientBrush.Dispose();
+									nPath.Dispose();
+
+								}
+
+								if((prevPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
+									(prevPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
+									// cross smoothing
+									double			slope=(double)(prevPoint.Y-cPoint.Y)/(double)(prevPoint.X-cPoint.X);
+									int				intercept=cPoint.Y-(int)(slope*cPoint.X);
+									int				crossX=(int)((axis.OrgPoint.Y-intercept)/slope);
+									Point			crossPoint=new Point(crossX,axis.OrgPoint.Y);
+
+									GraphicsPath	nPath=new GraphicsPath();
+
+									nPath.AddLine(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY,
+										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY);
+
+									g.DrawPath(borderPen,nPath);
+
+									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY),
+										new Point(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 									lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -322,19 +322,19 @@ namespace NetChartControl
 								else {
 									GraphicsPath	nPath=new GraphicsPath();
 
-									nPath.AddLine(sPoint.X+movedPixelDistanceX,sPoint.Y-movedPixelDistanceY,
+									nPath.AddLine(prevPoint.X+movedPixelDistanceX,prevPoint.Y-movedPixelDistanceY,
 										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										sPoint.X+pixelDistanceY+movedPixelDistanceX,sPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(sPoint.X+pixelDistanceY+movedPixelDistanceX,sPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										sPoint.X+movedPixelDistanceX,sPoint.Y-movedPixelDistanceY);
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										prevPoint.X+pixelDistanceX+movedPixelDistanceX,prevPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(prevPoint.X+pixelDistanceX+movedPixelDistanceX,prevPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										prevPoint.X+movedPixelDistanceX,prevPoint.Y-movedPixelDistanceY);
 
 									g.DrawPath(borderPen,nPath);
 
-									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(sPoint.X+movedPixelDistanceX,sPoint.Y-movedPixelDistanceY),
-										new Point(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(prevPoint.X+movedPixelDistanceX,prevPoint.Y-movedPixelDistanceY),
+										new Point(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 									lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -346,50 +346,50 @@ namespace NetChartControl
 							}
 							else if(i==segmentCount-1) {
 								// end
-								double	fValue=Convert.ToDouble(values[i-1]);
-								int		pixelHeight2;
+								double	prevValue=Convert.ToDouble(values[i-1]);
+								int		prevPixelHeight;
 
-								if(axis.MinValue>=0) pixelHeight2=(int)(fValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
-								else pixelHeight2=(int)(Math.Abs(fValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+								if(axis.MinValue>=0) prevPixelHeight=(int)(prevValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
+								else prevPixelHeight=(int)(Math.Abs(prevValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
-								Rectangle	nPoint2;
+								Rectangle	prevRect;
 
-								if(fValue>=0) nPoint2=new Rectangle(
+								if(prevValue>=0) prevRect=new Rectangle(
 									axis.OrgPoint.X+(i-1)*width+offsetX+width/2,
-									axis.OrgPoint.Y-pixelHeight2-1,
+									axis.OrgPoint.Y-prevPixelHeight-1,
 									bubbleSize,bubbleSize);
-								else nPoint2=new Rectangle(
+								else prevRect=new Rectangle(
 									axis.OrgPoint.X+(i-1)*width+offsetX+width/2,
-									axis.OrgPoint.Y+pixelHeight2,
+									axis.OrgPoint.Y+prevPixelHeight,
 									bubbleSize,bubbleSize);				
 							
-								cPoint=new Point(nPoint.X,nPoint.Y);
+								cPoint=new Point(pointRect.X,pointRect.Y);
 
-								tPoint=new Point(nPoint2.X,nPoint2.Y);
+								tPoint=new Point(prevRect.X,prevRect.Y);
 
 								if((tPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y) ||
 									(tPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
 									// cross smoothing
 									double			slope=(double)(tPoint.Y-cPoint.Y)/(double)(tPoint.X-cPoint.X);
-									int				step=cPoint.Y-(int)(slope*cPoint.X);
-									int				nextX=(int)((axis.OrgPoint.Y-step)/slope);
-									Point			nextPoint=new Point(nextX,axis.OrgPoint.Y);
+									int				intercept=cPoint.Y-(int)(slope*cPoint.X);
+									int				crossX=(int)((axis.OrgPoint.Y-intercept)/slope);
+									Point			crossPoint=new Point(crossX,axis.OrgPoint.Y);
 
 									GraphicsPath	nPath=new GraphicsPath();
 
-									nPath.AddLine(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY,
+									nPath.AddLine(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY,
 										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(nextPoint.X+pixelDistanceY+movedPixelDistanceX,nextPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY);
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(crossPoint.X+pixelDistanceX+movedPixelDistanceX,crossPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY);
 
 									g.DrawPath(borderPen,nPath);
 
-									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(nextPoint.X+movedPixelDistanceX,nextPoint.Y-movedPixelDistanceY),
-										new Point(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(crossPoint.X+movedPixelDistanceX,crossPoint.Y-movedPixelDistanceY),
+										new Point(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 									lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -405,16 +405,16 @@ namespace NetChartControl
 									nPath.AddLine(tPoint.X+movedPixelDistanceX,tPoint.Y-movedPixelDistanceY,
 										cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY);
 									nPath.AddLine(cPoint.X+movedPixelDistanceX,cPoint.Y-movedPixelDistanceY,
-										cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
-										tPoint.X+pixelDistanceY+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY);
-									nPath.AddLine(tPoint.X+pixelDistanceY+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY,
+										tPoint.X+pixelDistanceX+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY);
+									nPath.AddLine(tPoint.X+pixelDistanceX+movedPixelDistanceX,tPoint.Y-pixelOffsetY-movedPixelDistanceY,
 										tPoint.X+movedPixelDistanceX,tPoint.Y-movedPixelDistanceY);
 
 									g.DrawPath(borderPen,nPath);
 
 									LinearGradientBrush	lGradientBrush=new LinearGradientBrush(new Point(tPoint.X+movedPixelDistanceX,tPoint.Y-movedPixelDistanceY),
-										new Point(cPoint.X+pixelDistanceY+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
+										new Point(cPoint.X+pixelDistanceX+movedPixelDistanceX,cPoint.Y-pixelOffsetY-movedPixelDistanceY),bottomColor,topColor);
 									lGradientBrush.SetSigmaBellShape(0.5f,1);
 
 									if(shadingMode==NetChartShadingMode.ShadingMode1) g.FillPath(lGradientBrush,nPath);
@@ -446,10 +446,10 @@ namespace NetChartControl
 
 			int			allCount=countBar+countArea+countLine+countBubble;
 
-			double		angle=30;
+			double		depthAngle=30;
 
 			int			regionDistance=(int)(clientRect.Height*0.1);
-			int			offsetY=(int)(regionDistance*Math.Tan(angle/180*Math.PI));
+			int			offsetY=(int)(regionDistance*Math.Tan(depthAngle/180*Math.PI));
 
 			int			width=(axis.XPoint.X-axis.OrgPoint.X-5-regionDistance)/axis.NumSegments;
 			int			offsetX=(axis.XPoint.X-axis.OrgPoint.X-5-regionDistance-width*axis.NumSegments)/2;
@@ -481,13 +481,13 @@ namespace NetChartControl
 			if(axis.MinValue>=0) pixelHeight=(int)(vValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 			else pixelHeight=(int)(Math.Abs(vValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10-offsetY));
 
-			Rectangle	nPoint;
+			Rectangle	pointRect;
 
-			if(vValue>=0) nPoint=new Rectangle(
+			if(vValue>=0) pointRect=new Rectangle(
 				axis.OrgPoint.X+segmentNumber*width+offsetX+width/2+movedPixelDistanceX,
 				axis.OrgPoint.Y-pixelHeight-1-movedPixelDistanceY,
 				bubbleSize,bubbleSize);
-			else nPoint=new Rectangle(
+			else pointRect=new Rectangle(
 				axis.OrgPoint.X+segmentNumber*width+offsetX+width/2+movedPixelDistanceX,
 				axis.OrgPoint.Y+pixelHeight-movedPixelDistanceY,
 				bubbleSize,bubbleSize);
@@ -499,7 +499,7 @@ namespace NetChartControl
 			Color		bottomColor=Color.FromArgb(240,newColor2);
 
 			GraphicsPath	nPath=new GraphicsPath();
-			nPath.AddEllipse(nPoint);
+			nPath.AddEllipse(pointRect);
 
 			if(shadingMode==NetChartShadingMode.ShadingMode1) {
 				PathGradientBrush		gBrush=new PathGradientBrush(nPath);
@@ -526,7 +526,7 @@ namespace NetChartControl
 			Point		cPoint=new Point();
 			Point		tPoint=new Point();
 			ArrayList	pointArray=new ArrayList();
-			int			serieCount=0;
+			int			pointCount=0;
 
 			for(int i=0;i<axis.NumSegments;i++) {
 				if(values.Count>i) {
@@ -537,22 +537,22 @@ namespace NetChartControl
 					if(axis.MinValue>=0) pixelHeight=(int)(vValue/axis.MaxValue*(axis.OrgPoint.Y-axis.YPoint.Y-10));
 					else pixelHeight=(int)(Math.Abs(vValue)/aValue*(axis.OrgPoint.Y-axis.YPoint.Y-10));
 
-					Rectangle	nPoint;
+					Rectangle	pointRect;
 
-					if(vValue>=0) nPoint=new Rectangle(
+					if(vValue>=0) pointRect=new Rectangle(
 											axis.OrgPoint.X+i*width+offsetX+width/2,
 											axis.OrgPoint.Y-pixelHeight-1,
 											bubbleSize,bubbleSize);
-					else nPoint=new Rectangle(
+					else pointRect=new Rectangle(
 											axis.OrgPoint.X+i*width+offsetX+width/2,
 											axis.OrgPoint.Y+pixelHeight,
 											bubbleSize,bubbleSize);
 						
-					if(nPoint.Width>0 && nPoint.Height>0) {
-						serieCount++;
+					if(pointRect.Width>0 && pointRect.Height>0) {
+						pointCount++;
 
-						if(serieCount>1) {
-							tPoint=new Point(nPoint.X,nPoint.Y);
+						if(pointCount>1) {
+							tPoint=new Point(pointRect.X,pointRect.Y);
 
 							if((tPoint.Y<axis.OrgPoint.Y && cPoint.Y>axis.OrgPoint.Y)
 								|| (tPoint.Y>axis.OrgPoint.Y && cPoint.Y<axis.OrgPoint.Y)) {
@@ -583,9 +583,9 @@ namespace NetChartControl
 
 								// cross smoothing
 								double			slope=(double)(tPoint.Y-cPoint.Y)/(double)(tPoint.X-cPoint.X);
-								int				step=cPoint.Y-(int)(slope*cPoint.X);
-								int				nextX=(int)((axis.OrgPoint.Y-step)/slope);
-								Point			nextPoint=new Point(nextX,axis.OrgPoint.Y);
+								int				intercept=cPoint.Y-(int)(slope*cPoint.X);
+								int				crossX=(int)((axis.OrgPoint.Y-intercept)/slope);
+								Point			crossPoint=new Point(crossX,axis.OrgPoint.Y);
 
 								GraphicsPath	nPath=new GraphicsPath();
 
@@ -596,8 +596,8 @@ namespace NetChartControl
 									nPath.AddLine(nPoint1,nPoint2);
 								}
 
-								nPath.AddLine(cPoint.X,cPoint.Y,nextPoint.X,nextPoint.Y);
-								nPath.AddLine(cPoint.X,nextPoint.Y,nextPoint.X,nextPoint.Y);
+								nPath.AddLine(cPoint.X,cPoint.Y,crossPoint.X,crossPoint.Y);
+								nPath.AddLine(cPoint.X,crossPoint.Y,crossPoint.X,crossPoint.Y);
 
 								RectangleF	pBound=nPath.GetBounds();
 
@@ -623,7 +623,7 @@ namespace NetChartControl
 								nPath.Dispose();
 
 								pointArray.Clear();
-								pointArray.Add(nextPoint);
+								pointArray.Add(crossPoint);
 								pointArray.Add(tPoint);
 							}
 							else {
@@ -634,10 +634,10 @@ namespace NetChartControl
 							cPoint=tPoint;
 						}
 						else {
-							cPoint=new Point(nPoint.X,nPoint.Y);
-							Point		nextPoint=new Point(cPoint.X,axis.OrgPoint.Y);
+							cPoint=new Point(pointRect.X,pointRect.Y);
+							Point		basePoint=new Point(cPoint.X,axis.OrgPoint.Y);
 
-							pointArray.Add(nextPoint);
+							pointArray.Add(basePoint);
 							pointArray.Add(cPoint);
 						}
 					}
