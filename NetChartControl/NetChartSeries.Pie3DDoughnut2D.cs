@@ -58,8 +58,8 @@ namespace NetChartControl
             float depth=(float)(ovalHeight * 0.3);
             if ( pieSeries == series.Count )
                 depth=(float)(ovalHeight * 0.15 );
-            float ovalRectX=(float)((clientRect.Left+clientRect.Right - ovalWidth)/2);
-            float ovalRectY=(float)((clientRect.Top+clientRect.Bottom - ovalHeight)/2 - depth);
+            float ovalRectX=(clientRect.Left+clientRect.Right - ovalWidth)/2;
+            float ovalRectY=(clientRect.Top+clientRect.Bottom - ovalHeight)/2 - depth;
             Point	centerPoint = new Point((clientRect.Left+clientRect.Right)/2, (clientRect.Top+clientRect.Bottom)/2 );
             // Calculate the start and sweep angles of this slice. //
             float startAngle2 = startAngle;
@@ -152,8 +152,8 @@ namespace NetChartControl
                 paintPath.AddLine((float)(ovalRectX + ovalWidth/2 + X2), (float)(ovalRectY + ovalHeight/2 + Y2), 
                     (float)(ovalRectX + ovalWidth/2 + X2), (float)(ovalRectY + ovalHeight/2-depth + Y2));
                 paintPath.AddLine((float)(ovalRectX + ovalWidth/2 + X2), (float)(ovalRectY + ovalHeight/2-depth + Y2), 
-                    (float)(ovalRectX + ovalWidth/2), (float)(ovalRectY + ovalHeight/2-depth));
-                paintPath.AddLine((float)(ovalRectX + ovalWidth/2), (float)(ovalRectY + ovalHeight/2-depth), 
+                    ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2-depth);
+                paintPath.AddLine(ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2-depth, 
                     ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2);
                 g.DrawPath( new Pen(frontColor192), paintPath );
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
@@ -169,8 +169,8 @@ namespace NetChartControl
                 paintPath.AddLine((float)(ovalRectX + ovalWidth/2 + X1), (float)(ovalRectY + ovalHeight/2 + Y1), 
                     (float)(ovalRectX + ovalWidth/2 + X1), (float)(ovalRectY + ovalHeight/2-depth + Y1));
                 paintPath.AddLine((float)(ovalRectX + ovalWidth/2 + X1), (float)(ovalRectY + ovalHeight/2-depth + Y1), 
-                    (float)(ovalRectX + ovalWidth/2), (float)(ovalRectY + ovalHeight/2-depth));
-                paintPath.AddLine((float)(ovalRectX + ovalWidth/2), (float)(ovalRectY + ovalHeight/2-depth), 
+                    ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2-depth);
+                paintPath.AddLine(ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2-depth, 
                     ovalRectX + ovalWidth/2, ovalRectY + ovalHeight/2);
                 g.DrawPath( new Pen(frontColor192), paintPath );
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
