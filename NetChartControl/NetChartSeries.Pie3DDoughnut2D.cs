@@ -62,14 +62,12 @@ namespace NetChartControl
             float ovalRectY=(clientRect.Top+clientRect.Bottom - ovalHeight)/2 - depth;
             Point	centerPoint = new Point((clientRect.Left+clientRect.Right)/2, (clientRect.Top+clientRect.Bottom)/2 );
             // Calculate the start and sweep angles of this slice. //
-            float startAngle2 = startAngle;
-            float sweepAngle2 = startAngle2+(float)(Math.Abs(Convert.ToDouble(values[0]) ) / total * 360.0 );
-            float	realSweep=sweepAngle2-startAngle2;
+            float endAngle = startAngle+(float)(Math.Abs(Convert.ToDouble(values[0]) ) / total * 360.0 );
             // Get the points for the end of each angle of this slice. //
-            double X1=(ovalWidth/2.0)*(Math.Cos((-startAngle2)/180.0*Math.PI ));
-            double Y1=(ovalHeight/2.0)*(Math.Sin((-startAngle2)/180.0*Math.PI ));
-            double X2=(ovalWidth/2.0)*(Math.Cos((-sweepAngle2)/180.0*Math.PI ));
-            double Y2=(ovalHeight/2.0)*(Math.Sin((-sweepAngle2)/180.0*Math.PI ));
+            double X1=(ovalWidth/2.0)*(Math.Cos((-startAngle)/180.0*Math.PI ));
+            double Y1=(ovalHeight/2.0)*(Math.Sin((-startAngle)/180.0*Math.PI ));
+            double X2=(ovalWidth/2.0)*(Math.Cos((-endAngle)/180.0*Math.PI ));
+            double Y2=(ovalHeight/2.0)*(Math.Sin((-endAngle)/180.0*Math.PI ));
             // Calculate the angle of the slice right edge, the angle of the slice left edge, and the difference between the two. //
             float angle1=(float)((Math.Atan2(Y1, X1))/Math.PI*180.0);
             float angle2=(float)((Math.Atan2(Y2, X2))/Math.PI*180.0);
@@ -80,9 +78,9 @@ namespace NetChartControl
             double offsetY=clientRect.Height*0.02*(Math.Sin((-(angle2+angle1)/2f)/180*Math.PI ));
             // Offset the clientRect center if the slice is exploded. //
             if ( pieExplode == NetChartSeriesExplode.SeriesExplodeFar )
-                if ( ((startAngle2+sweepAngle2)/2 ) < 180 )
+                if ( ((startAngle+endAngle)/2 ) < 180 )
                 {
-                    if ( ((startAngle2+sweepAngle2)/2 ) < 90 )
+                    if ( ((startAngle+endAngle)/2 ) < 90 )
                         ovalRectX=(float)((clientRect.Left+clientRect.Right - ovalWidth)/2 + Math.Abs(offsetX));
                     else
                         ovalRectX=(float)((clientRect.Left+clientRect.Right - ovalWidth)/2 - Math.Abs(offsetX));
@@ -90,7 +88,7 @@ namespace NetChartControl
                 }
                 else
                 {
-                    if ( ((startAngle2+sweepAngle2)/2 ) < 270 )
+                    if ( ((startAngle+endAngle)/2 ) < 270 )
                         ovalRectX=(float)((clientRect.Left+clientRect.Right - ovalWidth)/2 - Math.Abs(offsetX));
                     else
                         ovalRectX=(float)((clientRect.Left+clientRect.Right - ovalWidth)/2 + Math.Abs(offsetX));
@@ -184,7 +182,7 @@ namespace NetChartControl
             PointF	endPoint;
             if ( pieSeries > 1 )
             {
-                if ( startAngle2 < 180 && sweepAngle2 > 180 && sweepAngle2 <= 360 )
+                if ( startAngle < 180 && endAngle > 180 && endAngle <= 360 )
                 {
                     startPoint = new PointF();
                     paintPath.Reset();
@@ -209,7 +207,7 @@ namespace NetChartControl
                     g.DrawLine(new Pen(frontColor192), startPoint.X, startPoint.Y, startPoint.X, startPoint.Y-depth);
                 }
                 else
-                if ( startAngle2 < 180 && sweepAngle2 > 360 )
+                if ( startAngle < 180 && endAngle > 360 )
                 {
                     sweepPoint = new PointF();
                     paintPath.Reset();
@@ -238,7 +236,7 @@ namespace NetChartControl
                     g.DrawLine(new Pen(frontColor192), sweepPoint.X, sweepPoint.Y, sweepPoint.X, sweepPoint.Y-depth);
                 }
                 else
-                if ( startAngle2 < 360 && sweepAngle2 > 360 )
+                if ( startAngle < 360 && endAngle > 360 )
                 {
                     endPoint = new PointF();
                     paintPath.Reset();
@@ -321,10 +319,10 @@ namespace NetChartControl
             }
             paintPath.Dispose();
             // Calculate the point to draw the label line to start. //
-            int point1X = centerPoint.X + (int)((ovalWidth/2 + ovalWidth*0.1)*(Math.Cos((-(startAngle2+sweepAngle2)/2f)/180*Math.PI )));
-            int point1Y = centerPoint.Y + (int)((ovalHeight/2 + ovalHeight*0.3)*(Math.Sin((-(startAngle2+sweepAngle2)/2f)/180*Math.PI ))) - 3*(int)depth/2;
-            int point2X = centerPoint.X + (int)((ovalWidth/2 )*(Math.Cos((-(startAngle2+sweepAngle2)/2f)/180*Math.PI )));
-            int point2Y = centerPoint.Y + (int)((ovalHeight/2 )*(Math.Sin((-(startAngle2+sweepAngle2)/2f)/180*Math.PI ))) - 3*(int)depth/2;
+            int point1X = centerPoint.X + (int)((ovalWidth/2 + ovalWidth*0.1)*(Math.Cos((-(startAngle+endAngle)/2f)/180*Math.PI )));
+            int point1Y = centerPoint.Y + (int)((ovalHeight/2 + ovalHeight*0.3)*(Math.Sin((-(startAngle+endAngle)/2f)/180*Math.PI ))) - 3*(int)depth/2;
+            int point2X = centerPoint.X + (int)((ovalWidth/2 )*(Math.Cos((-(startAngle+endAngle)/2f)/180*Math.PI )));
+            int point2Y = centerPoint.Y + (int)((ovalHeight/2 )*(Math.Sin((-(startAngle+endAngle)/2f)/180*Math.PI ))) - 3*(int)depth/2;
             // If only one slice, then the label line should start at the bottom. But the midpoint of the slice is more to the top right. So, the height & width calced above must be set for the bottom and left. //
             if ( pieSeries == 1 )
             {
@@ -335,9 +333,9 @@ namespace NetChartControl
             }
             // Compensate for being exploded. //
             if ( pieExplode == NetChartSeriesExplode.SeriesExplodeFar )
-                if ( ((startAngle2+sweepAngle2)/2 ) < 180 )
+                if ( ((startAngle+endAngle)/2 ) < 180 )
                 {
-                    if ( ((startAngle2+sweepAngle2)/2 ) < 90 )
+                    if ( ((startAngle+endAngle)/2 ) < 90 )
                         point2X+=(int)Math.Abs(offsetX);
                     else
                         point2X-=(int)Math.Abs(offsetX);
@@ -345,7 +343,7 @@ namespace NetChartControl
                 }
                 else
                 {
-                    if ( ((startAngle2+sweepAngle2)/2 ) < 270 )
+                    if ( ((startAngle+endAngle)/2 ) < 270 )
                         point2X-=(int)Math.Abs(offsetX);
                     else
                         point2X+=(int)Math.Abs(offsetX);
@@ -357,7 +355,7 @@ namespace NetChartControl
                 // Position the Label //
                 StringFormat	stringFF = new StringFormat();
                 Point	startPoint1;
-                if ( ((startAngle2+sweepAngle2)/2 ) < 90 || ((startAngle2+sweepAngle2)/2 ) > 270 )
+                if ( ((startAngle+endAngle)/2 ) < 90 || ((startAngle+endAngle)/2 ) > 270 )
                 {
                     startPoint1 = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
@@ -420,7 +418,6 @@ namespace NetChartControl
             // Determine the size of the doughnut. //
             Point	centerPoint = new Point((clientRect.Left+clientRect.Right)/2, (clientRect.Top+clientRect.Bottom)/2);
             float angle1=startAngle, angle2=angle1+(float)(Math.Abs(Convert.ToDouble(values[0] )) / total * 360.0 );
-            float angleChange=angle2-angle1;
             double offsetX1=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-angle1/180.0*Math.PI ));
             double offsetY1=(clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin(-angle1/180.0*Math.PI ));
             double offsetX2=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-angle2/180.0*Math.PI ));
