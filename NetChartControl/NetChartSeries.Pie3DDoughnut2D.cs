@@ -417,20 +417,20 @@ namespace NetChartControl
 
             // Determine the size of the doughnut. //
             Point	centerPoint = new Point((clientRect.Left+clientRect.Right)/2, (clientRect.Top+clientRect.Bottom)/2);
-            float angle1=startAngle, angle2=angle1+(float)(Math.Abs(Convert.ToDouble(values[0] )) / total * 360.0 );
-            double offsetX1=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-angle1/180.0*Math.PI ));
-            double offsetY1=(clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin(-angle1/180.0*Math.PI ));
-            double offsetX2=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-angle2/180.0*Math.PI ));
-            double offsetY2=(clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin(-angle2/180.0*Math.PI ));
-            float angle11=(float)((Math.Atan2(offsetY1, offsetX1))/Math.PI*180.0);
-            float angle22=(float)((Math.Atan2(offsetY2, offsetX2))/Math.PI*180.0);
-            float realAngle=angle22-angle11;
+            float endAngle=startAngle+(float)(Math.Abs(Convert.ToDouble(values[0] )) / total * 360.0 );
+            double offsetX1=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-startAngle/180.0*Math.PI ));
+            double offsetY1=(clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin(-startAngle/180.0*Math.PI ));
+            double offsetX2=(clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos(-endAngle/180.0*Math.PI ));
+            double offsetY2=(clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin(-endAngle/180.0*Math.PI ));
+            float angle1=(float)((Math.Atan2(offsetY1, offsetX1))/Math.PI*180.0);
+            float angle2=(float)((Math.Atan2(offsetY2, offsetX2))/Math.PI*180.0);
+            float realAngle=angle2-angle1;
             if ( realAngle > 0 ) realAngle-=360; 
             int width=(int)(clientRect.Width*0.15);
             int height=(int)(clientRect.Height*0.15);
             // Calculate the center offset for explosion. //
-            double offsetX=clientRect.Width*0.02*(Math.Cos((-(angle1+angle2)/2f)/180*Math.PI ));
-            double offsetY=clientRect.Height*0.02*(Math.Sin((-(angle1+angle2)/2f)/180*Math.PI ));
+            double offsetX=clientRect.Width*0.02*(Math.Cos((-(startAngle+endAngle)/2f)/180*Math.PI ));
+            double offsetY=clientRect.Height*0.02*(Math.Sin((-(startAngle+endAngle)/2f)/180*Math.PI ));
             // Determine the base colors to use for the various aspects of the Pie. //
             Color	baseColor=seriesColor;
             Color	pathColor=Color.FromArgb((byte)(0.5*seriesColor.R ), (byte)(0.5*seriesColor.G ), (byte)(0.5*seriesColor.B ));
@@ -471,15 +471,15 @@ namespace NetChartControl
             {
                 if ( doughnutExplode == NetChartSeriesExplode.SeriesExplodeNone )
                 {
-                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25), (int)(clientRect.Top + clientRect.Height*0.25), (int)(clientRect.Width-2*(clientRect.Width*0.25)), (int)(clientRect.Height-2*(clientRect.Height*0.25)), angle11, realAngle);
+                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25), (int)(clientRect.Top + clientRect.Height*0.25), (int)(clientRect.Width-2*(clientRect.Width*0.25)), (int)(clientRect.Height-2*(clientRect.Height*0.25)), angle1, realAngle);
                     createPath.Reverse();
-                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + width), (int)(clientRect.Top + clientRect.Height*0.25 + height), (int)(clientRect.Width-2*(clientRect.Width*0.25 +width )), (int)(clientRect.Height-2*(clientRect.Height*0.25 + height)), angle11, realAngle);
+                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + width), (int)(clientRect.Top + clientRect.Height*0.25 + height), (int)(clientRect.Width-2*(clientRect.Width*0.25 +width )), (int)(clientRect.Height-2*(clientRect.Height*0.25 + height)), angle1, realAngle);
                 }
                 else
                 {
-                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + offsetX), (int)(clientRect.Top + clientRect.Height*0.25 + offsetY), (int)(clientRect.Width-2*(clientRect.Width*0.25)), (int)(clientRect.Height-2*(clientRect.Height*0.25)), angle11, realAngle);
+                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + offsetX), (int)(clientRect.Top + clientRect.Height*0.25 + offsetY), (int)(clientRect.Width-2*(clientRect.Width*0.25)), (int)(clientRect.Height-2*(clientRect.Height*0.25)), angle1, realAngle);
                     createPath.Reverse();
-                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + width + offsetX), (int)(clientRect.Top + clientRect.Height*0.25 + height + offsetY), (int)(clientRect.Width-2*(clientRect.Width*0.25 +width )), (int)(clientRect.Height-2*(clientRect.Height*0.25 + height)), angle11, realAngle);
+                    createPath.AddArc((int)(clientRect.Left + clientRect.Width*0.25 + width + offsetX), (int)(clientRect.Top + clientRect.Height*0.25 + height + offsetY), (int)(clientRect.Width-2*(clientRect.Width*0.25 +width )), (int)(clientRect.Height-2*(clientRect.Height*0.25 + height)), angle1, realAngle);
                 }
             }
             else
@@ -504,10 +504,10 @@ namespace NetChartControl
             dropGradient.Dispose();
             // Create and Calculate the label line into two points. //
             createPath.Dispose();
-            int point1X = centerPoint.X + (int)((clientRect.Width/2.0-clientRect.Width*0.25*0.8)*(Math.Cos((-(angle1+angle2)/2f)/180*Math.PI )));
-            int point1Y = centerPoint.Y + (int)((clientRect.Height/2.0-clientRect.Height*0.25*0.8)*(Math.Sin((-(angle1+angle2)/2f)/180*Math.PI )));
-            int point2X = centerPoint.X + (int)((clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos((-(angle1+angle2)/2f)/180*Math.PI )));
-            int point2Y = centerPoint.Y + (int)((clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin((-(angle1+angle2)/2f)/180*Math.PI )));
+            int point1X = centerPoint.X + (int)((clientRect.Width/2.0-clientRect.Width*0.25*0.8)*(Math.Cos((-(startAngle+endAngle)/2f)/180*Math.PI )));
+            int point1Y = centerPoint.Y + (int)((clientRect.Height/2.0-clientRect.Height*0.25*0.8)*(Math.Sin((-(startAngle+endAngle)/2f)/180*Math.PI )));
+            int point2X = centerPoint.X + (int)((clientRect.Width/2.0-clientRect.Width*0.25)*(Math.Cos((-(startAngle+endAngle)/2f)/180*Math.PI )));
+            int point2Y = centerPoint.Y + (int)((clientRect.Height/2.0-clientRect.Height*0.25)*(Math.Sin((-(startAngle+endAngle)/2f)/180*Math.PI )));
             if ( doughnutSeries == 1 )
             {
                 point1X = centerPoint.X + (int)((clientRect.Width/2.0-clientRect.Width*0.25*0.8));
@@ -522,7 +522,7 @@ namespace NetChartControl
                 // Position the Label //
                 StringFormat	stringFF = new StringFormat();
                 Point	startPoint1;
-                if ( ((angle1+angle2)/2 ) < 90 || ((angle1+angle2)/2 ) > 270 )
+                if ( ((startAngle+endAngle)/2 ) < 90 || ((startAngle+endAngle)/2 ) > 270 )
                 {
                     startPoint1 = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
