@@ -125,7 +125,7 @@ namespace NetChartControl
                 Average=(textColor.R+textColor.G+textColor.B)/3;
                 textColor=Color.FromArgb(Math.Min(Average+2*sepiaDepth, 255), Math.Min(Average+sepiaDepth, 255), Average);
             }
-            Color	baseColor96=Color.FromArgb(64, baseColor);
+            Color	baseColor64=Color.FromArgb(64, baseColor);
             Color	frontColor192=Color.FromArgb(192, frontColor);
             Color	baseColor128=Color.FromArgb(128, baseColor);
             // Create a GraphicsPath to paint the slice. //
@@ -157,7 +157,7 @@ namespace NetChartControl
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                     g.FillPath(new SolidBrush(baseColor128), paintPath); 
                 else
-                    g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                    g.FillPath(new SolidBrush(baseColor64), paintPath); 
             }
             if ( pieSeries > 1 )
             {
@@ -174,7 +174,7 @@ namespace NetChartControl
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                     g.FillPath(new SolidBrush(baseColor128), paintPath); 
                 else
-                    g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                    g.FillPath(new SolidBrush(baseColor64), paintPath); 
             }
             // Draw the bottom shadowed portion and it's sides if necessary. //
             PointF	startPoint;
@@ -194,7 +194,7 @@ namespace NetChartControl
                     if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                         g.FillPath(new SolidBrush(baseColor128), paintPath); 
                     else
-                        g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                        g.FillPath(new SolidBrush(baseColor64), paintPath); 
                     paintPath.Reset();
                     paintPath.AddArc(ovalRectX, ovalRectY, ovalWidth,ovalHeight, -180, 180 + realAngle + angle1);
                     paintPath.Reverse();
@@ -203,7 +203,7 @@ namespace NetChartControl
                     if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                         g.FillPath(new SolidBrush(baseColor128), paintPath); 
                     else
-                        g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                        g.FillPath(new SolidBrush(baseColor64), paintPath); 
                     g.DrawLine(new Pen(frontColor192), startPoint.X, startPoint.Y, startPoint.X, startPoint.Y-depth);
                 }
                 else
@@ -248,7 +248,7 @@ namespace NetChartControl
                     if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                         g.FillPath(new SolidBrush(baseColor128), paintPath); 
                     else
-                        g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                        g.FillPath(new SolidBrush(baseColor64), paintPath); 
                     paintPath.Reset();
                     paintPath.AddArc(ovalRectX, ovalRectY, ovalWidth,ovalHeight, 0, realAngle + angle1);
                     paintPath.Reverse();
@@ -257,7 +257,7 @@ namespace NetChartControl
                     if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                         g.FillPath(new SolidBrush(baseColor128), paintPath); 
                     else
-                        g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                        g.FillPath(new SolidBrush(baseColor64), paintPath); 
                     g.DrawLine(new Pen(frontColor192), endPoint.X, endPoint.Y, endPoint.X, endPoint.Y-depth);
                 }
                 else
@@ -270,7 +270,7 @@ namespace NetChartControl
                     if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                         g.FillPath(new SolidBrush(baseColor128), paintPath); 
                     else
-                        g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                        g.FillPath(new SolidBrush(baseColor64), paintPath); 
                 }
             }
             else
@@ -284,7 +284,7 @@ namespace NetChartControl
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                     g.FillPath(new SolidBrush(baseColor128), paintPath); 
                 else
-                    g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                    g.FillPath(new SolidBrush(baseColor64), paintPath); 
                 paintPath.Reset();
                 paintPath.AddArc(ovalRectX, ovalRectY, ovalWidth,ovalHeight, 0, 180);
                 paintPath.Reverse();
@@ -294,7 +294,7 @@ namespace NetChartControl
                 if ( shadingMode == NetChartShadingMode.ShadingMode1 )
                     g.FillPath(new SolidBrush(baseColor128), paintPath); 
                 else
-                    g.FillPath(new SolidBrush(baseColor96), paintPath); 
+                    g.FillPath(new SolidBrush(baseColor64), paintPath); 
             }
             // Draw the second pass to smooth things out. //
             paintPath.Reset();
@@ -310,7 +310,7 @@ namespace NetChartControl
                 PathGradientBrush PGB;
                 Color[]	blend_colors;
                 PGB=new PathGradientBrush(paintPath);
-                PGB.CenterColor=baseColor96;
+                PGB.CenterColor=baseColor64;
                 blend_colors=new Color[] {frontColor192 };
                 PGB.SurroundColors=blend_colors;
                 PGB.SetBlendTriangularShape(.1f, 1f);
@@ -354,24 +354,24 @@ namespace NetChartControl
                 SizeF	textSize=g.MeasureString(Math.Abs(Convert.ToDouble(values[0] )).ToString(), axis.AxisFont);
                 // Position the Label //
                 StringFormat	stringFF = new StringFormat();
-                Point	startPoint1;
+                Point	labelPoint;
                 if ( ((startAngle+endAngle)/2 ) < 90 || ((startAngle+endAngle)/2 ) > 270 )
                 {
-                    startPoint1 = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
+                    labelPoint = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
-                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(startPoint1.X-2, startPoint1.Y) );
+                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(labelPoint.X-2, labelPoint.Y) );
                     stringFF.Alignment = StringAlignment.Near;
                 }
                 else
                 {
-                    startPoint1 = new Point(point1X-(int)(clientRect.Width*0.05), point1Y);
+                    labelPoint = new Point(point1X-(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
-                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(startPoint1.X+2, startPoint1.Y) );
+                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(labelPoint.X+2, labelPoint.Y) );
                     stringFF.Alignment = StringAlignment.Far;
                 }
                 double percentage=(Convert.ToDouble(values[0] )/total*100.0);
                 if (pieSeries > 1 )
-                    g.DrawString(Math.Abs(percentage).ToString("F")+"%", axis.AxisFont, new SolidBrush(textColor), (float)startPoint1.X, startPoint1.Y-textSize.Height/2, stringFF);
+                    g.DrawString(Math.Abs(percentage).ToString("F")+"%", axis.AxisFont, new SolidBrush(textColor), (float)labelPoint.X, labelPoint.Y-textSize.Height/2, stringFF);
                 else
                 {
                     stringFF.Alignment = StringAlignment.Near;
@@ -464,7 +464,6 @@ namespace NetChartControl
             }
             Color	baseColor192=Color.FromArgb(192, baseColor);
             Color	pathColor240=Color.FromArgb(240, pathColor);
-            Color	baseColor109=Color.FromArgb(192, baseColor);
             // Create a path with the doughnut slice and use it to create a gradient. //
             GraphicsPath	createPath=new GraphicsPath();
             if ( doughnutSeries > 1 )
@@ -500,7 +499,7 @@ namespace NetChartControl
                 g.FillPath(dropGradient, createPath); 
             }
             else
-                g.FillPath(new SolidBrush(baseColor109), createPath); 
+                g.FillPath(new SolidBrush(baseColor192), createPath); 
             dropGradient.Dispose();
             // Create and Calculate the label line into two points. //
             createPath.Dispose();
@@ -521,24 +520,24 @@ namespace NetChartControl
                 SizeF	textSize=g.MeasureString(Math.Abs(Convert.ToDouble(values[0] )).ToString(), axis.AxisFont);
                 // Position the Label //
                 StringFormat	stringFF = new StringFormat();
-                Point	startPoint1;
+                Point	labelPoint;
                 if ( ((startAngle+endAngle)/2 ) < 90 || ((startAngle+endAngle)/2 ) > 270 )
                 {
-                    startPoint1 = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
+                    labelPoint = new Point(point1X+(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
-                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(startPoint1.X-2, startPoint1.Y) );
+                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(labelPoint.X-2, labelPoint.Y) );
                     stringFF.Alignment = StringAlignment.Near;
                 }
                 else
                 {
-                    startPoint1 = new Point(point1X-(int)(clientRect.Width*0.05), point1Y);
+                    labelPoint = new Point(point1X-(int)(clientRect.Width*0.05), point1Y);
                     g.DrawLine(new Pen(textColor), new Point(point2X, point2Y), new Point(point1X, point1Y) );
-                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(startPoint1.X+2, startPoint1.Y) );
+                    g.DrawLine(new Pen(textColor), new Point(point1X, point1Y), new Point(labelPoint.X+2, labelPoint.Y) );
                     stringFF.Alignment = StringAlignment.Far;
                 }
                 double percentage=(Convert.ToDouble(values[0] )/total*100.0);
                 if (doughnutSeries > 1 )
-                    g.DrawString(Math.Abs(percentage).ToString("F")+"%", axis.AxisFont, new SolidBrush(textColor), (float)startPoint1.X, startPoint1.Y-textSize.Height/2, stringFF);
+                    g.DrawString(Math.Abs(percentage).ToString("F")+"%", axis.AxisFont, new SolidBrush(textColor), (float)labelPoint.X, labelPoint.Y-textSize.Height/2, stringFF);
                 else
                 {
                     stringFF.Alignment = StringAlignment.Near;
