@@ -19,7 +19,6 @@ namespace NetChartControl
             NetChartColorMode colorMode)
         {
             int numCategories = 1; //1 stands for background
-            int numPieSeries = 0;
             int numAreaSeries = 0;
             int numLineSeries = 0;
             int numBubbleSeries = 0;
@@ -30,14 +29,12 @@ namespace NetChartControl
                 if (ser.SeriesType == NetChartSeriesType.SeriesTypeArea) numAreaSeries++;
                 else if (ser.SeriesType == NetChartSeriesType.SeriesTypeLine) numLineSeries++;
                 else if (ser.SeriesType == NetChartSeriesType.SeriesTypeBubble) numBubbleSeries++;
-                else if (ser.SeriesType == NetChartSeriesType.SeriesTypePie ||
-                    ser.SeriesType == NetChartSeriesType.SeriesTypeDoughnut) numPieSeries++;
             }
             int zNumSegments = numCategories + numAreaSeries + numLineSeries + numBubbleSeries;
             int zIncHeight = numLineSeries + numBubbleSeries;
-            double angle = 30;
+            double depthAngle = 30;
             int dx = (int)(clientRect.Height * 0.1);
-            int dy = (int)(dx * Math.Tan(angle / 180 * Math.PI));
+            int dy = (int)(dx * Math.Tan(depthAngle / 180 * Math.PI));
             int bdx = zIncHeight * (dx / (zNumSegments));
             int bdy = zIncHeight * (dy / (zNumSegments));
             int adx = (zNumSegments - zIncHeight - numAreaSeries) * (dx / (zNumSegments));
@@ -117,7 +114,6 @@ namespace NetChartControl
                             }
                             Color topFilterColor = Color.FromArgb(192, highlight);
                             Color bottomFilterColor = Color.FromArgb(240, darkside);
-                            Color sideFilterColor = Color.FromArgb(192, highlight);
 
                             p = new Pen(Color.FromArgb(164, Color.DarkGray));
                             g.DrawLine(p, rArea.Left + 1 + bdx, rArea.Bottom - 1 - bdy,
