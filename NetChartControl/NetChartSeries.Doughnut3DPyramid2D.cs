@@ -37,14 +37,14 @@ namespace NetChartControl {
             float doughnutHeight = (float)(doughnutWidth * 0.4);
             if (doughnutCount == series.Count)
                 doughnutHeight = (float)(doughnutWidth * 0.6);
-            float doughtnutDepth = (float)(doughnutHeight * 0.3);
+            float doughnutDepth = (float)(doughnutHeight * 0.3);
             if (doughnutCount == series.Count)
-                doughtnutDepth = (float)(doughnutHeight * 0.15);
+                doughnutDepth = (float)(doughnutHeight * 0.15);
 
             int innerDX = (int)(doughnutWidth * 0.25);
             int innerDY = (int)(doughnutHeight * 0.25);
             float doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0);
-            float doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 - doughtnutDepth);
+            float doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 - doughnutDepth);
             Point doughnutCenter = new Point((clientRect.Left + clientRect.Right) / 2, (clientRect.Top + clientRect.Bottom) / 2);
             float startAngle = doughnutAngle;
             float sweepAngle = (float)(Math.Abs(Convert.ToDouble(values[0])) / totalValue * 360);
@@ -57,32 +57,32 @@ namespace NetChartControl {
             double x2 = doughnutWidth / 2.0 * Math.Cos(-endAngle / 180.0 * Math.PI);
             double y2 = doughnutHeight / 2.0 * Math.Sin(-endAngle / 180.0 * Math.PI);
 
-            float _startAngle = (float)((Math.Atan2(y1, x1) / Math.PI) * 180);
-            float _endAngle = (float)((Math.Atan2(y2, x2) / Math.PI) * 180);
-            float _arcAngle = _endAngle - _startAngle;
-            if (_arcAngle > 0)
-                _arcAngle -= 360;
+            float ellipseStartAngle = (float)((Math.Atan2(y1, x1) / Math.PI) * 180);
+            float ellipseEndAngle = (float)((Math.Atan2(y2, x2) / Math.PI) * 180);
+            float ellipseArcAngle = ellipseEndAngle - ellipseStartAngle;
+            if (ellipseArcAngle > 0)
+                ellipseArcAngle -= 360;
 
-            PointF bmp1 = new PointF();
-            PointF bmp2 = new PointF();
-            PointF bmp3 = new PointF();
-            PointF bmp4 = new PointF();
-            double Dx = clientRect.Width * 0.02 * Math.Cos(-(_startAngle + _endAngle) / 2 / 180.0 * Math.PI);
-            double Dy = clientRect.Height * 0.02 * Math.Sin(-(_startAngle + _endAngle) / 2 / 180.0 * Math.PI);
+            PointF innerEndPoint = new PointF();
+            PointF outerEndPoint = new PointF();
+            PointF innerStartPoint = new PointF();
+            PointF outerStartPoint = new PointF();
+            double Dx = clientRect.Width * 0.02 * Math.Cos(-(ellipseStartAngle + ellipseEndAngle) / 2 / 180.0 * Math.PI);
+            double Dy = clientRect.Height * 0.02 * Math.Sin(-(ellipseStartAngle + ellipseEndAngle) / 2 / 180.0 * Math.PI);
             if (doughnutExplode == NetChartSeriesExplode.SeriesExplodeFar)
                 if ((startAngle + endAngle) / 2 < 180) {
                     if ((startAngle + endAngle) / 2 < 90)
                         doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0 + Math.Abs(Dx));
                     else 
                         doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0 - Math.Abs(Dx));
-                    doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 - Math.Abs(Dy)) - doughtnutDepth;
+                    doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 - Math.Abs(Dy)) - doughnutDepth;
                 }
                 else {
                     if ((startAngle + endAngle) / 2 < 270)
                         doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0 - Math.Abs(Dx));
                     else 
                         doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0 + Math.Abs(Dx));
-                    doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 + Math.Abs(Dy)) - doughtnutDepth;
+                    doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 + Math.Abs(Dy)) - doughnutDepth;
                 }
             Color color = seriesColor;
             Color darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
@@ -93,47 +93,47 @@ namespace NetChartControl {
                 axisColor = axis.AxisColor;
             }
             else if (colorMode == NetChartColorMode.ColorModeBW) {
-                int cB = (color.R + color.G + color.B) / 3;
-                color = Color.FromArgb(cB, cB, cB);
-                int dcR = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
-                darkerColor = Color.FromArgb(dcR, dcR, dcR);
-                int axisColorR = (axisColor.R + axisColor.G + axisColor.B) / 3;
-                axisColor = Color.FromArgb(axisColorR, axisColorR, axisColorR);
+                int colorGrey = (color.R + color.G + color.B) / 3;
+                color = Color.FromArgb(colorGrey, colorGrey, colorGrey);
+                int darkerGrey = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
+                darkerColor = Color.FromArgb(darkerGrey, darkerGrey, darkerGrey);
+                int axisGrey = (axisColor.R + axisColor.G + axisColor.B) / 3;
+                axisColor = Color.FromArgb(axisGrey, axisGrey, axisGrey);
             }
             else if (colorMode == NetChartColorMode.ColorModeSepia) {
                 int delta = 25;
-                int cR = (color.R + color.G + color.B) / 3;
-                color = Color.FromArgb(Math.Min(cR + 2 * delta, 255), Math.Min(cR + 1 * delta, 255), cR);
-                int dcR = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
-                darkerColor = Color.FromArgb(Math.Min(dcR + 2 * delta, 255), Math.Min(dcR + 1 * delta, 255), dcR);
-                int axisColorR = (axisColor.R + axisColor.G + axisColor.B) / 3;
-                axisColor = Color.FromArgb(Math.Min(axisColorR + 2 * delta, 255), Math.Min(axisColorR + 1 * delta, 255), axisColorR);
+                int colorGrey = (color.R + color.G + color.B) / 3;
+                color = Color.FromArgb(Math.Min(colorGrey + 2 * delta, 255), Math.Min(colorGrey + 1 * delta, 255), colorGrey);
+                int darkerGrey = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
+                darkerColor = Color.FromArgb(Math.Min(darkerGrey + 2 * delta, 255), Math.Min(darkerGrey + 1 * delta, 255), darkerGrey);
+                int axisGrey = (axisColor.R + axisColor.G + axisColor.B) / 3;
+                axisColor = Color.FromArgb(Math.Min(axisGrey + 2 * delta, 255), Math.Min(axisGrey + 1 * delta, 255), axisGrey);
             }
             Color transparentColor = Color.FromArgb(64, color);
             Color alphaColor = Color.FromArgb(192, darkerColor);
             Color alphaColor2 = Color.FromArgb(128, color);
             GraphicsPath GPath = new GraphicsPath();
             if (doughnutCount > 1) {
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
-                bmp2 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
+                outerEndPoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
-                bmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, ellipseArcAngle);
+                innerEndPoint = GPath.GetLastPoint();
 
                 GraphicsPath reverseGPath = new GraphicsPath();
-                reverseGPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
+                reverseGPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
                 reverseGPath.Reverse();
-                bmp4 = reverseGPath.GetLastPoint();
-                reverseGPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle + _arcAngle, -_arcAngle);
-                bmp3 = reverseGPath.GetLastPoint();
+                outerStartPoint = reverseGPath.GetLastPoint();
+                reverseGPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle + ellipseArcAngle, -ellipseArcAngle);
+                innerStartPoint = reverseGPath.GetLastPoint();
                 reverseGPath.Dispose();
             }
             else {
                 GPath.AddEllipse(doughnutX, doughnutY, doughnutWidth, doughnutHeight);
-                bmp2 = GPath.GetLastPoint();
+                outerEndPoint = GPath.GetLastPoint();
                 GPath.Reverse();
                 GPath.AddEllipse(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY);
-                bmp1 = GPath.GetLastPoint();
+                innerEndPoint = GPath.GetLastPoint();
             }
             GPath.CloseFigure();
             g.DrawPath(new Pen(alphaColor), GPath);
@@ -143,10 +143,10 @@ namespace NetChartControl {
                 g.FillPath(new SolidBrush(alphaColor), GPath);
             if (doughnutCount > 1) {
                 GPath.Reset();
-                GPath.AddLine(bmp1.X, bmp1.Y - doughtnutDepth, bmp2.X, bmp2.Y - doughtnutDepth);
-                GPath.AddLine(bmp2.X, bmp2.Y - doughtnutDepth, bmp2.X, bmp2.Y);
-                GPath.AddLine(bmp2.X, bmp2.Y, bmp1.X, bmp1.Y);
-                GPath.AddLine(bmp1.X, bmp1.Y, bmp1.X, bmp1.Y - doughtnutDepth);
+                GPath.AddLine(innerEndPoint.X, innerEndPoint.Y - doughnutDepth, outerEndPoint.X, outerEndPoint.Y - doughnutDepth);
+                GPath.AddLine(outerEndPoint.X, outerEndPoint.Y - doughnutDepth, outerEndPoint.X, outerEndPoint.Y);
+                GPath.AddLine(outerEndPoint.X, outerEndPoint.Y, innerEndPoint.X, innerEndPoint.Y);
+                GPath.AddLine(innerEndPoint.X, innerEndPoint.Y, innerEndPoint.X, innerEndPoint.Y - doughnutDepth);
                 g.DrawPath(new Pen(alphaColor), GPath);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
@@ -155,10 +155,10 @@ namespace NetChartControl {
             }
             if (doughnutCount > 1) {
                 GPath.Reset();
-                GPath.AddLine(bmp3.X, bmp3.Y - doughtnutDepth, bmp4.X, bmp4.Y - doughtnutDepth);
-                GPath.AddLine(bmp4.X, bmp4.Y - doughtnutDepth, bmp4.X, bmp4.Y);
-                GPath.AddLine(bmp4.X, bmp4.Y, bmp3.X, bmp3.Y);
-                GPath.AddLine(bmp3.X, bmp3.Y, bmp3.X, bmp3.Y - doughtnutDepth);
+                GPath.AddLine(innerStartPoint.X, innerStartPoint.Y - doughnutDepth, outerStartPoint.X, outerStartPoint.Y - doughnutDepth);
+                GPath.AddLine(outerStartPoint.X, outerStartPoint.Y - doughnutDepth, outerStartPoint.X, outerStartPoint.Y);
+                GPath.AddLine(outerStartPoint.X, outerStartPoint.Y, innerStartPoint.X, innerStartPoint.Y);
+                GPath.AddLine(innerStartPoint.X, innerStartPoint.Y, innerStartPoint.X, innerStartPoint.Y - doughnutDepth);
                 g.DrawPath(new Pen(alphaColor), GPath);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
@@ -167,85 +167,85 @@ namespace NetChartControl {
             }
             if (doughnutCount > 1)
             if (startAngle < 180 && endAngle > 180 && endAngle <= 360) {
-                PointF pbmp1 = new PointF();
+                PointF outerEdgePoint = new PointF();
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, -(180 + _startAngle));
-                pbmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, -(180 + ellipseStartAngle));
+                outerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, -(180 + _startAngle));
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, -(180 + ellipseStartAngle));
                 GPath.CloseFigure();
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, -180, 180 + _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, -180, 180 + ellipseArcAngle + ellipseStartAngle);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, -180, 180 + _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, -180, 180 + ellipseArcAngle + ellipseStartAngle);
                 GPath.CloseFigure();
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp1.X, pbmp1.Y, pbmp1.X, pbmp1.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), outerEdgePoint.X, outerEdgePoint.Y, outerEdgePoint.X, outerEdgePoint.Y - doughnutDepth);
             }
             else
             if (startAngle < 180 && endAngle > 360) {
-                PointF pbmp1 = new PointF();
+                PointF outerEdgePoint = new PointF();
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, -(180 + _startAngle));
-                pbmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, -(180 + ellipseStartAngle));
+                outerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, -(180 + _startAngle));
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, -(180 + ellipseStartAngle));
                 GPath.CloseFigure();
                 g.FillPath(new SolidBrush(alphaColor2), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp1.X, pbmp1.Y, pbmp1.X, pbmp1.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), outerEdgePoint.X, outerEdgePoint.Y, outerEdgePoint.X, outerEdgePoint.Y - doughnutDepth);
                 GPath.Reset();
                 GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, -180, -180);
-                pbmp1 = GPath.GetLastPoint();
+                outerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, -180, -180);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, -180, -180);
                 GPath.CloseFigure();
                 g.FillPath(new SolidBrush(alphaColor2), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp1.X, pbmp1.Y, pbmp1.X, pbmp1.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), outerEdgePoint.X, outerEdgePoint.Y, outerEdgePoint.X, outerEdgePoint.Y - doughnutDepth);
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, 360 + _startAngle + _arcAngle);
-                pbmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, 360 + ellipseStartAngle + ellipseArcAngle);
+                outerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, 360 + _startAngle + _arcAngle);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, 0, 360 + ellipseStartAngle + ellipseArcAngle);
                 GPath.CloseFigure();
                 g.FillPath(new SolidBrush(alphaColor2), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp1.X, pbmp1.Y, pbmp1.X, pbmp1.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), outerEdgePoint.X, outerEdgePoint.Y, outerEdgePoint.X, outerEdgePoint.Y - doughnutDepth);
             }
             else
             if (startAngle < 360 && endAngle > 360) {
-                PointF pbmp1 = new PointF();
+                PointF outerEdgePoint = new PointF();
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, -_startAngle);
-                pbmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, -ellipseStartAngle);
+                outerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, -_startAngle);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, -ellipseStartAngle);
                 GPath.CloseFigure();
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, ellipseArcAngle + ellipseStartAngle);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, 0, ellipseArcAngle + ellipseStartAngle);
                 GPath.CloseFigure();
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp1.X, pbmp1.Y, pbmp1.X, pbmp1.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), outerEdgePoint.X, outerEdgePoint.Y, outerEdgePoint.X, outerEdgePoint.Y - doughnutDepth);
             }
             else {
                 GPath.Reset();
-                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
+                GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
                 GPath.CloseFigure();
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
@@ -256,7 +256,7 @@ namespace NetChartControl {
                 GPath.Reset();
                 GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, -180);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, -180);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, 0, -180);
                 GPath.CloseFigure();
                 g.DrawPath(new Pen(alphaColor), GPath);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
@@ -266,7 +266,7 @@ namespace NetChartControl {
                 GPath.Reset();
                 GPath.AddArc(doughnutX, doughnutY, doughnutWidth, doughnutHeight, 0, 180);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, 0, 180);
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, 0, 180);
                 GPath.CloseFigure();
                 g.DrawPath(new Pen(alphaColor), GPath);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
@@ -276,31 +276,31 @@ namespace NetChartControl {
             }
             if (doughnutCount > 1)
             if (startAngle < 180 && endAngle > 180 && endAngle <= 360) {
-                PointF pbmp4 = new PointF();
+                PointF innerEdgePoint = new PointF();
                 GPath.Reset();
-                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, -(180 + _startAngle));
-                pbmp4 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, -(180 + ellipseStartAngle));
+                innerEdgePoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth +innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, -(180 + _startAngle));
+                GPath.AddArc(doughnutX + innerDX, doughnutY - doughnutDepth +innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, -(180 + ellipseStartAngle));
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
                 GPath.Reset();
-                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + ellipseArcAngle + ellipseStartAngle);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + _arcAngle + _startAngle);
+                GPath.AddArc(doughnutX + innerDX, doughnutY - doughnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, -180, 180 + ellipseArcAngle + ellipseStartAngle);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
                     g.FillPath(new SolidBrush(transparentColor), GPath);
-                g.DrawLine(new Pen(alphaColor), pbmp4.X, pbmp4.Y, pbmp4.X, pbmp4.Y - doughtnutDepth);
+                g.DrawLine(new Pen(alphaColor), innerEdgePoint.X, innerEdgePoint.Y, innerEdgePoint.X, innerEdgePoint.Y - doughnutDepth);
             }
             else {
                 GPath.Reset();
-                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
+                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, ellipseArcAngle);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
+                GPath.AddArc(doughnutX + innerDX, doughnutY - doughnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, ellipseArcAngle);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
@@ -310,7 +310,7 @@ namespace NetChartControl {
                 GPath.Reset();
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, -180);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, -180);
+                GPath.AddArc(doughnutX + innerDX, doughnutY - doughnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, -180);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
@@ -318,7 +318,7 @@ namespace NetChartControl {
                 GPath.Reset();
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, 180);
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY - doughtnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, 180);
+                GPath.AddArc(doughnutX + innerDX, doughnutY - doughnutDepth + innerDY, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, 0, 180);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor2), GPath);
                 else
@@ -326,26 +326,26 @@ namespace NetChartControl {
             }
             GPath.Reset();
             if (doughnutCount > 1) {
-                GPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
-                bmp2 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
+                outerEndPoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughtnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle, _arcAngle);
-                bmp1 = GPath.GetLastPoint();
+                GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, ellipseArcAngle);
+                innerEndPoint = GPath.GetLastPoint();
 
                 GraphicsPath reverseGPath = new GraphicsPath();
-                reverseGPath.AddArc(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight, _startAngle, _arcAngle);
+                reverseGPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
                 reverseGPath.Reverse();
-                bmp4 = reverseGPath.GetLastPoint();
-                reverseGPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughtnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, _startAngle + _arcAngle, -_arcAngle);
-                bmp3 = reverseGPath.GetLastPoint();
+                outerStartPoint = reverseGPath.GetLastPoint();
+                reverseGPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle + ellipseArcAngle, -ellipseArcAngle);
+                innerStartPoint = reverseGPath.GetLastPoint();
                 reverseGPath.Dispose();
             }
             else {
-                GPath.AddEllipse(doughnutX, doughnutY - doughtnutDepth, doughnutWidth, doughnutHeight);
-                bmp2 = GPath.GetLastPoint();
+                GPath.AddEllipse(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight);
+                outerEndPoint = GPath.GetLastPoint();
                 GPath.Reverse();
-                GPath.AddEllipse(doughnutX + innerDX, doughnutY + innerDY - doughtnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY);
-                bmp1 = GPath.GetLastPoint();
+                GPath.AddEllipse(doughnutX + innerDX, doughnutY + innerDY - doughnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY);
+                innerEndPoint = GPath.GetLastPoint();
             }
             g.DrawPath(new Pen(alphaColor), GPath);
             if (shadingMode == NetChartShadingMode.ShadingMode0)
@@ -363,14 +363,14 @@ namespace NetChartControl {
 
             //DrawLeaderLine
             int x3 = doughnutCenter.X + (int)((doughnutWidth / 2.0 + doughnutWidth * 0.1) * Math.Cos(-(startAngle + endAngle) / 2 / 180.0 * Math.PI));
-            int y3 = doughnutCenter.Y + (int)((doughnutHeight / 2.0 + doughnutHeight * 0.3) * Math.Sin(-(startAngle + endAngle) / 2 / 180.0 * Math.PI)) - 3 * (int)doughtnutDepth / 2;
+            int y3 = doughnutCenter.Y + (int)((doughnutHeight / 2.0 + doughnutHeight * 0.3) * Math.Sin(-(startAngle + endAngle) / 2 / 180.0 * Math.PI)) - 3 * (int)doughnutDepth / 2;
             int x4 = doughnutCenter.X + (int)(doughnutWidth / 2.0 * Math.Cos(-(startAngle + endAngle) / 2 / 180.0 * Math.PI));
-            int y4 = doughnutCenter.Y + (int)(doughnutHeight / 2.0 * Math.Sin(-(startAngle + endAngle) / 2 / 180.0 * Math.PI)) - 3 * (int)doughtnutDepth / 2;
+            int y4 = doughnutCenter.Y + (int)(doughnutHeight / 2.0 * Math.Sin(-(startAngle + endAngle) / 2 / 180.0 * Math.PI)) - 3 * (int)doughnutDepth / 2;
             if (doughnutCount == 1) {
                 x3 = doughnutCenter.X + (int)(doughnutWidth / 2.0);
-                y3 = doughnutCenter.Y - 3 * (int)doughtnutDepth / 2;
+                y3 = doughnutCenter.Y - 3 * (int)doughnutDepth / 2;
                 x4 = doughnutCenter.X + (int)(doughnutWidth / 2.0);
-                y4 = doughnutCenter.Y - 3 * (int)doughtnutDepth / 2;
+                y4 = doughnutCenter.Y - 3 * (int)doughnutDepth / 2;
             }
                 if (doughnutExplode == NetChartSeriesExplode.SeriesExplodeFar)
                     if ((startAngle + endAngle) / 2 < 180) {
@@ -432,29 +432,29 @@ namespace NetChartControl {
             if (pyramidExplode == NetChartSeriesExplode.SeriesExplodeNone)
                 pyramidExplodeLimit = 0;
             float pyramidHeight = clientRect.Height * 0.5F;
-            float pyramidTopWidth = pyramidHeight * 0.9F;
+            float pyramidBaseWidth = pyramidHeight * 0.9F;
             PointF pyramidCenter = new PointF((float)((clientRect.Left + clientRect.Right) / 2), (clientRect.Top + clientRect.Bottom) / 2 + pyramidHeight / 2 + (pyramidCount - 1) * pyramidExplodeLimit / 2);
-            float pyramidArea = pyramidTopWidth * pyramidHeight / 2;
-            int pyramidSequrenceNo = 0;
+            float pyramidArea = pyramidBaseWidth * pyramidHeight / 2;
+            int pyramidSequenceNo = 0;
             int dy = 0;
-            float h = pyramidHeight;
-            float a = pyramidTopWidth;
-            float Sn = pyramidArea;
+            float remainingHeight = pyramidHeight;
+            float remainingWidth = pyramidBaseWidth;
+            float remainingArea = pyramidArea;
             for (int k = 0; k < series.Count; k++) {
                 NetChartSeries s = (NetChartSeries)series[k];
                 if (this != s) {
                     if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid) {
-                        pyramidSequrenceNo++;
+                        pyramidSequenceNo++;
                         if (s.Values.Count > 0) {
-                            float Ssn = (float)Math.Abs((float)Convert.ToDouble(s.Values[0])) / (float)totalValue * pyramidArea;
-                            float Sn_1 = Sn - Ssn;
-                            int l = (int)Math.Sqrt(2 * Sn_1 * a / h);
-                            int h_1 = (int)((double)l / (double)a * h);
-                            int dh = (int)(h - h_1);
-                            h = h_1;
-                            a = l;
-                            Sn = Sn_1;
-                            dy += dh;
+                            float seriesArea = (float)Math.Abs((float)Convert.ToDouble(s.Values[0])) / (float)totalValue * pyramidArea;
+                            float areaAbove = remainingArea - seriesArea;
+                            int widthAbove = (int)Math.Sqrt(2 * areaAbove * remainingWidth / remainingHeight);
+                            int heightAbove = (int)((double)widthAbove / (double)remainingWidth * remainingHeight);
+                            int seriesHeight = (int)(remainingHeight - heightAbove);
+                            remainingHeight = heightAbove;
+                            remainingWidth = widthAbove;
+                            remainingArea = areaAbove;
+                            dy += seriesHeight;
                             if (pyramidExplode == NetChartSeriesExplode.SeriesExplodeFar)
                                 dy += (int)pyramidExplodeLimit;
                         }
@@ -464,11 +464,11 @@ namespace NetChartControl {
                     break;
                 }
             }
-            double SSn = Math.Abs(Convert.ToDouble(values[0])) / totalValue * pyramidArea;
-            int S_n_1 = (int)(Sn - SSn);
-            int l_1 = (int)Math.Sqrt(2*S_n_1*a/h);
-            int h_1_1 = (int)((double)l_1 / (double)a * h);
-            int dh_1 = (int)(h - h_1_1);
+            double sliceArea = Math.Abs(Convert.ToDouble(values[0])) / totalValue * pyramidArea;
+            int sliceAreaAbove = (int)(remainingArea - sliceArea);
+            int sliceTopWidth = (int)Math.Sqrt(2*sliceAreaAbove*remainingWidth/remainingHeight);
+            int sliceHeightAbove = (int)((double)sliceTopWidth / (double)remainingWidth * remainingHeight);
+            int sliceHeight = (int)(remainingHeight - sliceHeightAbove);
             Color color = seriesColor;
             Color darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
             Color axisColor = axis.AxisColor;
@@ -478,37 +478,37 @@ namespace NetChartControl {
                 axisColor = axis.AxisColor;
             }
             else if (colorMode == NetChartColorMode.ColorModeBW) {
-                int cB = (color.R + color.G + color.B) / 3;
-                color = Color.FromArgb(cB, cB, cB);
-                int dcR = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
-                darkerColor = Color.FromArgb(dcR, dcR, dcR);
-                int axisColorR = (axisColor.R + axisColor.G + axisColor.B) / 3;
-                axisColor = Color.FromArgb(axisColorR, axisColorR, axisColorR);
+                int colorGrey = (color.R + color.G + color.B) / 3;
+                color = Color.FromArgb(colorGrey, colorGrey, colorGrey);
+                int darkerGrey = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
+                darkerColor = Color.FromArgb(darkerGrey, darkerGrey, darkerGrey);
+                int axisGrey = (axisColor.R + axisColor.G + axisColor.B) / 3;
+                axisColor = Color.FromArgb(axisGrey, axisGrey, axisGrey);
             }
             else if (colorMode == NetChartColorMode.ColorModeSepia) {
                 int delta = 25;
-                int cR = (color.R + color.G + color.B) / 3;
-                color = Color.FromArgb(Math.Min(cR + 2 * delta, 255), Math.Min(cR + 1 * delta, 255), cR);
-                int dcR = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
-                darkerColor = Color.FromArgb(Math.Min(dcR + 2 * delta, 255), Math.Min(dcR + 1 * delta, 255), dcR);
-                int axisColorR = (axisColor.R + axisColor.G + axisColor.B) / 3;
-                axisColor = Color.FromArgb(Math.Min(axisColorR + 2 * delta, 255), Math.Min(axisColorR + 1 * delta, 255), axisColorR);
+                int colorGrey = (color.R + color.G + color.B) / 3;
+                color = Color.FromArgb(Math.Min(colorGrey + 2 * delta, 255), Math.Min(colorGrey + 1 * delta, 255), colorGrey);
+                int darkerGrey = (darkerColor.R + darkerColor.G + darkerColor.B) / 3;
+                darkerColor = Color.FromArgb(Math.Min(darkerGrey + 2 * delta, 255), Math.Min(darkerGrey + 1 * delta, 255), darkerGrey);
+                int axisGrey = (axisColor.R + axisColor.G + axisColor.B) / 3;
+                axisColor = Color.FromArgb(Math.Min(axisGrey + 2 * delta, 255), Math.Min(axisGrey + 1 * delta, 255), axisGrey);
             }
 
             Color alphaColor = Color.FromArgb(192, color);
             Color alphaColor2 = Color.FromArgb(240, darkerColor);
             LinearGradientBrush gradientBrush = null;
-            if (pyramidSequrenceNo == pyramidCount - 1) {
-                PointF[] combinedBMP = { new PointF(pyramidCenter.X - a / 2, pyramidCenter.Y - dy),
-                                         new PointF(pyramidCenter.X + a / 2, pyramidCenter.Y - dy),
-                                         new PointF(pyramidCenter.X, pyramidCenter.Y - dh_1 - dy)};
+            if (pyramidSequenceNo == pyramidCount - 1) {
+                PointF[] slicePoints = { new PointF(pyramidCenter.X - remainingWidth / 2, pyramidCenter.Y - dy),
+                                         new PointF(pyramidCenter.X + remainingWidth / 2, pyramidCenter.Y - dy),
+                                         new PointF(pyramidCenter.X, pyramidCenter.Y - sliceHeight - dy)};
                 GraphicsPath gp = new GraphicsPath();
-                gp.AddPolygon(combinedBMP);
+                gp.AddPolygon(slicePoints);
                 g.DrawPath(new Pen(alphaColor2), gp);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor), gp);
                 else {
-                    RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, dh_1);
+                    RectangleF rRect = new RectangleF(pyramidCenter.X - remainingWidth/2, pyramidCenter.Y - sliceHeight - dy, remainingWidth, sliceHeight);
                     gradientBrush = new LinearGradientBrush(rRect, alphaColor2, alphaColor, 0F, false);
                     g.FillPath(gradientBrush, gp);
                     gradientBrush.Dispose();
@@ -516,17 +516,17 @@ namespace NetChartControl {
                 gp.Dispose();
             }
             else {
-                PointF[] combinedBMP = { new PointF(pyramidCenter.X - a / 2, pyramidCenter.Y - dy),
-                                         new PointF(pyramidCenter.X + a / 2, pyramidCenter.Y - dy),
-                                         new PointF(pyramidCenter.X + l_1 / 2, pyramidCenter.Y - dh_1 - dy),
-                                         new PointF(pyramidCenter.X - l_1 / 2, pyramidCenter.Y - dh_1 - dy)};
+                PointF[] slicePoints = { new PointF(pyramidCenter.X - remainingWidth / 2, pyramidCenter.Y - dy),
+                                         new PointF(pyramidCenter.X + remainingWidth / 2, pyramidCenter.Y - dy),
+                                         new PointF(pyramidCenter.X + sliceTopWidth / 2, pyramidCenter.Y - sliceHeight - dy),
+                                         new PointF(pyramidCenter.X - sliceTopWidth / 2, pyramidCenter.Y - sliceHeight - dy)};
                 GraphicsPath gp = new GraphicsPath();
-                gp.AddPolygon(combinedBMP);
+                gp.AddPolygon(slicePoints);
                 g.DrawPath(new Pen(alphaColor2), gp);
                 if (shadingMode == NetChartShadingMode.ShadingMode0)
                     g.FillPath(new SolidBrush(alphaColor), gp);
                 else {
-                    RectangleF rRect = new RectangleF(pyramidCenter.X - a/2, pyramidCenter.Y - dh_1 - dy, a, Math.Max(dh_1, 1));
+                    RectangleF rRect = new RectangleF(pyramidCenter.X - remainingWidth/2, pyramidCenter.Y - sliceHeight - dy, remainingWidth, Math.Max(sliceHeight, 1));
                     gradientBrush = new LinearGradientBrush(rRect, alphaColor2, alphaColor, 0F, false);
                     g.FillPath(gradientBrush, gp);
                     gradientBrush.Dispose();
@@ -534,19 +534,19 @@ namespace NetChartControl {
                 gp.Dispose();
             }
             if (axis.ShowLabels) {
-                if (pyramidSequrenceNo%2 == 0)
-                g.DrawLine(new Pen(axisColor), new PointF(pyramidCenter.X - a/2 - 20, pyramidCenter.Y - dh_1/2 - dy), new PointF(pyramidCenter.X, pyramidCenter.Y - dh_1/2 - dy));
-                else g.DrawLine(new Pen(axisColor), new PointF(pyramidCenter.X + a/2 + 20, pyramidCenter.Y - dh_1/2 - dy), new PointF(pyramidCenter.X, pyramidCenter.Y - dh_1/2 - dy));
+                if (pyramidSequenceNo%2 == 0)
+                g.DrawLine(new Pen(axisColor), new PointF(pyramidCenter.X - remainingWidth/2 - 20, pyramidCenter.Y - sliceHeight/2 - dy), new PointF(pyramidCenter.X, pyramidCenter.Y - sliceHeight/2 - dy));
+                else g.DrawLine(new Pen(axisColor), new PointF(pyramidCenter.X + remainingWidth/2 + 20, pyramidCenter.Y - sliceHeight/2 - dy), new PointF(pyramidCenter.X, pyramidCenter.Y - sliceHeight/2 - dy));
                 StringFormat sf = new StringFormat();
-                if (pyramidSequrenceNo%2 == 0)
+                if (pyramidSequenceNo%2 == 0)
                 sf.Alignment = StringAlignment.Far;
                 else sf.Alignment = StringAlignment.Near;
                 SizeF ss = g.MeasureString(Math.Abs(Convert.ToDouble(values[0])).ToString(), axis.AxisFont);
                 double percentValue = Math.Abs(Convert.ToDouble(values[0])) / totalValue * 100;
-                if (pyramidSequrenceNo%2 == 0)
-                g.DrawString(Math.Abs(percentValue).ToString("F")+"%", axis.AxisFont, new SolidBrush(axisColor), pyramidCenter.X - a/2 - 20, pyramidCenter.Y - dh_1/2 - dy - ss.Height/2, sf);
+                if (pyramidSequenceNo%2 == 0)
+                g.DrawString(Math.Abs(percentValue).ToString("F")+"%", axis.AxisFont, new SolidBrush(axisColor), pyramidCenter.X - remainingWidth/2 - 20, pyramidCenter.Y - sliceHeight/2 - dy - ss.Height/2, sf);
                 else 
-                g.DrawString(Math.Abs(percentValue).ToString("F")+"%", axis.AxisFont, new SolidBrush(axisColor), pyramidCenter.X + a/2 + 20, pyramidCenter.Y - dh_1/2 - dy - ss.Height/2, sf);
+                g.DrawString(Math.Abs(percentValue).ToString("F")+"%", axis.AxisFont, new SolidBrush(axisColor), pyramidCenter.X + remainingWidth/2 + 20, pyramidCenter.Y - sliceHeight/2 - dy - ss.Height/2, sf);
                 sf.Dispose();
             }
         }
