@@ -433,7 +433,7 @@ namespace NetChartControl {
                 pyramidExplodeLimit = 0;
             float pyramidHeight = clientRect.Height * 0.5F;
             float pyramidBaseWidth = pyramidHeight * 0.9F;
-            PointF pyramidCenter = new PointF((float)((clientRect.Left + clientRect.Right) / 2), (clientRect.Top + clientRect.Bottom) / 2 + pyramidHeight / 2 + (pyramidCount - 1) * pyramidExplodeLimit / 2);
+            PointF pyramidCenter = new PointF((clientRect.Left + clientRect.Right) / 2, (clientRect.Top + clientRect.Bottom) / 2 + pyramidHeight / 2 + (pyramidCount - 1) * pyramidExplodeLimit / 2);
             float pyramidArea = pyramidBaseWidth * pyramidHeight / 2;
             int pyramidSequenceNo = 0;
             int dy = 0;
@@ -446,10 +446,10 @@ namespace NetChartControl {
                     if(s.SeriesType == NetChartSeriesType.SeriesTypePyramid) {
                         pyramidSequenceNo++;
                         if (s.Values.Count > 0) {
-                            float seriesArea = (float)Math.Abs((float)Convert.ToDouble(s.Values[0])) / (float)totalValue * pyramidArea;
+                            float seriesArea = Math.Abs((float)Convert.ToDouble(s.Values[0])) / (float)totalValue * pyramidArea;
                             float areaAbove = remainingArea - seriesArea;
                             int widthAbove = (int)Math.Sqrt(2 * areaAbove * remainingWidth / remainingHeight);
-                            int heightAbove = (int)((double)widthAbove / (double)remainingWidth * remainingHeight);
+                            int heightAbove = (int)((double)widthAbove / remainingWidth * remainingHeight);
                             int seriesHeight = (int)(remainingHeight - heightAbove);
                             remainingHeight = heightAbove;
                             remainingWidth = widthAbove;
@@ -467,7 +467,7 @@ namespace NetChartControl {
             double sliceArea = Math.Abs(Convert.ToDouble(values[0])) / totalValue * pyramidArea;
             int sliceAreaAbove = (int)(remainingArea - sliceArea);
             int sliceTopWidth = (int)Math.Sqrt(2*sliceAreaAbove*remainingWidth/remainingHeight);
-            int sliceHeightAbove = (int)((double)sliceTopWidth / (double)remainingWidth * remainingHeight);
+            int sliceHeightAbove = (int)((double)sliceTopWidth / remainingWidth * remainingHeight);
             int sliceHeight = (int)(remainingHeight - sliceHeightAbove);
             Color color = seriesColor;
             Color darkerColor = Color.FromArgb((byte)(0.5 * seriesColor.R), (byte)(0.5 * seriesColor.G), (byte)(0.5 * seriesColor.B));
