@@ -20,12 +20,12 @@ namespace NetChartControl {
                     doughnutCount++;
                 }
             }
-            float doughnutAngle = 0;
+            float startAngle = 0;
             for (int k = 0; k < series.Count; k++) {
                 NetChartSeries s = (NetChartSeries)series[k];
                 if (this != s) {
                     if(s.SeriesType == NetChartSeriesType.SeriesTypeDoughnut && s.Values.Count > 0)
-                        doughnutAngle += (float)(Math.Abs(Convert.ToDouble(s.Values[0])) / totalValue * 360);
+                        startAngle += (float)(Math.Abs(Convert.ToDouble(s.Values[0])) / totalValue * 360);
                 }
                 else {
                     break;
@@ -46,10 +46,8 @@ namespace NetChartControl {
             float doughnutX = (float)((clientRect.Left + clientRect.Right - doughnutWidth) / 2.0);
             float doughnutY = (float)((clientRect.Top + clientRect.Bottom - doughnutHeight) / 2.0 - doughnutDepth);
             Point doughnutCenter = new Point((clientRect.Left + clientRect.Right) / 2, (clientRect.Top + clientRect.Bottom) / 2);
-            float startAngle = doughnutAngle;
             float sweepAngle = (float)(Math.Abs(Convert.ToDouble(values[0])) / totalValue * 360);
             float endAngle = startAngle + sweepAngle;
-            float arcAngle = endAngle - startAngle;
 
             double x1 = doughnutWidth / 2.0 * Math.Cos(-startAngle / 180.0 * Math.PI);
             double y1 = doughnutHeight / 2.0 * Math.Sin(-startAngle / 180.0 * Math.PI);
