@@ -329,14 +329,6 @@ namespace NetChartControl {
                 GPath.Reverse();
                 GPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle, ellipseArcAngle);
                 innerEndPoint = GPath.GetLastPoint();
-
-                GraphicsPath reverseGPath = new GraphicsPath();
-                reverseGPath.AddArc(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight, ellipseStartAngle, ellipseArcAngle);
-                reverseGPath.Reverse();
-                outerStartPoint = reverseGPath.GetLastPoint();
-                reverseGPath.AddArc(doughnutX + innerDX, doughnutY + innerDY - doughnutDepth, doughnutWidth - 2 * innerDX, doughnutHeight - 2 * innerDY, ellipseStartAngle + ellipseArcAngle, -ellipseArcAngle);
-                innerStartPoint = reverseGPath.GetLastPoint();
-                reverseGPath.Dispose();
             }
             else {
                 GPath.AddEllipse(doughnutX, doughnutY - doughnutDepth, doughnutWidth, doughnutHeight);
