@@ -489,19 +489,19 @@ namespace NetChartControl
 				for(int i=0;i<series.Count;i++)
 				{
 					Rectangle rect3 = new Rectangle(rect.Left+2,rect.Top+(int)(1.5*i*size.Height+size.Height/2)-1,(int)(rect.Width*0.1),(int)size.Height/2);
-					NetChartSeries legendSeries = (NetChartSeries)series[i];
+					NetChartSeries newSeries = (NetChartSeries)series[i];
 
-					Color c1 = legendSeries.SeriesColor;
+					Color c1 = newSeries.SeriesColor;
 					Color c2 = axis.AxisColor;
 
 					if(colorMode == NetChartColorMode.ColorModeRGB)
 					{
-						c1 = legendSeries.SeriesColor;
+						c1 = newSeries.SeriesColor;
 						c2 = axis.AxisColor;
 					}
 					else if(colorMode == NetChartColorMode.ColorModeBW)
 					{
-						int gDiff1 = (legendSeries.SeriesColor.R+legendSeries.SeriesColor.G+legendSeries.SeriesColor.B)/3;
+						int gDiff1 = (newSeries.SeriesColor.R+newSeries.SeriesColor.G+newSeries.SeriesColor.B)/3;
 						c1 = Color.FromArgb(gDiff1,gDiff1,gDiff1);
 						int gDiff2 = (axis.AxisColor.R+axis.AxisColor.G+axis.AxisColor.B)/3;
 						c2 = Color.FromArgb(gDiff2,gDiff2,gDiff2);
@@ -510,7 +510,7 @@ namespace NetChartControl
 					{
 						int diff = 25;
 
-						int gDiff1 = (legendSeries.SeriesColor.R+legendSeries.SeriesColor.G+legendSeries.SeriesColor.B)/3;
+						int gDiff1 = (newSeries.SeriesColor.R+newSeries.SeriesColor.G+newSeries.SeriesColor.B)/3;
 						c1 = Color.FromArgb(Math.Min((gDiff1+2*diff),255), Math.Min((gDiff1+diff),255), gDiff1);
 						int gDiff2 = (axis.AxisColor.R+axis.AxisColor.G+axis.AxisColor.B)/3;
 						c2 = Color.FromArgb(Math.Min((gDiff2+2*diff),255), Math.Min((gDiff2+diff),255), gDiff2);
@@ -518,7 +518,7 @@ namespace NetChartControl
 					g.DrawRectangle(new Pen(Color.FromArgb(128,Color.Black)), rect3);
 					g.FillRectangle(new SolidBrush(Color.FromArgb(192,c1)), rect3.X+1,rect3.Y+1,rect3.Width-1,rect3.Height-1);
 					Rectangle rect2 = new Rectangle(rect3.Right+2,(int)(rect3.Top+size.Height/2),rect.Width-10,(int)size.Height);
-					g.DrawString(legendSeries.SeriesName, font,
+					g.DrawString(newSeries.SeriesName, font,
 						new LinearGradientBrush(rect2,c2, Color.Transparent,90), rect2);
 				}
 
@@ -1532,8 +1532,8 @@ namespace NetChartControl
 			else if(imageFormat == ImageFormat.Gif)
 			{
 				ImageQuantization.OctreeQuantizer quantizer = new ImageQuantization.OctreeQuantizer(255, 8);
-				Bitmap gifImage = quantizer.Quantize(newImage);
-				gifImage.Save(fileName,ImageFormat.Gif);
+				Bitmap newImage2 = quantizer.Quantize(newImage);
+				newImage2.Save(fileName,ImageFormat.Gif);
 			}
 			else
 				// Save the bitmap in custom format
@@ -1609,11 +1609,11 @@ namespace NetChartControl
 			Bitmap newImage = GetChartBitmap();
 
 			ImageQuantization.OctreeQuantizer quantizer = new ImageQuantization.OctreeQuantizer(255, 8);
-			Bitmap gifImage = quantizer.Quantize(newImage);
+			Bitmap newImage2 = quantizer.Quantize(newImage);
 
 			httpResponse.ContentType = "image/gif";
 			httpResponse.Clear();
-			gifImage.Save(httpResponse.OutputStream,ImageFormat.Gif);
+			newImage2.Save(httpResponse.OutputStream,ImageFormat.Gif);
 			httpResponse.End();
 		}
 

@@ -422,7 +422,7 @@ namespace NetChartControl
 			
 			/// Determine total sum of pie values
 			double total = 0;
-			int pieCount = 0;
+			int pieSeries = 0;
 			for(int i=0;i < series.Count;i++)
 			{
 				NetChartSeries s = (NetChartSeries)series[i];
@@ -430,7 +430,7 @@ namespace NetChartControl
 				{
 					if(s.Values.Count > 0)
 						total = total + Math.Abs(Convert.ToDouble(s.Values[0]));
-					pieCount++;
+					pieSeries++;
 				}
 			}
 
@@ -513,7 +513,7 @@ namespace NetChartControl
 			Color b3 = Color.FromArgb(192,brushColor1);
 
 			GraphicsPath myPath = new GraphicsPath();
-			if(pieCount > 1)
+			if(pieSeries > 1)
 				if(pieExplode == NetChartSeriesExplode.SeriesExplodeNone)
 					myPath.AddPie((int)(clientRect.Left + xMargin),(int)(clientRect.Top + yMargin),
 						(int)(clientRect.Width - 2 * xMargin),(int)(clientRect.Height - 2 * yMargin),
@@ -548,7 +548,7 @@ namespace NetChartControl
 			int lnX = origin.X + (int)((clientRect.Width/2.0 - xMargin) * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI));
 			int lnY = origin.Y + (int)((clientRect.Height/2.0 - yMargin) * Math.Sin(-(sAngle + endAngle)/2 / 180 * Math.PI));
 			
-			if(pieCount == 1)
+			if(pieSeries == 1)
 			{
 				strX = origin.X + (int)(clientRect.Width/2.0 - 0.8*xMargin);
 				strY = origin.Y;
@@ -589,7 +589,7 @@ namespace NetChartControl
 			
 				double percent = (Convert.ToDouble(values[0])/total) * 100;
 
-				if(pieCount>1)
+				if(pieSeries>1)
 					g.DrawString(Math.Abs(percent).ToString("F") + "%",axis.AxisFont,new SolidBrush(brushColor3),
 						strP.X ,strP.Y - drawSize.Height/2,drawFormat);
 				else
