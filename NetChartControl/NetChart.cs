@@ -1620,7 +1620,6 @@ namespace NetChartControl
 		public void SaveXML(string filename)
 		{
 			UTF8Encoding encoding = new UTF8Encoding();
-			XmlTextWriter xmlWriter = new XmlTextWriter(filename, encoding);
 
 			XmlDocument myXmlDoc = new XmlDocument();
 			// Title
@@ -1712,7 +1711,7 @@ namespace NetChartControl
 			for(int i=0; i<axis.AxisXLabels.Count;i++)
 			{
 				XmlElement labelElement = myXmlDoc.CreateElement("Label");
-				labelElement.InnerText = (String)this.axis.AxisXLabels[i];
+				labelElement.InnerText = this.axis.AxisXLabels[i].ToString();
 				axisLabels.AppendChild(labelElement);
 			}
 			axisElement.AppendChild(axisLabels);
@@ -1754,8 +1753,8 @@ namespace NetChartControl
 			rootNode.AppendChild(axisElement);
 			rootNode.AppendChild(seriesCollection);
 			myXmlDoc.AppendChild(rootNode);
-			myXmlDoc.WriteTo(xmlWriter);
-			xmlWriter.Close();
+			using(XmlTextWriter xmlWriter = new XmlTextWriter(filename, encoding))
+				myXmlDoc.WriteTo(xmlWriter);
 
 		}
 
@@ -1940,6 +1939,7 @@ namespace NetChartControl
 								this.axis.AxisType =NetChartAxisType.AxisTypeWorkdays;
 								break;
 						}
+						this.axisType = this.axis.AxisType;
 						// Axis Labels
 						XmlElement axisLabels = (XmlElement)axisElement.ChildNodes[1];
 						if(axisLabels.HasChildNodes && axisLabels.ChildNodes.Count>0 && axisLabels.Name == "AxisLabels")

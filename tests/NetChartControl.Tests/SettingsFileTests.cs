@@ -46,6 +46,40 @@ namespace NetChartControl.Tests
 			NetChart loaded = new NetChart();
 			loaded.LoadXML(file);
 			Assert.Equal(0, Charts.Differences(saved, Charts.Render(loaded, "settings-loaded-" + mode)));
+			Assert.Equal(NetChartAxisType.AxisTypeCustom, loaded.AxisType);
+		}
+
+		[Fact]
+		public void SaveXmlWritesLabelsThatAreNotStrings()
+		{
+			NetChart chart = Charts.Chart(NetChartGraphicsMode.GraphicsMode2D,
+				Charts.Series(NetChartSeriesType.SeriesTypeBar, Color.Red, 40, 70, 55));
+			chart.AxisType = NetChartAxisType.AxisTypeCustom;
+			chart.SetAxisLabels(new ArrayList(new int[] { 2004, 2005, 2006 }));
+			chart.UpdateChart();
+			string file = Path.Combine(Charts.OutputFolder, "settings-years.xml");
+			chart.SaveXML(file);
+
+			NetChart loaded = new NetChart();
+			loaded.LoadXML(file);
+			Assert.Equal(0, Charts.Differences(Charts.Render(chart, "settings-years-saved"), Charts.Render(loaded, "settings-years-loaded")));
+		}
+
+		[Fact]
+		public void SaveXmlThatFailsToWriteLetsGoOfTheFile()
+		{
+			NetChart chart = new NetChart();
+			string file = Path.Combine(Charts.OutputFolder, "settings-failed.xml");
+			Directory.CreateDirectory(Charts.OutputFolder);
+			// Half of a surrogate pair: the XML writer refuses the title part-way through the file.
+			chart.TitleText = "Sales \uD83D";
+			Assert.Throws<System.ArgumentException>(() => chart.SaveXML(file));
+
+			chart.TitleText = "Sales";
+			chart.SaveXML(file);
+			NetChart loaded = new NetChart();
+			loaded.LoadXML(file);
+			Assert.Equal("Sales", loaded.TitleText);
 		}
 
 		[Fact]
