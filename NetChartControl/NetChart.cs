@@ -230,6 +230,20 @@ namespace NetChartControl
 				components.Dispose();
 			}
 			base.Dispose( disposing );
+			if( disposing )
+			{
+				memoryGraphics.Dispose();
+				memoryImage.Dispose();
+				if(bgImage!=null)
+					bgImage.Dispose();
+				if(bgImageBW!=null)
+					bgImageBW.Dispose();
+				if(bgImageSepia!=null)
+					bgImageSepia.Dispose();
+				if(windowRegion!=null)
+					windowRegion.Dispose();
+				printDocument1.Dispose();
+			}
 		}
 
 		/// <summary> 
@@ -515,12 +529,19 @@ namespace NetChartControl
 						int gDiff2 = (axis.AxisColor.R+axis.AxisColor.G+axis.AxisColor.B)/3;
 						c2 = Color.FromArgb(Math.Min((gDiff2+2*diff),255), Math.Min((gDiff2+diff),255), gDiff2);
 					}
-					g.DrawRectangle(new Pen(Color.FromArgb(128,Color.Black)), rect3);
-					g.FillRectangle(new SolidBrush(Color.FromArgb(192,c1)), rect3.X+1,rect3.Y+1,rect3.Width-1,rect3.Height-1);
+					Pen framePen = new Pen(Color.FromArgb(128,Color.Black));
+					g.DrawRectangle(framePen, rect3);
+					SolidBrush fillBrush = new SolidBrush(Color.FromArgb(192,c1));
+					g.FillRectangle(fillBrush, rect3.X+1,rect3.Y+1,rect3.Width-1,rect3.Height-1);
 					Rectangle rect2 = new Rectangle(rect3.Right+2,(int)(rect3.Top+size.Height/2),rect.Width-10,(int)size.Height);
+					LinearGradientBrush textBrush = new LinearGradientBrush(rect2,c2, Color.Transparent,90);
 					g.DrawString(newSeries.SeriesName, font,
-						new LinearGradientBrush(rect2,c2, Color.Transparent,90), rect2);
+						textBrush, rect2);
+					framePen.Dispose();
+					fillBrush.Dispose();
+					textBrush.Dispose();
 				}
+				font.Dispose();
 
 				// TextRendering
 				g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
@@ -1534,6 +1555,7 @@ namespace NetChartControl
 				ImageQuantization.OctreeQuantizer quantizer = new ImageQuantization.OctreeQuantizer(255, 8);
 				Bitmap newImage2 = quantizer.Quantize(newImage);
 				newImage2.Save(fileName,ImageFormat.Gif);
+				newImage2.Dispose();
 			}
 			else
 				// Save the bitmap in custom format
@@ -1614,6 +1636,7 @@ namespace NetChartControl
 			httpResponse.ContentType = "image/gif";
 			httpResponse.Clear();
 			newImage2.Save(httpResponse.OutputStream,ImageFormat.Gif);
+			newImage2.Dispose();
 			httpResponse.End();
 		}
 

@@ -531,7 +531,8 @@ namespace NetChartControl
 			Color[] colors = {b2};
 			pgBrush.SurroundColors = colors;
 			pgBrush.CenterPoint = origin;
-			g.DrawPath(new Pen(b2),myPath);
+			Pen borderPen = new Pen(b2);
+			g.DrawPath(borderPen,myPath);
 			if(shadingMode == NetChartShadingMode.ShadingMode1)
 			{
 				pgBrush.SetBlendTriangularShape(0.075f,1);
@@ -541,6 +542,7 @@ namespace NetChartControl
 				g.FillPath(new SolidBrush(b3),myPath);
 
 			pgBrush.Dispose();
+			borderPen.Dispose();
 			myPath.Dispose();
 
 			int strX = origin.X + (int)((clientRect.Width/2.0 - 0.7*xMargin) * Math.Cos(-(sAngle + endAngle)/2 / 180 * Math.PI));

@@ -112,7 +112,9 @@ namespace NetChartControl
 							if (allCylinders)
 								fillColor = Color.FromArgb(192, baseColor);
 							g.DrawPath(outlinePen, path);
-							g.FillPath(new SolidBrush(fillColor), path);
+							Brush fillBrush = new SolidBrush(fillColor);
+							g.FillPath(fillBrush, path);
+							fillBrush.Dispose();
 							path.Dispose();
 						}
 						outlinePen.Dispose();
@@ -246,7 +248,9 @@ namespace NetChartControl
 							if (allCylinders)
 								fillColor = Color.FromArgb(192, baseColor);
 							g.DrawPath(outlinePen, path);
-							g.FillPath(new SolidBrush(fillColor), path);
+							Brush fillBrush = new SolidBrush(fillColor);
+							g.FillPath(fillBrush, path);
+							fillBrush.Dispose();
 							path.Dispose();
 						}
 						else
@@ -257,7 +261,9 @@ namespace NetChartControl
 							if (allCylinders)
 								fillColor = Color.FromArgb(192, baseColor);
 							g.DrawPath(outlinePen, path);
-							g.FillPath(new SolidBrush(fillColor), path);
+							Brush fillBrush = new SolidBrush(fillColor);
+							g.FillPath(fillBrush, path);
+							fillBrush.Dispose();
 							path.Dispose();
 						}
 						outlinePen.Dispose();

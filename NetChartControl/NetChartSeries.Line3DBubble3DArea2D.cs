@@ -508,7 +508,11 @@ namespace NetChartControl
 				g.FillPath(gBrush,nPath);
 				gBrush.Dispose();
 			}
-			else g.FillPath(new SolidBrush(topColor),nPath);
+			else {
+				SolidBrush	sBrush=new SolidBrush(topColor);
+				g.FillPath(sBrush,nPath);
+				sBrush.Dispose();
+			}
 
 			Pen borderPen=new Pen(Color.FromArgb(164,Color.DarkGray));
 			g.DrawPath(borderPen,nPath);
@@ -706,6 +710,7 @@ namespace NetChartControl
 
 					nPath.Dispose();
 				}
+				else nPath.Dispose();
 
 				pointArray.Clear();
 			}

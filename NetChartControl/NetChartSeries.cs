@@ -647,7 +647,11 @@ namespace NetChartControl
 						gradientBrush.Dispose();
 					}
 					else
-						g.FillPath(new SolidBrush(Color.FromArgb(192, drawColor)), path);
+					{
+						SolidBrush	fillBrush = new SolidBrush(Color.FromArgb(192, drawColor));
+						g.FillPath(fillBrush, path);
+						fillBrush.Dispose();
+					}
 					
 					Pen		drawPen = new Pen(Color.FromArgb(164, Color.DarkGray));
 					
